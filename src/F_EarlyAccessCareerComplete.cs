@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Phone call shown when the career reaches the early-access limit. It works like the
+/// congratulatory call but returns to race events with false.
+/// </summary>
+public class F_EarlyAccessCareerComplete : Flow {
+	GameObject scrn;
+
+	public F_EarlyAccessCareerComplete() {
+
+		// -1 means the call is still open. Pump acts only on values above 0.
+		TWK.CallOutcome = -1;
+		// In-call button set up - callee speaks, caller has one response and no hint
+		TWK.PhoneButtonSet = 0;
+		TWK.PhoneOpt1 = "[END_CALL]".Loc();
+
+		// Randomly pick one of the hired crew
+		List<StaffCharacter> callerOptions = new List<StaffCharacter>();
+		// An id above 0 marks a hired member. If none are hired, the list is empty and the index
+		// below fails.
+		if(CastList.inst.hiredCommercial.id > 0) {
+			callerOptions.Add(CastList.inst.hiredCommercial);
+			CastList.inst.hiredCommercial["RelMod"] = 1;
+		}
+		if(CastList.inst.hiredPitCrew.id > 0) {
+			callerOptions.Add(CastList.inst.hiredPitCrew);
+			CastList.inst.hiredPitCrew["RelMod"] = 1;
+		}
+		if(CastList.inst.hiredEngineer.id > 0) {
+			callerOptions.Add(CastList.inst.hiredEngineer);
+			CastList.inst.hiredEngineer["RelMod"] = 1;
+		}
+
+		// Starts the dialogue "Caller" field off at this person (the above is just convenience funcs to find the characters)
+		ContextBox calleeBox = Context.Box("Caller", callerOptions[Random.Range(0, callerOptions.Count)]);
+
+		// displayed happiness starts as real-happiness, but can fluctuate independently during the current conversation
+		calleeBox.unboxed.displayedHappiness = calleeBox.unboxed.happiness;
+
+		// Phone menu - CAREER COMPLETE IN EARLY ACCESS message
+		scrn = MenuStack.SHideAndPush("Dialog_PhoneCall");
+		scrn.SetChildText("Text_Body", "[EARLY_ACCESS_LIMIT_BODY]");
+
+		TWK.RequestFalloutPerk = ""; // Don't first-time hint how to do a request! Anticipation at this point is *low*
+	}
+
+	public override Flow Pump() {
+		if(TWK.CallOutcome > 0) {
+			MenuStack.SPop(); // The call till screen
+			CareerData.Save("");
+			return new F_RaceEventsScreen(null, false);
+		}
+		return base.Pump();
+	}
+}

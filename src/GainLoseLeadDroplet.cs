@@ -1,0 +1,63 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Reports taking, losing or clinching the championship lead once the season is three rounds in.
+/// </summary>
+public class GainLoseLeadDroplet : CooldownDroplet
+{
+    public float percentage = 100;
+    bool gainedLead = false;
+    bool wonEarly = false;
+
+    public override bool CooledDown()
+    {
+        if (!base.CooledDown()) return false;
+        if (CONT.Tier.seasonProgress < 3) return false;
+        if (UnityEngine.Random.Range(0f, 100f) > percentage) return false;
+
+        List<TeamData> teams = new List<TeamData>(TWK.RaceData.teamsInRace);
+        List<TeamData> oldTeams = new List<TeamData>(TWK.RaceData.teamsInRace);
+
+        teams.Sort(TeamData.ByChampionshipPoints);
+        oldTeams.Sort(TeamData.ByPreviousChampionshipPoints);
+
+        if (teams[0] == TWK.PlayerTeamData) //player has taken championship lead
+        {
+            // Clinched when the lead is more than 10 points for each race left, e.g. 5 races left
+            // needs over 50.
+            if (teams[0].championshipPoints - teams[1].championshipPoints > (CONT.Tier.seasonLength - CONT.Tier.seasonProgress) * 10)
+            {
+                wonEarly = true;
+                return true;
+            }
+            else if (oldTeams[0] != TWK.PlayerTeamData)
+            {
+                gainedLead = true;
+                return true;
+            }
+        }
+        else if (oldTeams[0] == TWK.PlayerTeamData && teams[0] != TWK.PlayerTeamData)
+        {
+            gainedLead = false;
+            return true;
+        }
+
+
+        return false;
+    }
+
+    public override IEnumerator Execute()
+    {        
+        // Cooldown lasts the rest of the season, so this fires at most once a season.
+        TriggerCooldown(0, CONT.Tier.seasonLength - CONT.Tier.seasonProgress);
+
+        yield return Interview.inst.DoInterview(
+            "[BREAKING_NEWS]",
+            "[NEWS_POST_RACE_DILEMMA_GOOD_RESULT]",
+            cast: null,
+            opt1: "[CONTINUE]",
+            opt2: "");
+    }
+}
