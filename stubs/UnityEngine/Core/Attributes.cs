@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine's inspector and script attributes: markers only, but for
+// RequireComponent (AddComponent adds what it names) and RuntimeInitializeOnLoadMethod (StandInEngine runs it at start).
+using System;
+
+namespace UnityEngine
+{
+	public class PropertyAttribute : Attribute { }
+	public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+	public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
+	public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+	public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
+	public class HideInInspector : Attribute { }
+	public class SerializeField : Attribute { }
+	public class SerializeReference : Attribute { }
+	public class ExecuteInEditMode : Attribute { }
+	public class DisallowMultipleComponent : Attribute { }
+	public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+	}
+
+	public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad, SubsystemRegistration = 4 }
+	public class RuntimeInitializeOnLoadMethodAttribute : Attribute
+	{
+		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
+	}
+}

@@ -1,0 +1,112 @@
+// Stand-in for UnityEngine's coroutine types: Coroutine, YieldInstruction and the waits.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator first;
+		internal string methodName;
+		internal bool stopped, done;
+		internal object wait;
+		internal int yieldFrame;
+		internal float resumeTime;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			this.owner = owner;
+			first = routine;
+			stack.Push(routine);
+			string n = routine.GetType().Name;
+			methodName = n.StartsWith("<") && n.Contains(">") ? n.Substring(1, n.IndexOf('>') - 1) : n;
+		}
+
+		internal bool Started(IEnumerator routine) { return first == routine || stack.Contains(routine); }
+
+		internal void Wait(object y)
+		{
+			wait = y;
+			yieldFrame = Time.frameCount;
+			if (y is WaitForSeconds s) resumeTime = Time.time + s.seconds;
+		}
+
+		internal bool Ready(StandInEngine.Phase phase)
+		{
+			object y = wait;
+			if (y is WaitForFixedUpdate) return phase == StandInEngine.Phase.Fixed;
+			if (y is WaitForEndOfFrame) return phase == StandInEngine.Phase.EndOfFrame;
+			if (phase != StandInEngine.Phase.Update) return false;
+			if (y is WaitForSeconds) return Time.time >= resumeTime;
+			if (y is Coroutine other) return other.done || other.stopped;
+			if (y is AsyncOperation op) return op.isDone;
+			return Time.frameCount > yieldFrame;
+		}
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return keepWaiting; }
+		public void Reset() { }
+	}
+
+	public class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		public float waitTime;
+		float until = -1f;
+		public WaitForSecondsRealtime(float time) { waitTime = time; }
+		public override bool keepWaiting
+		{
+			get
+			{
+				if (until < 0f) until = Time.realtimeSinceStartup + waitTime;
+				if (Time.realtimeSinceStartup < until) return true;
+				until = -1f;
+				return false;
+			}
+		}
+	}
+
+	public sealed class WaitUntil : CustomYieldInstruction
+	{
+		Func<bool> predicate;
+		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+		public override bool keepWaiting { get { return !predicate(); } }
+	}
+
+	public sealed class WaitWhile : CustomYieldInstruction
+	{
+		Func<bool> predicate;
+		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+		public override bool keepWaiting { get { return predicate(); } }
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal SceneManagement.Scene scene;
+		internal SceneManagement.LoadSceneMode mode;
+		internal float progressValue;
+		internal bool isDoneValue;
+		public bool allowSceneActivation = true;
+		public bool isDone { get { return isDoneValue; } }
+		public float progress { get { return progressValue; } }
+		public event Action<AsyncOperation> completed;
+		internal void Complete() { completed?.Invoke(this); }
+	}
+}

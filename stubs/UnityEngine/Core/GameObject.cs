@@ -1,0 +1,147 @@
+// Stand-in for UnityEngine.GameObject: components, activation and the lifecycle it drives, tags, Find.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+	public sealed partial class GameObject : Object
+	{
+		[NonSerialized] internal List<Component> components = new List<Component>();
+		[NonSerialized] internal bool activeSelfValue = true;
+		[NonSerialized] internal Scene sceneValue;
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, new Type[0]) { }
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			sceneValue = SceneManager.GetActiveScene();
+			StandInEngine.roots.Add(this);
+			AddComponentInternal(typeof(Transform), false);
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		// Built without registering: used by Instantiate, which wires the copy itself.
+		internal GameObject(string name, bool bare)
+		{
+			this.name = name;
+		}
+
+		public Transform transform { get { return (Transform)components[0]; } }
+		public GameObject gameObject { get { return this; } }
+		public Scene scene { get { return transform.root.gameObject.sceneValue; } }
+		public bool activeSelf { get { return activeSelfValue; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (destroyed) return false;
+				Transform p = transform.parent;
+				return activeSelfValue && (p == null || p.gameObject.activeInHierarchy);
+			}
+		}
+
+		internal void SetSceneRecursive(Scene s)
+		{
+			sceneValue = s;
+			foreach (Transform c in transform.children) c.gameObject.SetSceneRecursive(s);
+		}
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfValue == value) return;
+			bool wasActive = activeInHierarchy;
+			activeSelfValue = value;
+			bool isActive = activeInHierarchy;
+			if (wasActive != isActive) StandInEngine.HierarchyActivationChanged(this, isActive);
+		}
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type) { return AddComponentInternal(type, true); }
+
+		internal Component AddComponentInternal(Type type, bool runLifecycle)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.gameObjectValue = this;
+			components.Add(c);
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
+					if (need != null && GetComponent(need) == null) AddComponent(need);
+			if (runLifecycle && activeInHierarchy) StandInEngine.Wake(c);
+			return c;
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<T> found = new List<T>();
+			CollectInChildren(found, includeInactive);
+			return found.ToArray();
+		}
+		void CollectInChildren<T>(List<T> found, bool includeInactive)
+		{
+			if (!includeInactive && !activeInHierarchy) return;
+			found.AddRange(GetComponents<T>());
+			foreach (Transform c in transform.children.ToArray()) c.gameObject.CollectInChildren(found, includeInactive);
+		}
+		public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
+		public T GetComponentInParent<T>(bool includeInactive)
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+				T c = t.gameObject.GetComponent<T>();
+				if (c != null) return c;
+			}
+			return default(T);
+		}
+		public T[] GetComponentsInParent<T>(bool includeInactive = false)
+		{
+			List<T> found = new List<T>();
+			for (Transform t = transform; t != null; t = t.parent)
+				if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents<T>());
+			return found.ToArray();
+		}
+
+		public static GameObject Find(string name)
+		{
+			if (name.Contains("/"))
+			{
+				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
+				foreach (GameObject r in StandInEngine.roots.ToArray())
+					if (r.name == parts[0] && r.activeInHierarchy)
+					{
+						Transform t = r.transform.Find(parts[1]);
+						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					}
+				return null;
+			}
+			return StandInEngine.AllObjects(false).FirstOrDefault(g => g.name == name);
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag) { return StandInEngine.AllObjects(false).FirstOrDefault(g => g.tag == tag); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return StandInEngine.AllObjects(false).Where(g => g.tag == tag).ToArray(); }
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+		public void SendMessage(string methodName, object value)
+		{
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour m) StandInEngine.CallByName(m, methodName, value);
+		}
+	}
+}

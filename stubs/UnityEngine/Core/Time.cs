@@ -1,0 +1,37 @@
+// Stand-in for UnityEngine.Time: frame time kept by StandInEngine.Step.
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time;
+		public static float deltaTime;
+		public static float unscaledTime;
+		public static float unscaledDeltaTime;
+		public static float fixedDeltaTime = 0.02f;
+		public static float fixedTime;
+		public static float realtimeSinceStartup;
+		public static float timeScale = 1f;
+		public static int frameCount;
+		public static bool inFixedTimeStep;
+		internal static float timeSinceLevelLoadStart;
+		public static float timeSinceLevelLoad { get { return time - timeSinceLevelLoadStart; } }
+
+		internal static void Advance(float dt)
+		{
+			frameCount++;
+			unscaledDeltaTime = dt;
+			unscaledTime += dt;
+			realtimeSinceStartup += dt;
+			deltaTime = dt * timeScale;
+			time += deltaTime;
+		}
+
+		internal static void Reset()
+		{
+			time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = realtimeSinceStartup = timeSinceLevelLoadStart = 0f;
+			fixedDeltaTime = 0.02f;
+			timeScale = 1f;
+			frameCount = 0;
+		}
+	}
+}
