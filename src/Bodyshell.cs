@@ -1,4 +1,3 @@
-using HyperCasualGame;
 using System;
 using UnityEngine;
 using UnityEngine.Rendering;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TWK.Twekables;
 
 /// <summary>
 /// Console command that prints the runtime type of whatever a context name currently unboxes to.

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using TWK;
 
 /// <summary>
 /// In-game developer console toggled with the backquote key, with command history and batches.

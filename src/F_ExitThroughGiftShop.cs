@@ -1,7 +1,5 @@
-using AlpacaSound.PixelVehiclePackStarter;
 using System;
 using UnityEngine;
-using Fabric;
 // This ASSUMES you've done curation on the results already and have sent the player here.
 
 public class F_ExitThroughGiftShop_Segue : F_Segue

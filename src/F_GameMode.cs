@@ -1,9 +1,6 @@
-using Crown;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Rewired.Demos;
-using Newtonsoft.Json.Schema;
 using UnityEngine.SceneManagement;
 using Newtonsoft.Json;
 using Rewired;

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Crown;
-using AlpacaSound.PixelVehiclePackStarter;
-using Fabric;
 
 public class F_InjuredStaffCall : Flow
 {

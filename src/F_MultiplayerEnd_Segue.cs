@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fabric;
 
 public class F_MultiplayerEnd_Segue : F_Segue
 {

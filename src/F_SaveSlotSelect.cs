@@ -1,10 +1,7 @@
-using Crown;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Rewired.Demos;
-using Newtonsoft.Json.Schema;
 using UnityEngine.SceneManagement;
 using Newtonsoft.Json;
 using Rewired;

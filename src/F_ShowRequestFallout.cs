@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Fabric;
 
 public class F_ShowRequestFallout : Flow
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyBox;
 
 
 public class RaceSceneInitialiser : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using I2.Loc;
 using Rewired;
 using Rewired.Integration.UnityUI;
 using UnityEngine;

@@ -5,11 +5,9 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 #if !NO_UMENU
-using UMenu;
 #endif
 using LitJson;
 using Rewired;
-using I2.Loc;
 
 // Second level of menus
 public class Screen_MultiplayerOptions : MonoBehaviour

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// string, not the field name, is the key the value is looked up by. Renaming a string therefore
 /// changes which entry code and saved data reach, even when the field keeps its name.
 /// </summary>
-public class TWK {
+public partial class TWK {
     /// <summary>
     /// This must stay the first static field. C# sets up static fields in the order they appear in
     /// the file. If Predefine adds entries to this dictionary, it has to exist before the first

@@ -1,5 +1,4 @@
 using Perks;
-using RacingTools;
 using System;
 using UnityEngine;
 

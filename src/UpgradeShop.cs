@@ -1,4 +1,3 @@
-using HyperCasualGame;
 using Perks;
 using Rewired;
 using System.Collections;
