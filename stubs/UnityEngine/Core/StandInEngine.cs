@@ -80,6 +80,7 @@ namespace UnityEngine
 			loadedScenes = new List<Scene> { activeScene };
 			Time.Reset();
 			PlayerPrefs.DeleteAll();
+			Rewired.ReInput.ResetStandIn();
 		}
 
 		// ---- objects ----

@@ -35,20 +35,6 @@ namespace UnityEngine
 			return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
 		}
 
-		public static bool operator ==(Vector4 a, Vector4 b)
-		{
-			float dx = a.x - b.x;
-			float dy = a.y - b.y;
-			float dz = a.z - b.z;
-			float dw = a.w - b.w;
-			return dx * dx + dy * dy + dz * dz + dw * dw < 9.99999944e-11f;
-		}
-
-		public static bool operator !=(Vector4 a, Vector4 b)
-		{
-			return !(a == b);
-		}
-
 		public bool Equals(Vector4 other)
 		{
 			return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
