@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, LinuxPlayer = 13, IPhonePlayer = 8, Android = 11, Switch = 32, PS4 = 25, XboxOne = 27 }
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13, LinuxEditor = 16 }
 
 	public static class Application
 	{

@@ -6,6 +6,8 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
 	public sealed partial class GameObject : Object
 	{
 		[NonSerialized] internal List<Component> components = new List<Component>();
@@ -60,6 +62,14 @@ namespace UnityEngine
 			if (wasActive != isActive) StandInEngine.HierarchyActivationChanged(this, isActive);
 		}
 
+		public static GameObject CreatePrimitive(PrimitiveType type)
+		{
+			GameObject g = new GameObject(type.ToString());
+			g.AddComponent<MeshFilter>();
+			g.AddComponent<MeshRenderer>();
+			return g;
+		}
+
 		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -69,6 +79,20 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObjectValue = this;
+			if (c is Transform nt && components.Count > 0)
+			{
+				// A RectTransform takes the place of the plain Transform, keeping its place in the hierarchy.
+				Transform old = (Transform)components[0];
+				if (old.GetType() == type) return old;
+				nt.parentValue = old.parentValue;
+				nt.children = old.children;
+				foreach (Transform ch in nt.children) ch.parentValue = nt;
+				if (old.parentValue != null) old.parentValue.children[old.parentValue.children.IndexOf(old)] = nt;
+				nt.localPosition = old.localPosition; nt.localRotation = old.localRotation; nt.localScale = old.localScale;
+				old.destroyed = true;
+				components[0] = nt;
+				return nt;
+			}
 			components.Add(c);
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type need in new[] { r.m_Type0, r.m_Type1 })

@@ -115,7 +115,7 @@ namespace UnityEngine
 		}
 
 		// Quaternion from an orthonormal basis given as the columns of a rotation matrix.
-		internal static Quaternion FromAxes(Vector3 c0, Vector3 c1, Vector3 c2)
+		static Quaternion FromAxes(Vector3 c0, Vector3 c1, Vector3 c2)
 		{
 			float m00 = c0.x, m10 = c0.y, m20 = c0.z;
 			float m01 = c1.x, m11 = c1.y, m21 = c1.z;
@@ -143,6 +143,25 @@ namespace UnityEngine
 				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
 			}
 			return Normalized(q);
+		}
+
+		// Shortest-arc rotation turning fromDirection onto toDirection.
+		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+		{
+			Vector3 f = fromDirection.normalized;
+			Vector3 t = toDirection.normalized;
+			if (f.sqrMagnitude < 1e-10f || t.sqrMagnitude < 1e-10f)
+			{
+				return identity;
+			}
+			float d = Vector3.Dot(f, t);
+			if (d < -0.999999f)
+			{
+				Vector3 axis = Vector3.Cross(Math.Abs(f.x) < 0.9f ? Vector3.right : Vector3.up, f).normalized;
+				return new Quaternion(axis.x, axis.y, axis.z, 0f);
+			}
+			Vector3 c = Vector3.Cross(f, t);
+			return Normalized(new Quaternion(c.x, c.y, c.z, 1f + d));
 		}
 
 		public static Quaternion Inverse(Quaternion q)

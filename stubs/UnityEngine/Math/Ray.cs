@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Ray.
-using System;
-
 namespace UnityEngine
 {
 	public struct Ray

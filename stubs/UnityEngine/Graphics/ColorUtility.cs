@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.ColorUtility: parses html colour strings (#RGB, #RRGGBB, #RGBA, #RRGGBBAA, or a colour name).
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public static class ColorUtility
+	{
+		static readonly Dictionary<string, string> named = new Dictionary<string, string>
+		{
+			{ "red", "FF0000" }, { "cyan", "00FFFF" }, { "blue", "0000FF" }, { "darkblue", "0000A0" },
+			{ "lightblue", "ADD8E6" }, { "purple", "800080" }, { "yellow", "FFFF00" }, { "lime", "00FF00" },
+			{ "fuchsia", "FF00FF" }, { "white", "FFFFFF" }, { "silver", "C0C0C0" }, { "grey", "808080" },
+			{ "black", "000000" }, { "orange", "FFA500" }, { "brown", "A52A2A" }, { "maroon", "800000" },
+			{ "green", "008000" }, { "olive", "808000" }, { "navy", "000080" }, { "teal", "008080" },
+			{ "aqua", "00FFFF" }, { "magenta", "FF00FF" }
+		};
+
+		public static bool TryParseHtmlString(string htmlString, out Color color)
+		{
+			color = default(Color);
+			if (string.IsNullOrEmpty(htmlString)) return false;
+			string hex;
+			if (htmlString[0] == '#') hex = htmlString.Substring(1);
+			else if (!named.TryGetValue(htmlString.ToLowerInvariant(), out hex)) return false;
+
+			if (hex.Length == 3 || hex.Length == 4)
+			{
+				string wide = "";
+				foreach (char ch in hex) wide += new string(ch, 2);
+				hex = wide;
+			}
+			if (hex.Length == 6) hex += "FF";
+			if (hex.Length != 8) return false;
+			uint v;
+			if (!uint.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out v)) return false;
+			color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+			return true;
+		}
+	}
+}
