@@ -88,7 +88,7 @@ public class ReadySteady
 		}
 	}
 
-	public static void Reset(string prefix)
+	public static void Reset(string prefix = "")
 	{
 		// An empty prefix clears everything, including pending watchers. Otherwise matching flags
 		// are set to false but kept.
