@@ -13,6 +13,6 @@ public static class Bezier
 	{
 		t = Mathf.Clamp01(t);
 		float u = 1f - t;
-		return u * u * u * p0 + 3f * u * u * t * p1 + 3f * u * t * t * p2 + t * t * t * p3;
+		return p0 * (u * u * u) + p1 * (3f * u * u * t) + p2 * (3f * u * t * t) + p3 * (t * t * t);
 	}
 }

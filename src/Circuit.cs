@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -69,7 +70,7 @@ public class Circuit
 	public Vector3 GetTrackDist(Vector3 pos, Vector3 previous)
 	{
 		int n = points.Length;
-		int hint = Wrap(Mathf.FloorToInt(previous.y));
+		int hint = Wrap((int)Math.Floor(previous.y));
 		int best = hint;
 		float bestT = 0f;
 		float bestSqr = float.MaxValue;
@@ -99,7 +100,7 @@ public class Circuit
 
 		// Picks the lap that keeps the distance closest to the previous one.
 		float y = best + bestT;
-		y += n * Mathf.Round((previous.y - y) / n);
+		y += n * (float)Math.Round((previous.y - y) / n);
 		return new Vector3(x, y, z);
 	}
 

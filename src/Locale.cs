@@ -62,7 +62,7 @@ public static class Locale
 	/// The text for a tag with its parameters filled in. A string that is not a tag comes back
 	/// as it is. An unknown key gives the key itself, or "" when returnIDIfNotFound is false.
 	/// </summary>
-	public static string Get(string key, bool returnIDIfNotFound = true)
+	public static string Get(this string key, bool returnIDIfNotFound = true)
 	{
 		return Translate(key, null, returnIDIfNotFound);
 	}
@@ -145,7 +145,7 @@ public static class Locale
 	/// <summary>
 	/// Localises every text under the object (inactive ones too) whose text is a tag.
 	/// </summary>
-	public static void LocaliseObject(GameObject go)
+	public static void LocaliseObject(this GameObject go)
 	{
 		foreach (TMP_Text t in go.GetComponentsInChildren<TMP_Text>(true))
 			Localise(t);

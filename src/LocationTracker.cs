@@ -32,28 +32,32 @@ public class LocationTracker : MonoBehaviour
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(window, screen, trackTo, out local);
 
 		Rect r = window.rect;
-		Vector2 centre = new Vector2(r.x + r.width * 0.5f, r.y + r.height * 0.5f);
-		Vector2 d = local - centre;
+		float cx = r.x + r.width * 0.5f;
+		float cy = r.y + r.height * 0.5f;
+		float dx = local.x - cx;
+		float dy = local.y - cy;
 		bool behind = screen.z < 0f;
 		// Behind the camera the projection comes out mirrored through the centre.
 		if (behind)
 		{
-			d = -d;
+			dx = -dx;
+			dy = -dy;
 		}
 
 		// How far out the point is, as a multiple of the half-size: above 1 is outside.
-		float over = Mathf.Max(Mathf.Abs(d.x) / (r.width * 0.5f), Mathf.Abs(d.y) / (r.height * 0.5f));
+		float over = Mathf.Max(Mathf.Abs(dx) / (r.width * 0.5f), Mathf.Abs(dy) / (r.height * 0.5f));
 		offScreen = behind || over > 1f;
 		if (offScreen && over > 0f)
 		{
-			d /= over;
+			dx /= over;
+			dy /= over;
 		}
 
-		transform.position = window.TransformPoint(new Vector3(centre.x + d.x, centre.y + d.y, 0f));
+		transform.position = window.TransformPoint(new Vector3(cx + dx, cy + dy, 0f));
 
 		if (pointAt)
 		{
-			transform.localEulerAngles = new Vector3(0f, 0f, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg - 90f);
+			transform.localEulerAngles = new Vector3(0f, 0f, Mathf.Atan2(dy, dx) * Mathf.Rad2Deg - 90f);
 		}
 	}
 }

@@ -118,15 +118,15 @@ public static class MyExtensions
 	}
 
 	/// <summary>
-	/// Seconds as minutes, seconds and hundredths, e.g. 65.237 gives "1:05.23" (hundredths are
-	/// truncated). A time equal to none means "no time" and shows "-:--.--"; pass -1 where 0 is a
+	/// Seconds as minutes, seconds and hundredths, e.g. 65.237 gives "1:05.24" (to the nearest
+	/// hundredth). A time equal to none means "no time" and shows "-:--.--"; pass -1 where 0 is a
 	/// real value, such as a winning margin.
 	/// </summary>
 	public static string MinutesSecondsHundredths(this float seconds, float none = 0f)
 	{
 		if (seconds == none)
 			return "-:--.--";
-		long hundredths = (long)(Math.Abs((double)seconds) * 100.0);
+		long hundredths = (long)Math.Round(Math.Abs((double)seconds) * 100.0);
 		string sign = seconds < 0f ? "-" : "";
 		return sign + (hundredths / 6000) + ":" + (hundredths / 100 % 60).ToString("00") + "." + (hundredths % 100).ToString("00");
 	}
@@ -510,7 +510,7 @@ public static class MyExtensions
 	/// <summary>
 	/// The context whose UID is the given one, or null.
 	/// </summary>
-	public static T Find<T>(IEnumerable<T> contexts, string uid) where T : IContext
+	public static T Find<T>(this IEnumerable<T> contexts, string uid) where T : IContext
 	{
 		foreach (T c in contexts)
 		{
@@ -557,14 +557,15 @@ public static class MyExtensions
 	}
 
 	/// <summary>
-	/// Makes swaps random swaps drawn from its own generator seeded with seed, so the same seed
-	/// always gives the same order and the engine's Random is left alone.
+	/// Makes swaps random swaps drawn from its own generator seeded with time (callers pass a frame
+	/// count or a saved seed), so the same seed always gives the same order and the engine's Random
+	/// is left alone.
 	/// </summary>
-	public static void Shuffle<T>(this IList<T> list, int seed, int swaps)
+	public static void Shuffle<T>(this IList<T> list, int time, int swaps = 100)
 	{
 		if (list.Count < 2)
 			return;
-		System.Random rng = new System.Random(seed);
+		System.Random rng = new System.Random(time);
 		for (int i = 0; i < swaps; i++)
 		{
 			int a = rng.Next(list.Count);
@@ -592,6 +593,14 @@ public static class MyExtensions
 	public static float Lerp(this float t, float a, float b)
 	{
 		return a + (b - a) * t;
+	}
+
+	/// <summary>
+	/// The point t of the way from range.x to range.y (t clamped to 0..1).
+	/// </summary>
+	public static float Lerp(this float t, Vector2 range)
+	{
+		return Mathf.Lerp(range.x, range.y, t);
 	}
 
 	/// <summary>

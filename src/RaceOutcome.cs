@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -114,7 +115,7 @@ public class RaceOutcome
 		/// </summary>
 		public int GetLapTime(int lap)
 		{
-			return Mathf.RoundToInt(lapTimes[lap] * 100f);
+			return (int)Math.Round(lapTimes[lap] * 100f);
 		}
 
 		public float totalLapsTime

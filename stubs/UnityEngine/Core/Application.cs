@@ -10,6 +10,7 @@ namespace UnityEngine
 		public static bool runInBackground;
 		public static int targetFrameRate = -1;
 		public static bool isEditor { get { return false; } }
+		public static bool isMobilePlatform { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string dataPath { get { return AppContext.BaseDirectory + "Game_Data"; } }
 		/// <summary>Set by Quit; the host stops stepping once it is true.</summary>
