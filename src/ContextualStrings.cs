@@ -11,6 +11,10 @@ public interface IContext {
 	object this[string key] {get; set;}
 	object Contextualise(string key);
 	void ContextSet(string query, object value);
+	void RegisterProvider();
+	string ListProperties();
+	void SaveCareerData();
+	void LoadCareerData();
 }
 public abstract class BaseContext : IContext {
 	/// <summary>

@@ -54,7 +54,7 @@ public class DriverInfo : MonoBehaviour {
         // A driver with no appearance leaves the card without a head model.
         if (driver.Appearance() == null) return;
 
-        GameObject go = BaseCharacter.InstantiateAppearance(driver, includeClothes: false, includeMechanick: true);
+        GameObject go = BaseCharacter.InstantiateAppearance(driver, showHelmet: true, showShoulders: false);
         go.SetActive(true);
         // The model takes headHook's layer so it renders with the card.
         go.SetLayerRecursively(this.headHook.layer);

@@ -33,7 +33,7 @@ public class F_CongratulatoryPhonecall : Flow {
 		ContextBox calleeBox = Context.Box("Caller", callerOptions[Random.Range(0, callerOptions.Count)]);
 
 		// displayed happiness starts as real-happiness, but can fluctuate independently during the current conversation
-		calleeBox.unboxed.displayedHappiness = calleeBox.unboxed.happiness;
+		((BaseCharacter)calleeBox.unboxed).displayedHappiness = ((BaseCharacter)calleeBox.unboxed).happiness;
 
 		// Phone menu - new call from same person
 		scrn = MenuStack.SHideAndPush("Dialog_PhoneCall");

@@ -37,7 +37,7 @@ public class F_EarlyAccessCareerComplete : Flow {
 		ContextBox calleeBox = Context.Box("Caller", callerOptions[Random.Range(0, callerOptions.Count)]);
 
 		// displayed happiness starts as real-happiness, but can fluctuate independently during the current conversation
-		calleeBox.unboxed.displayedHappiness = calleeBox.unboxed.happiness;
+		((BaseCharacter)calleeBox.unboxed).displayedHappiness = ((BaseCharacter)calleeBox.unboxed).happiness;
 
 		// Phone menu - CAREER COMPLETE IN EARLY ACCESS message
 		scrn = MenuStack.SHideAndPush("Dialog_PhoneCall");

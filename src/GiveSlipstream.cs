@@ -46,7 +46,7 @@ public class GiveSlipstream : MonoBehaviour
             {
                 if (otherVehicle.rigid.velocity.sqrMagnitude > (40f * 40f)) // If we're really moving
                 {
-                    if (vehicle.control.pitStage == Control.PitStage.None && otherVehicle.control.pitStage == Control.PitStage.None)
+                    if (vehicle.control.pitStage == CarControl.PitStage.None && otherVehicle.control.pitStage == CarControl.PitStage.None)
                     {
                         // Full effect when the lateral track positions match, falling to nothing
                         // at 2 units apart.

@@ -62,7 +62,7 @@ public class GlobeControl : MonoBehaviour
         safeToRefresh = true;
     }
 
-    public void RefreshAll(bool instantAnim)
+    public void RefreshAll(bool instantAnim = false)
     {
         player = ReInput.players.GetPlayer(0);
 

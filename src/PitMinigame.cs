@@ -978,7 +978,7 @@ public class PitMinigame : MonoBehaviour
         List<RepairChoice> tyreChoices = new List<RepairChoice>();
         foreach (RepairChoice fix in repairs)
         {
-            if (fix.category == RepairChoice.Category.Tyres)
+            if (fix.category == RepairChoice.Category.Tyre)
             {
                 tyreChoices.Add(fix);
             }
@@ -1015,7 +1015,7 @@ public class PitMinigame : MonoBehaviour
         RepairChoice[] repairs = racingContext.pitMinigame.GetComponentsInChildren<RepairChoice>(true);
         foreach (RepairChoice fix in repairs)
         {
-            if(fix.category == RepairChoice.Category.Tyres && fix.subcategory == desiredType)
+            if(fix.category == RepairChoice.Category.Tyre && fix.subcategory == desiredType)
             {
                 Material[] mats = fix.repairedItems[0].GetComponent<MeshRenderer>().sharedMaterials;
                 float wearMult = 1.0f;

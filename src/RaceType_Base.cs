@@ -40,7 +40,7 @@ public class RaceType_Base : MonoBehaviour  {
 
 				CONT.WorldEvent.participatingTeams.AddIfNew(TWK.RaceData.teamsInRace[i]);
 				
-				Vehicle rival = TWK.RaceData.teamsInRace[i].SpawnAI(rivalsHolder.transform.Find("Rival" + grid++), rivals);
+				Vehicle rival = TWK.RaceData.teamsInRace[i].SpawnAI(rivalsHolder.transform.Find("Rival" + grid++), rivals, Waypoint.startFinish);
 				ConfigTraits(rival.control.team.traits, rivals);
 				rival.ReadyForTrack();
 
@@ -98,7 +98,7 @@ public class RaceType_Base : MonoBehaviour  {
 
 				CONT.WorldEvent.participatingTeams.AddIfNew(TWK.RaceData.teamsInRace[i]);
 
-				Vehicle rival = TWK.RaceData.teamsInRace[i].SpawnAI(rivalsHolder.transform.Find("Rival1"), rivals);
+				Vehicle rival = TWK.RaceData.teamsInRace[i].SpawnAI(rivalsHolder.transform.Find("Rival1"), rivals, Waypoint.startFinish);
 				ConfigTraits(rival.control.team.traits, 1);
 				rival.ReadyForTrack();
 
@@ -197,7 +197,7 @@ public class RaceType_Base : MonoBehaviour  {
 		}
 
 
-		tc.SpawnPlayer(vc.transform, vc.transform);
+		tc.SpawnPlayer(vc.transform, vc.transform, myTeam + 1, Waypoint.startFinish);
 
 		// Switch out tyres, if necessary.
 		Transform tyreSource = PlugNPlay.inst.transform.Find("F5_" + TWK.RaceTyres);
@@ -330,7 +330,7 @@ public class RaceType_Base : MonoBehaviour  {
 
 		int quick = CONT.WorldEvent.raceType == "NormalRace" ? 1 : 0;
 
-		Hullabaloo.DampGame();
+		Hullabaloo.DampGame(0.1f);
 	
 		if (CastList.inst.hiredEngineer.id > 0) {
 			CastList.inst.hiredEngineer["RelMod"] = Perks.PerkRegistry.engineerHappiness;

@@ -245,7 +245,7 @@ public class RaceType_HeadToHead : RaceType_Base
                     RaceType_Base.vehiclesInGridOrder[0] = vehicle;
 					// Placeholder record: -1 for lap count and position until RecordRacePositions
 					// fills them.
-					vehicle.raceRecord = vehicle.control.team.data.raceRecord = new RaceOutcome.RaceRecord()
+					vehicle.raceRecord = vehicle.control.team.raceRecord = new RaceOutcome.RaceRecord()
                     {
                         lapCount = -1,
                         lastTyreStrat = "",

@@ -44,8 +44,8 @@ public class RaceType_Tutorial : RaceType_Base
 
         RacingContext rc1 = RacingContextManager.inst.SinglePlayer;
         rc1.ConfigureFromSingleSettingAndHandicap(5, 0);
-        SetupPlayer(RacingContextManager.inst.SinglePlayer, -1, preventIfHybrid: false);
-        SetupRivals(0, 8, numRivals: 1);
+        SetupPlayer(RacingContextManager.inst.SinglePlayer, -1);
+        SetupRivals(0, 0);
         EnableRewind();
         // No rewind charges until the rewind step gives 3, so an early rewind cannot happen.
         Rewind.inst.charges = 0;
@@ -140,7 +140,7 @@ public class RaceType_Tutorial : RaceType_Base
 
         rc1.feedback.locked = false;
         rc1.feedback.DismissAllPitMessages();
-        rc1.feedback.QueuePitMessage("[TUTORIAL_REWIND_PIT_MESSAGE2]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f, autoRemove: false);
+        rc1.feedback.QueuePitMessage("[TUTORIAL_REWIND_PIT_MESSAGE2]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f);
         // Locked so the instruction stays until the next stage of the rewind.
         rc1.feedback.locked = true;
 
@@ -151,7 +151,7 @@ public class RaceType_Tutorial : RaceType_Base
 
         rc1.feedback.locked = false;
         rc1.feedback.DismissAllPitMessages();
-        rc1.feedback.QueuePitMessage("[TUTORIAL_REWIND_PIT_MESSAGE3]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f, autoRemove: false);
+        rc1.feedback.QueuePitMessage("[TUTORIAL_REWIND_PIT_MESSAGE3]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f);
         rc1.feedback.locked = true;
 
         while (Rewind.inst.backingUp)
@@ -229,7 +229,7 @@ public class RaceType_Tutorial : RaceType_Base
         PitMinigame.blockFuel = true;
         rc1.feedback.locked = false;
         rc1.feedback.DismissAllPitMessages();
-        rc1.feedback.QueuePitMessage("[TUTORIAL_PITTING_PIT_MESSAGE2]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f, persistent: true);
+        rc1.feedback.QueuePitMessage("[TUTORIAL_PITTING_PIT_MESSAGE2]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f);
         rc1.feedback.locked = true;
         while (rc1.pitMinigame.playingMinigame)
         {
@@ -318,7 +318,7 @@ public class RaceType_Tutorial : RaceType_Base
         RacingContextManager.inst.SinglePlayer.feedback.Show();
         if (pithint != "")
         {
-            RacingContextManager.inst.SinglePlayer.feedback.QueuePitMessage(pithint, "Pete", "PM_Appear", RacingContextManager.inst.SinglePlayer.feedback.PitMessageInfo, null, 1000f, persistent: true);
+            RacingContextManager.inst.SinglePlayer.feedback.QueuePitMessage(pithint, "Pete", "PM_Appear", RacingContextManager.inst.SinglePlayer.feedback.PitMessageInfo, null, 1000f);
         }
         RacingContextManager.inst.SinglePlayer.feedback.locked = true;
         // Restores the mouse setting saved on entry.

@@ -451,7 +451,7 @@ public class ScreenRaceEvents : MonoBehaviour
         return locName + "_" + TWK.League;
     }
 
-    public static WorldEvent[] GetLocationWorldEvents(string locName, bool champs)
+    public static WorldEvent[] GetLocationWorldEvents(string locName, bool champs = false)
     {
         var path = ScreenRaceEvents.GetWorldEventPath(locName, champs);
         var eventSrc = WorldEventsLibrary.Inst.transform.Find(path);

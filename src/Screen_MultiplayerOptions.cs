@@ -164,7 +164,7 @@ public class Screen_MultiplayerOptions : MonoBehaviour
                     entry.GetImage("Img_Driver").sprite = champSprite;
                 entry.SetChildText("Text_Name", CONT.Multiplayer.driverTLA[driverIndex]);
             }
-            RaceCarData team = CONT.Multiplayer.raceData.teamsInRace[standingsIndex];
+            TeamData team = CONT.Multiplayer.raceData.teamsInRace[standingsIndex];
             entry.SetChildText("Text_Points", ((int)(standingIndices[i] & 65535 /* 0xffff to remove the identity index */)).ToString());
             entry.SetChildText("Text_PosA", pos.ToString());
             entry.SetChildText("Text_PosB", pos.Ordinal());
@@ -676,7 +676,7 @@ public class Screen_MultiplayerOptions : MonoBehaviour
             CONT.Multiplayer.maxAggression = 1;
 
             CONT.Multiplayer.pitting = CONT.Multiplayer.fuelUse = CONT.Multiplayer.tyreWear = CONT.Multiplayer.componentWear = TWK.MPPitting;
-            CONT.Multiplayer.weather = TWK.MPWeather == 1 ? WorldEvent.WeatherChoice.random : WorldEvent.WeatherChoice.clear;
+            CONT.Multiplayer.weather = TWK.MPWeather == 1 ? WorldEvent.WeatherChoice.Random : WorldEvent.WeatherChoice.Sun;
         }
 
         FlowPump.Message("Continue");

@@ -269,7 +269,7 @@ public class TeamData : BaseContext
         vh.ReplaceWheel(1, newTyreSet.transform.Find("frontright"), mats, 1f);
         vh.ReplaceWheel(0, newTyreSet.transform.Find("rearright"), mats, 1f);
 
-        cc.control.handling = newTyreSet.GetComponent<CorneringCurve>();
+        cc.handling = newTyreSet.GetComponent<CorneringCurve>();
 
         //Set the start-finish that we're using
         newCar.GetComponentInChildren<TrackDistanceCounter>().startFinish = startFinish;

@@ -9,6 +9,7 @@ public class UpgradeNode : MonoBehaviour
 {
 	public enum Type
 	{
+		Tyres = 0x20,
 		Engine = 1,
 		Suspension = 2,
 		Brakes = 4,

@@ -78,6 +78,7 @@ public class Vehicle : MonoBehaviour, ISnapshot
     public bool limitSpeed;
 
     public float limitSpeedTarget;
+    public float intendedLateralPosition;
 
     public WearMonitor wearMonitor;
 

@@ -40,7 +40,7 @@ public class WorldEvent_Championship : WorldEvent_Multiplayer
             case "Title": return Locale.Get("[CUP_TITLE]");
             case "AccumulateDamage": return accumulateDamage;
             case "ArcadePhysics": return arcadePhysics;
-            case "HasWeather": return weather == WEATHER.NONE ? 0 : 1;
+            case "HasWeather": return weather == WorldEvent.WeatherChoice.Sun ? 0 : 1;
             case "AIString": return AIStringFromFloat();
             case "Reverse": return reverse;
             case "ShortTrack": return shortTrack;
@@ -53,7 +53,7 @@ public class WorldEvent_Championship : WorldEvent_Multiplayer
     public string Title { get { return Locale.Get("[CUP_TITLE]"); } }
     public int AccumulateDamage { get { return accumulateDamage; } }
     public int ArcadePhysics { get { return arcadePhysics; } }
-    public int HasWeather { get { return weather == WEATHER.NONE ? 0 : 1; } }
+    public int HasWeather { get { return weather == WorldEvent.WeatherChoice.Sun ? 0 : 1; } }
     public string AIString { get { return AIStringFromFloat(); } }
     public int Reverse { get { return reverse; } }
     public int ShortTrack { get { return shortTrack; } }

@@ -1,0 +1,32 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The race lights in the race scene: once "R_BeginCountdown" is raised they count down, then
+/// raise "R_CanDrive".
+/// </summary>
+public class Countdown : MonoBehaviour
+{
+	public float duration = 3f;
+
+	void OnEnable()
+	{
+		ReadySteady.WaitForIt("R_BeginCountdown", Begin);
+	}
+
+	void OnDisable()
+	{
+		ReadySteady.Forget(Begin);
+	}
+
+	void Begin()
+	{
+		StartCoroutine(Count());
+	}
+
+	IEnumerator Count()
+	{
+		yield return new WaitForSeconds(duration);
+		ReadySteady.Go("R_CanDrive");
+	}
+}
