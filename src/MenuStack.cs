@@ -9,7 +9,7 @@ public class MenuStack : MonoBehaviour
 {
 	public static MenuStack inst;
 
-	List<GameObject> stack = new List<GameObject>();
+	public List<GameObject> stack = new List<GameObject>();
 
 	void Awake()
 	{

@@ -355,6 +355,8 @@ public class Tweaks : BaseMonoContext
 
 			CareerData.saveAllCareerData += SaveCareerData;
 			CareerData.loadAllCareerData += LoadCareerData; 
+			// Every run and every reboot starts from the default values; saved ones load over them.
+			ResetAll();
 		}
 	}
 	private void OnDisable()

@@ -1,0 +1,323 @@
+// The host's part of the start, in place of Unity: builds in code what the first scene holds (the
+// Persistent root and the spawns it makes), adds the Persistent copy that every scene holds on each
+// scene load, steps frames through the stand-in engine, and passes each typed line to FlowPump as a
+// button would ("Name" a Packet, "Name arg..." a ParamPacket). After each line it prints the current
+// flow and the screen on top of the menu stack. "quit" (or the end of the input) stops it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	const int FramesPerLine = 60;
+	static GameObject prefabs;
+
+	public static void Main()
+	{
+		Start();
+		StandInEngine.Steps(FramesPerLine);
+		Report();
+
+		string line;
+		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			if (words[0] == "quit")
+				break;
+			Console.WriteLine("> " + line);
+			if (words.Length == 1)
+				FlowPump.Message(words[0]);
+			else
+				FlowPump.Message(new ParamPacket(words[0], words.Skip(1).ToArray()));
+			StandInEngine.Steps(FramesPerLine);
+			Report();
+		}
+	}
+
+	/// <summary>
+	/// What Unity does as the first scene loads: the scene's Persistent root wakes, and so does the
+	/// copy that each later scene holds. The tests start the game here too.
+	/// </summary>
+	public static void Start()
+	{
+		// The spawns are prefabs: kept under an inactive holder, so only their copies come alive.
+		prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		UnityEngine.Object.DontDestroyOnLoad(prefabs);
+		spawns = null;
+		if (!hooked)
+			SceneManager.sceneLoaded += (scene, mode) => BuildPersistent();
+		hooked = true;
+		BuildPersistent();
+	}
+
+	static bool hooked;
+
+	static void Report()
+	{
+		Flow flow = FlowPump.inst != null ? FlowPump.inst.current : null;
+		GameObject top = MenuStack.inst != null ? MenuStack.inst.stack.LastOrDefault() : null;
+		Console.WriteLine("[flow: " + (flow != null ? flow.GetType().Name : "none") + ", screen: " + (top != null ? top.name : "none") + "]");
+	}
+
+	/// <summary>
+	/// The Persistent root as each scene holds it, with the spawns it makes when it is the first.
+	/// </summary>
+	static void BuildPersistent()
+	{
+		GameObject root = new GameObject("Persistent");
+		root.SetActive(false);
+		GameObject cursor = new GameObject("CursorCanvas");
+		cursor.transform.SetParent(root.transform);
+		cursor.SetActive(false);
+		Persistent persistent = root.AddComponent<Persistent>();
+		persistent.dependencies = new GameObject[0];
+		persistent.spawns = Spawns();
+		root.SetActive(true);
+	}
+
+	static GameObject[] spawns;
+
+	static GameObject[] Spawns()
+	{
+		if (spawns != null)
+			return spawns;
+		GameObject tweaks = Spawn("Tweaks", typeof(Tweaks));
+		tweaks.GetComponent<Tweaks>().makeSingleton = true;
+		GameObject defaults = Spawn("DefaultTweaks", typeof(DefaultTweaks));
+		defaults.transform.SetParent(tweaks.transform, false);
+		// A new career starts in the lowest league.
+		defaults.GetComponent<DefaultTweaks>().defaults.Add("String:(League|F5)");
+		// The player's team, the last of each league's ten.
+		defaults.GetComponent<DefaultTweaks>().defaults.Add("String:(TeamName|PlayerTeam)");
+		spawns = new[]
+		{
+			Spawn("Flow", typeof(FlowPump)),
+			Spawn("LoadingScreen", typeof(LoadingScreen)),
+			tweaks,
+			Spawn("Specialisms", typeof(Specialisms)),
+			UpgradeSpawn(),
+			EconomySpawn(),
+			Spawn("TrophyCabinet", typeof(TrophyCabinet)),
+			AttireSpawn(),
+			ColourSpawn(),
+			LeaguesSpawn(),
+			CastSpawn(),
+			HeadSpawn(),
+			TracksSpawn(),
+			EventsSpawn(),
+			Spawn("CareerData", typeof(CareerData)),
+		};
+		return spawns;
+	}
+
+	/// <summary>
+	/// The cast: the player, the commentator, the stand-in driver, the shady character, fifty
+	/// drivers (the player takes slot 49) and the staff lists, whose slot 0 means nobody.
+	/// </summary>
+	static GameObject CastSpawn()
+	{
+		GameObject g = Spawn("CastList", typeof(CastList));
+		CastList cast = g.GetComponent<CastList>();
+		cast.thePlayer = new RacingDriver();
+		cast.invisibleDriver = new RacingDriver();
+		cast.commentator = new IncidentalCharacter();
+		cast.shady = new ShadyCharacter();
+		cast.drivers = new List<RacingDriver>();
+		for (int i = 0; i < 50; i++)
+			cast.drivers.Add(new RacingDriver { firstName = "Driver", lastName = "Number" + i });
+		cast.engineers = new List<EngineerCharacter>();
+		cast.commercialManagers = new List<CommercialManagerCharacter>();
+		cast.pitCrew = new List<PitCrewCharacter>();
+		for (int i = 0; i < 3; i++)
+		{
+			cast.engineers.Add(new EngineerCharacter { firstName = "Engineer", lastName = "Number" + i });
+			cast.commercialManagers.Add(new CommercialManagerCharacter { firstName = "Manager", lastName = "Number" + i });
+			cast.pitCrew.Add(new PitCrewCharacter { firstName = "Crew", lastName = "Number" + i });
+		}
+		cast.sponsors = new List<Sponsor>();
+		cast.stuntDoubles = new RacingDriver[0];
+		cast.driverSuitMaterialTemplate = Blank();
+		return g;
+	}
+
+	/// <summary>
+	/// The price tables, one entry a league (index 0 unused, 1 to 5) or a level.
+	/// </summary>
+	static GameObject EconomySpawn()
+	{
+		GameObject g = Spawn("Economy", typeof(Economy));
+		Economy e = g.GetComponent<Economy>();
+		for (int i = 0; i < 6; i++)
+		{
+			foreach (List<int> table in new[] { e.staffLevelCost, e.promotionBonus, e.engineerDemands, e.commercialDemands, e.pitCrewDemands, e.shadyOffer, e.shadyCost, e.upgradeCosts, e.minionHireCost, e.perkSlotCost, e.charitableDonations })
+				table.Add(100 * (i + 1));
+			foreach (List<float> table in new[] { e.tierUpgradeCostMultipliers, e.buxValueScales, e.repairCosts })
+				table.Add(1f);
+			foreach (List<Vector2Int> table in new[] { e.goalRewards, e.staffRequestCosts, e.buxAwards, e.buxCosts })
+				table.Add(new Vector2Int(100 * (i + 1), 200 * (i + 1)));
+		}
+		return g;
+	}
+
+	/// <summary>
+	/// The upgrade tree with no components to upgrade, and each league's top level.
+	/// </summary>
+	static GameObject UpgradeSpawn()
+	{
+		GameObject g = Spawn("UpgradeTree", typeof(UpgradeTree));
+		g.GetComponent<UpgradeTree>().upperLimits = new[] { 16, 16, 16, 16, 16, 16 };
+		return g;
+	}
+
+	/// <summary>
+	/// The tracks: here the tutorial circuit alone, in its own scene.
+	/// </summary>
+	static GameObject TracksSpawn()
+	{
+		GameObject g = Spawn("TrackDataLibrary", typeof(TrackDataLibrary));
+		TrackDataLibrary tracks = g.GetComponent<TrackDataLibrary>();
+		tracks.rainAmountCompensation = new AnimationCurve();
+		TrackData tutorial = new TrackData { name = "Tutorial_Circuit", nameString = "[TRACK_TUTORIAL]", selectedStrategies = new int[5], fuelPerLapByTier = new float[6] };
+		tutorial.oneStopStrategies = Strategies();
+		tutorial.twoStopStrategies = Strategies();
+		tutorial.customStrategies = Strategies();
+		tracks.trackData.Add(tutorial);
+		return g;
+	}
+
+	/// <summary>
+	/// One pit-stop strategy a league.
+	/// </summary>
+	static StopStrategy[] Strategies()
+	{
+		StopStrategy[] strategies = new StopStrategy[5];
+		for (int i = 0; i < 5; i++)
+			strategies[i] = new StopStrategy { fuelLoad = 50, tyreChoice = "Medium", wetTyreChoice = "Wet" };
+		return strategies;
+	}
+
+	/// <summary>
+	/// The world events: here the tutorial race alone.
+	/// </summary>
+	static GameObject EventsSpawn()
+	{
+		GameObject g = Spawn("WorldEventsLibrary", typeof(WorldEventsLibrary));
+		WorldEvent_Tutorial tutorial = Child(g, "Tutorial").AddComponent<WorldEvent_Tutorial>();
+		tutorial.trackName = "Tutorial_Circuit";
+		tutorial.raceType = "Tutorial";
+		tutorial.tier = 5;
+		tutorial.laps = 3;
+		return g;
+	}
+
+	static GameObject ColourSpawn()
+	{
+		GameObject g = Spawn("CarColourTable", typeof(CarColourTable));
+		g.GetComponent<CarColourTable>().liveryColours.AddRange(new[] { Color.red, Color.white, Color.black, Color.yellow });
+		return g;
+	}
+
+	static GameObject AttireSpawn()
+	{
+		GameObject g = Spawn("PlayerAttireTable", typeof(PlayerAttireTable));
+		PlayerAttireTable attire = g.GetComponent<PlayerAttireTable>();
+		attire.clothing.Add(Blank());
+		attire.skin.Add(Blank());
+		attire.skin.Add(Blank());
+		attire.hairMat.Add(Blank());
+		attire.driverClothingTexture = new Texture2D(16, 16);
+		return g;
+	}
+
+	/// <summary>
+	/// Art is a blank placeholder: a material with nothing to draw.
+	/// </summary>
+	static Material Blank()
+	{
+		return (Material)Activator.CreateInstance(typeof(Material), true);
+	}
+
+	/// <summary>
+	/// The head generator with one base head a gender, each part a group of one option, and one
+	/// helmet livery.
+	/// </summary>
+	static GameObject HeadSpawn()
+	{
+		GameObject g = Spawn("PlayerHeadGenerator", typeof(PlayerHeadGenerator));
+		PlayerHeadGenerator heads = g.GetComponent<PlayerHeadGenerator>();
+		heads.maleHead = Head(g, "MaleHead");
+		heads.femaleHead = Head(g, "FemaleHead");
+		heads.playerHelmetLiveries = new List<Mesh> { new Mesh() };
+		return g;
+	}
+
+	static GameObject Head(GameObject parent, string name)
+	{
+		GameObject head = Child(parent, name);
+		foreach (string part in new[] { "Head", "Hair", "Facial", "AccA", "AccB", "Helmet" })
+			Child(Child(head, part), part + "0");
+		return head;
+	}
+
+	/// <summary>
+	/// The five leagues, F1 to F5: each a tier, its goals and its race data.
+	/// </summary>
+	static GameObject LeaguesSpawn()
+	{
+		GameObject g = Spawn("Leagues");
+		for (int league = 1; league <= 5; league++)
+		{
+			Child(g, "TierF" + league).AddComponent<TierContext>().seasonLength = 8;
+			Child(g, "GoalsF" + league).AddComponent<GoalSelection>();
+			NoData(Child(g, "F" + league + "Upgrades").AddComponent<CarUpgradeSettings>());
+			RaceData race = Child(g, "RaceDataF" + league).AddComponent<RaceData>();
+			// Ten teams, whose drivers take the league's ten driver slots; the last is the player's.
+			race.teamsInRace = new TeamData[10];
+			for (int i = 0; i < 10; i++)
+				race.teamsInRace[i] = new TeamData { teamName = i == 9 ? "PlayerTeam" : "Team" + league + i, shortName = "T" + league + i, driverId = (league - 1) * 10 + i, traits = new TeamTraits(), strategies = new RaceStrategy[0] };
+			race.buxForPlacement = new int[10];
+			race.pointsForPlacement = new int[10];
+		}
+		NoData(Child(g, "PreviewUpgrades").AddComponent<CarUpgradeSettings>());
+		return g;
+	}
+
+	/// <summary>
+	/// The data that the scene's prefabs would hold is not here: each list or array that is not set
+	/// starts empty.
+	/// </summary>
+	static void NoData(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (f.GetValue(c) != null)
+				continue;
+			if (f.FieldType.IsArray)
+				f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+			else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+				f.SetValue(c, Activator.CreateInstance(f.FieldType));
+		}
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(parent.transform, false);
+		return g;
+	}
+
+	static GameObject Spawn(string name, params Type[] components)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(prefabs.transform, false);
+		foreach (Type t in components)
+			NoData(g.AddComponent(t));
+		return g;
+	}
+}

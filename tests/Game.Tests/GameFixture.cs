@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Each test starts the game afresh as the host does, in a folder of its own (the save file
+/// UserData.txt is written to the working folder).
+/// </summary>
+public abstract class GameFixture : IDisposable
+{
+	readonly string folder;
+	readonly string previous;
+
+	protected GameFixture()
+	{
+		previous = Directory.GetCurrentDirectory();
+		folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Directory.SetCurrentDirectory(folder);
+		StandInEngine.Reset();
+		ReadySteady.Reset("");
+		PlayerFile.Load();
+	}
+
+	protected void StartGame()
+	{
+		Program.Start();
+		StandInEngine.Steps(5);
+	}
+
+	protected static Flow Current { get { return FlowPump.inst.current; } }
+
+	/// <summary>
+	/// Adds what a scene holds as it loads, as the scene would.
+	/// </summary>
+	protected void OnSceneLoad(Action<Scene> build)
+	{
+		UnityEngine.Events.UnityAction<Scene, LoadSceneMode> handler = null;
+		handler = (scene, mode) => build(scene);
+		SceneManager.sceneLoaded += handler;
+		unhook += () => SceneManager.sceneLoaded -= handler;
+	}
+
+	Action unhook = () => { };
+
+	protected static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(parent.transform, false);
+		g.SetActive(active);
+		return g;
+	}
+
+	public void Dispose()
+	{
+		unhook();
+		StandInEngine.Reset();
+		Directory.SetCurrentDirectory(previous);
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+}
