@@ -125,9 +125,9 @@ public static class Program
 		GameObject g = Spawn("CastList", typeof(CastList));
 		CastList cast = g.GetComponent<CastList>();
 		cast.thePlayer = new RacingDriver();
-		cast.invisibleDriver = new RacingDriver();
-		cast.commentator = new IncidentalCharacter();
-		cast.shady = new ShadyCharacter();
+		cast.invisibleDriver = new RacingDriver { fullNameHidden = "InvisibleDriver" };
+		cast.commentator = new IncidentalCharacter { firstName = "The", lastName = "Commentator", fullNameHidden = "TheCommentator" };
+		cast.shady = new ShadyCharacter { firstName = "Shady", lastName = "Character", fullNameHidden = "ShadyCharacter" };
 		cast.drivers = new List<RacingDriver>();
 		for (int i = 0; i < 50; i++)
 			cast.drivers.Add(new RacingDriver { firstName = "Driver", lastName = "Number" + i });
