@@ -50,6 +50,11 @@ public static class Program
 		prefabs.SetActive(false);
 		UnityEngine.Object.DontDestroyOnLoad(prefabs);
 		spawns = null;
+		// The input manager's keyboard map: one action bound, as the defaults say.
+		Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
+		List<Rewired.ActionElementMap> keys = player.controllers.maps.GetMap(player.controllers.Keyboard, 0).AllMaps;
+		if (keys.Count == 0)
+			keys.Add(new Rewired.ActionElementMap("Pause", Rewired.KeyboardKeyCode.Escape));
 		if (!hooked)
 			SceneManager.sceneLoaded += (scene, mode) => BuildPersistent();
 		hooked = true;
@@ -75,6 +80,18 @@ public static class Program
 		GameObject cursor = new GameObject("CursorCanvas");
 		cursor.transform.SetParent(root.transform);
 		cursor.SetActive(false);
+		// The tweaks sit on the root, off until the first Persistent turns them on; only the
+		// first copy registers, and it outlives reboots.
+		Tweaks tweaks = root.AddComponent<Tweaks>();
+		tweaks.makeSingleton = true;
+		tweaks.enabled = false;
+		DefaultTweaks defaults = Child(root, "DefaultTweaks").AddComponent<DefaultTweaks>();
+		// A new career starts in the lowest league.
+		defaults.defaults.Add("String:(League|F5)");
+		// The player's team, the last of each league's ten.
+		defaults.defaults.Add("String:(TeamName|PlayerTeam)");
+		// The keyboard's default key for each action ("Action=Key", comma-separated).
+		defaults.defaults.Add("String:(DefaultKeybinds|Pause=Escape)");
 		Persistent persistent = root.AddComponent<Persistent>();
 		persistent.dependencies = new GameObject[0];
 		persistent.spawns = Spawns();
@@ -87,19 +104,11 @@ public static class Program
 	{
 		if (spawns != null)
 			return spawns;
-		GameObject tweaks = Spawn("Tweaks", typeof(Tweaks));
-		tweaks.GetComponent<Tweaks>().makeSingleton = true;
-		GameObject defaults = Spawn("DefaultTweaks", typeof(DefaultTweaks));
-		defaults.transform.SetParent(tweaks.transform, false);
-		// A new career starts in the lowest league.
-		defaults.GetComponent<DefaultTweaks>().defaults.Add("String:(League|F5)");
-		// The player's team, the last of each league's ten.
-		defaults.GetComponent<DefaultTweaks>().defaults.Add("String:(TeamName|PlayerTeam)");
 		spawns = new[]
 		{
 			Spawn("Flow", typeof(FlowPump)),
+			Spawn("ControllerDetector", typeof(ControllerDetector)),
 			Spawn("LoadingScreen", typeof(LoadingScreen)),
-			tweaks,
 			Spawn("Specialisms", typeof(Specialisms)),
 			UpgradeSpawn(),
 			EconomySpawn(),

@@ -20,6 +20,7 @@ public abstract class GameFixture : IDisposable
 		Directory.SetCurrentDirectory(folder);
 		StandInEngine.Reset();
 		ReadySteady.Reset("");
+		CareerData.id = "Career1";
 		PlayerFile.Load();
 	}
 

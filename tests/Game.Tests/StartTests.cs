@@ -40,3 +40,28 @@ public class StartTests : GameFixture
 		Assert.Single(Object.FindObjectsOfType<Persistent>());
 	}
 }
+
+// Job: the start with a saved career: Start reboots into that career and goes to game mode.
+public class StartWithCareerTests : GameFixture
+{
+	[Fact]
+	public void StartTakesASavedCareerToGameMode()
+	{
+		StartGame();
+		CastList.inst.thePlayer.lastName = "Racer";
+		CareerData.Save("DEFAULT");
+		StandInEngine.Reset();
+		OnSceneLoad(scene => { if (scene.buildIndex == 2) SaveSlotsScene.Build(); });
+		StartGame();
+
+		FlowPump.Message("Start");
+		Assert.IsType<F_TitleToGameModeSegue>(Current);
+		StandInEngine.Steps(40);
+
+		Assert.IsType<F_GameModeInCareer>(Current);
+		Assert.Equal("Screen_Mode_Select", MenuStack.inst.stack[0].name);
+		Assert.Equal("Racer", CastList.inst.thePlayer.lastName);
+		Assert.True(GameObject.Find("SAVE_SLOT1").transform.Find("Active").gameObject.activeSelf);
+		Assert.False(GameObject.Find("SAVE_SLOT2").transform.Find("Active").gameObject.activeSelf);
+	}
+}
