@@ -27,7 +27,7 @@ public class PitAdvantageChecker : MonoBehaviour
         // Positive when this car sits further along than the player at race start.
         gridDeficit = vehicle.trackCounter.racePosition.y - RacingContextManager.inst.SinglePlayer.vehicle.trackCounter.racePosition.y;
         
-        while (vehicle.control.pitStage == StageControl.PitStage.NotInPit)
+        while (vehicle.control.pitStage == CarControl.PitStage.None)
             yield return null;
         
         float prePitSeparation = vehicle.trackCounter.racePosition.y - RacingContextManager.inst.SinglePlayer.vehicle.trackCounter.racePosition.y;
@@ -37,10 +37,10 @@ public class PitAdvantageChecker : MonoBehaviour
         
         // Waits for the player to pit too, then for both to leave the pits, so both stops are
         // counted.
-        while (RacingContextManager.inst.SinglePlayer.vehicle.control.pitStage == StageControl.PitStage.NotInPit)
+        while (RacingContextManager.inst.SinglePlayer.vehicle.control.pitStage == CarControl.PitStage.None)
             yield return null;
         
-        while (vehicle.control.pitStage != StageControl.PitStage.NotInPit || RacingContextManager.inst.SinglePlayer.vehicle.control.pitStage != StageControl.PitStage.NotInPit)
+        while (vehicle.control.pitStage != CarControl.PitStage.None || RacingContextManager.inst.SinglePlayer.vehicle.control.pitStage != CarControl.PitStage.None)
             yield return null;
         
         pitAdvantageGained = prePitSeparation - (vehicle.trackCounter.racePosition.y - RacingContextManager.inst.SinglePlayer.vehicle.trackCounter.racePosition.y);

@@ -359,7 +359,7 @@ public class Tyre : MonoBehaviour, ISnapshot
     /// Apply once after Awake: each call adds to stiffnessScale again and multiplies wearFactor
     /// again.
     /// </summary>
-    public void ApplyUpgrades(int tier, int grip, int speed, float gripHCAP, float wearHCAP)
+    public void ApplyUpgrades(int tier, int grip, int speed, float gripHCAP = 0f, float wearHCAP = 1f)
     {
         // Rear tyres gain more grip at lower tiers, from +1.0 at tier 1 down to +0.3 at tier 5.
         if (name.Contains("rear"))
