@@ -5,7 +5,7 @@ using UnityEngine;
 /// Per-surface tuning values; grip and suspensionWear default to 1.
 /// </summary>
 [Serializable]
-public class SurfaceData
+public class SurfaceData : Bumpiness
 {
     public string name;
 
