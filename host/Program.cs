@@ -120,6 +120,8 @@ public static class Program
 			HeadSpawn(),
 			TracksSpawn(),
 			EventsSpawn(),
+			PerksSpawn(),
+			Spawn("Music", typeof(HBMusic)),
 			Spawn("CareerData", typeof(CareerData)),
 		};
 		return spawns;
@@ -185,7 +187,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The tracks: here the tutorial circuit alone, in its own scene.
+	/// The tracks: the tutorial circuit, in its own scene, and the F5 circuit of the first grand
+	/// prix, scene 3.
 	/// </summary>
 	static GameObject TracksSpawn()
 	{
@@ -197,6 +200,12 @@ public static class Program
 		tutorial.twoStopStrategies = Strategies();
 		tutorial.customStrategies = Strategies();
 		tracks.trackData.Add(tutorial);
+		// Each league races it on the two-stop strategy unless the player picks another.
+		TrackData italy = new TrackData { name = "Italy_Circuit", nameString = "[TRACK_ITALY]", sceneID = 3, tyreWear = "[TYRE_WEAR_LOW]", selectedStrategies = new[] { 2, 2, 2, 2, 2 }, fuelPerLapByTier = new float[6] };
+		italy.oneStopStrategies = Strategies();
+		italy.twoStopStrategies = Strategies();
+		italy.customStrategies = Strategies();
+		tracks.trackData.Add(italy);
 		return g;
 	}
 
@@ -207,21 +216,42 @@ public static class Program
 	{
 		StopStrategy[] strategies = new StopStrategy[5];
 		for (int i = 0; i < 5; i++)
-			strategies[i] = new StopStrategy { fuelLoad = 50, tyreChoice = "Medium", wetTyreChoice = "Wet" };
+			strategies[i] = new StopStrategy { fuelLoad = 50, tyreChoice = "Hard_Wheels", wetTyreChoice = "Wet_Wheels" };
 		return strategies;
 	}
 
 	/// <summary>
-	/// The world events: here the tutorial race alone.
+	/// The world events: the tutorial race, and one location (country, then league, whose object
+	/// holds the events) with the F5 season's first grand prix. The grand prix goals pay by league.
 	/// </summary>
 	static GameObject EventsSpawn()
 	{
 		GameObject g = Spawn("WorldEventsLibrary", typeof(WorldEventsLibrary));
+		WorldEventsLibrary library = g.GetComponent<WorldEventsLibrary>();
+		library.goals = new[] { "GPFirst", "GPSecond", "GPThird", "GPFourth", "GPFifth" }
+			.Select((id, i) => new EventGoal { id = id, desc = "[GOAL_" + id.ToUpper() + "]", trophies = 5 - i, buxByTier = new[] { 0, 500, 400, 300, 200, 100 } }).ToArray();
+		WorldEvent_GP gp = Child(Child(g, "Italy"), "F5").AddComponent<WorldEvent_GP>();
+		gp.trackName = "Italy_Circuit";
+		gp.tier = 5;
+		gp.minSeasonProgress = 0;
 		WorldEvent_Tutorial tutorial = Child(g, "Tutorial").AddComponent<WorldEvent_Tutorial>();
 		tutorial.trackName = "Tutorial_Circuit";
 		tutorial.raceType = "Tutorial";
 		tutorial.tier = 5;
 		tutorial.laps = 3;
+		return g;
+	}
+
+	/// <summary>
+	/// The perk registry with no perks: each league's defaults (index 0 unused, 1 to 5).
+	/// </summary>
+	static GameObject PerksSpawn()
+	{
+		GameObject g = Spawn("PerkRegistry", typeof(Perks.PerkRegistry));
+		Perks.PerkRegistry perks = g.GetComponent<Perks.PerkRegistry>();
+		perks.defaultOffTrackHandlingByTier = new float[6];
+		perks.defaultImpairmentReductionByTier = new float[6];
+		perks.defaultCollisionDamageByTier = new[] { 1f, 1f, 1f, 1f, 1f, 1f };
 		return g;
 	}
 

@@ -109,7 +109,12 @@ namespace UnityEngine
 		}
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+		// As in Unity, the object itself is always searched, active or not; its children only when active or includeInactive.
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			T own = GetComponents<T>().FirstOrDefault();
+			return own != null ? own : GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{

@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game with a saved career, whose menu scene (scene 2) holds the save slots and the
+/// career hub, and goes on to game mode; the career hub is one button further.
+/// </summary>
+public abstract class HubFixture : GameFixture
+{
+	/// <summary>
+	/// prepare sets what the saved career holds before it is saved.
+	/// </summary>
+	protected void StartSavedCareer(Action prepare = null)
+	{
+		StartGame();
+		CastList.inst.thePlayer.lastName = "Racer";
+		if (prepare != null)
+			prepare();
+		CareerData.Save("DEFAULT");
+		StandInEngine.Reset();
+		OnSceneLoad(scene => { if (scene.buildIndex == 2) { SaveSlotsScene.Build(); HubScene.Build(); } });
+		StartGame();
+		FlowPump.Message("Start");
+		StandInEngine.Steps(40);
+	}
+
+	protected void EnterHub()
+	{
+		FlowPump.Message("GoToMenu_Screen_Race_Events");
+		StandInEngine.Steps(40);
+	}
+
+	protected static GameObject Top()
+	{
+		return MenuStack.inst.stack[MenuStack.inst.stack.Count - 1];
+	}
+}
