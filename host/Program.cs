@@ -107,6 +107,8 @@ public static class Program
 		spawns = new[]
 		{
 			Spawn("Flow", typeof(FlowPump)),
+			Spawn("SteamManager", typeof(SteamManager)),
+			SoundSpawn(),
 			Spawn("ControllerDetector", typeof(ControllerDetector)),
 			Spawn("LoadingScreen", typeof(LoadingScreen)),
 			Spawn("Specialisms", typeof(Specialisms)),
@@ -121,7 +123,6 @@ public static class Program
 			TracksSpawn(),
 			EventsSpawn(),
 			PerksSpawn(),
-			Spawn("Music", typeof(HBMusic)),
 			Spawn("CareerData", typeof(CareerData)),
 		};
 		return spawns;
@@ -243,7 +244,27 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The perk registry with no perks: each league's defaults (index 0 unused, 1 to 5).
+	/// The sound library with no sounds (the clips are art), a small pool of sources, the mixer's
+	/// music, game and interface groups, the two listeners it alternates, and the music player.
+	/// </summary>
+	static GameObject SoundSpawn()
+	{
+		GameObject g = Spawn("HullabalooLibrary", typeof(Hullabaloo), typeof(HBMusic));
+		Hullabaloo sound = g.GetComponent<Hullabaloo>();
+		sound.audioSourceCount = 16;
+		sound.noiseSourceCount = 8;
+		sound.musicMixer = new UnityEngine.Audio.AudioMixerGroup();
+		sound.gameMixer = new UnityEngine.Audio.AudioMixerGroup();
+		sound.uiMixer = new UnityEngine.Audio.AudioMixerGroup();
+		sound.liveListener = Child(g, "LiveListener").AddComponent<AudioListener>();
+		sound.altListener = Child(g, "AltListener").AddComponent<AudioListener>();
+		sound.altListener.enabled = false;
+		return g;
+	}
+
+	/// <summary>
+	/// The perk registry with no perks, and each league's default handling, impairment and
+	/// collision damage (index 0 unused, 1 to 5).
 	/// </summary>
 	static GameObject PerksSpawn()
 	{

@@ -45,6 +45,18 @@ public abstract class GameFixture : IDisposable
 
 	Action unhook = () => { };
 
+	/// <summary>
+	/// Keeps what the game logs (Debug writes to the console) for the test to read.
+	/// </summary>
+	protected StringWriter CaptureLog()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		unhook += () => Console.SetOut(console);
+		return log;
+	}
+
 	protected static GameObject Child(GameObject parent, string name, bool active = true)
 	{
 		GameObject g = new GameObject(name);

@@ -81,6 +81,7 @@ namespace UnityEngine
 			Time.Reset();
 			PlayerPrefs.DeleteAll();
 			Rewired.ReInput.ResetStandIn();
+			Input.ResetStandIn();
 		}
 
 		// ---- objects ----
