@@ -119,10 +119,10 @@ public static class Program
 			ColourSpawn(),
 			LeaguesSpawn(),
 			CastSpawn(),
+			PerksSpawn(),
 			HeadSpawn(),
 			TracksSpawn(),
 			EventsSpawn(),
-			PerksSpawn(),
 			Spawn("CareerData", typeof(CareerData)),
 		};
 		return spawns;
@@ -156,6 +156,35 @@ public static class Program
 		cast.stuntDoubles = new RacingDriver[0];
 		cast.driverSuitMaterialTemplate = Blank();
 		return g;
+	}
+
+	/// <summary>
+	/// The perks, grouped under their league (the registry prefixes each perk's name with it): one
+	/// a staff role, and the engineer's at two levels. Collision damage is unscaled in every league.
+	/// </summary>
+	static GameObject PerksSpawn()
+	{
+		GameObject g = Spawn("PerkRegistry", typeof(Perks.PerkRegistry));
+		Perks.PerkRegistry registry = g.GetComponent<Perks.PerkRegistry>();
+		registry.defaultCollisionDamageByTier = new[] { 1f, 1f, 1f, 1f, 1f, 1f };
+		registry.defaultOffTrackHandlingByTier = new float[6];
+		registry.defaultImpairmentReductionByTier = new float[6];
+		GameObject league = Child(g, "F5");
+		Perks.Perk wear = Perk<Perks.ReducedWearPerk>(league, "LowWear", CastList.CharType.Engineer, 0.8f);
+		wear.upgrade = Perk<Perks.ReducedWearPerk>(league, "LowWear2", CastList.CharType.Engineer, 0.6f);
+		Perk<Perks.FuelRatePerk>(league, "QuickFuel", CastList.CharType.PitCrew, 1.5f);
+		Perks.SponsorPerk sponsor = Perk<Perks.SponsorPerk>(league, "Sponsor", CastList.CharType.Commercial, 0f);
+		sponsor.achievementBonus = 500;
+		registry.allPerks = g.GetComponentsInChildren<Perks.Perk>(true);
+		return g;
+	}
+
+	static T Perk<T>(GameObject league, string name, CastList.CharType staff, float value) where T : Perks.Perk
+	{
+		T perk = Child(league, name).AddComponent<T>();
+		perk.staffType = staff;
+		perk.value = value;
+		return perk;
 	}
 
 	/// <summary>
@@ -259,20 +288,6 @@ public static class Program
 		sound.liveListener = Child(g, "LiveListener").AddComponent<AudioListener>();
 		sound.altListener = Child(g, "AltListener").AddComponent<AudioListener>();
 		sound.altListener.enabled = false;
-		return g;
-	}
-
-	/// <summary>
-	/// The perk registry with no perks, and each league's default handling, impairment and
-	/// collision damage (index 0 unused, 1 to 5).
-	/// </summary>
-	static GameObject PerksSpawn()
-	{
-		GameObject g = Spawn("PerkRegistry", typeof(Perks.PerkRegistry));
-		Perks.PerkRegistry perks = g.GetComponent<Perks.PerkRegistry>();
-		perks.defaultOffTrackHandlingByTier = new float[6];
-		perks.defaultImpairmentReductionByTier = new float[6];
-		perks.defaultCollisionDamageByTier = new[] { 1f, 1f, 1f, 1f, 1f, 1f };
 		return g;
 	}
 

@@ -65,9 +65,8 @@ public class CastList : BaseMonoContext {
 		int c = 1;
 		// Walks the single-bit values 1, 2, 4, 8, 16.
 		for (int em2 = 1; em2 <= (int)ExpressionMask.Thinking; em2 += em2) {
-			if ((((int)em) & em2) > 0 && UnityEngine.Random.Range(0, c) == 0) {
+			if ((((int)em) & em2) > 0 && UnityEngine.Random.Range(0, c++) == 0) {
 				o = (ExpressionMask)em2;
-				c++;
 			}
 		}
 		return o.ToString();
@@ -346,9 +345,8 @@ public class CastList : BaseMonoContext {
 			t = hiredEngineer;
 			liveOnes++;
 		}
-		if (UnityEngine.Random.Range(0,liveOnes) == 0 && hiredCommercial.id > 0) {
+		if (hiredCommercial.id > 0 && UnityEngine.Random.Range(0,liveOnes++) == 0) {
 			t = hiredCommercial;
-			liveOnes++;
 		}
 		if (UnityEngine.Random.Range(0,liveOnes) == 0 && hiredPitCrew.id > 0) {
 			t = hiredPitCrew;

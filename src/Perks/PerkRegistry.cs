@@ -412,13 +412,13 @@ namespace Perks {
 
         /// <summary>
         /// racingTiers.x is the highest tier number and y the lowest, so a tier counts when y &lt;=
-        /// tier &lt;= x. The match parameter is not used.
+        /// tier &lt;= x. Only perks for the matched staff type count.
         /// </summary>
         public int OwnedOfTypeByTier(CastList.CharType match) {
             int tier = TWK.LeagueNumber;
             int count = 0;
             foreach (var aPerk in allPerks) {
-                if (aPerk.owned) {
+                if (aPerk.owned && aPerk.staffType == match) {
                     if (tier <= aPerk.racingTiers.x && tier >= aPerk.racingTiers.y) {
                         count += 1;
                     }
