@@ -72,7 +72,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { SetParameter(name, value ? 1f : 0f); }
 		public bool GetBool(string name) { return GetParameter(name) != 0f; }
 		public void SetTrigger(string name) { SetParameter(name, 1f); }
-		public void ResetTrigger(string name) { SetParameter(name, 0f); }
 
 		int FindLayer(int layer, bool create)
 		{

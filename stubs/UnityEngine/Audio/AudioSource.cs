@@ -62,23 +62,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float time
-		{
-			get
-			{
-				if (!playing || m_Clip == null) return 0f;
-				float t = Elapsed;
-				float length = m_Clip.length;
-				if (length <= 0f) return 0f;
-				return m_Loop ? t % length : Math.Min(t, length);
-			}
-			set
-			{
-				if (!playing) return;
-				startTime = (paused ? pauseTime : Now) - Math.Max(0f, value);
-			}
-		}
-
 		public void Play()
 		{
 			playing = m_Clip != null;
@@ -102,10 +85,7 @@ namespace UnityEngine
 			paused = false;
 			startTime += Now - pauseTime;
 		}
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { m_CustomCurves[(int)type] = curve; }
-		public AnimationCurve GetCustomCurve(AudioSourceCurveType type) { return m_CustomCurves[(int)type]; }
 	}
 }

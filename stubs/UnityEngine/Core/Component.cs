@@ -26,7 +26,6 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return gameObjectValue.CompareTag(t); }
 
 		public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObjectValue.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
@@ -34,9 +33,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
 		public T GetComponentInParent<T>(bool includeInactive) { return gameObjectValue.GetComponentInParent<T>(includeInactive); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObjectValue.GetComponentsInParent<T>(includeInactive); }
-		public void SendMessage(string methodName) { gameObjectValue.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
 	}
 
 	public partial class Behaviour : Component
@@ -70,16 +66,8 @@ namespace UnityEngine
 		}
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)StandInEngine.CallByName(this, methodName, null)); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-		public void StopCoroutine(IEnumerator routine) { StandInEngine.StopCoroutines(this, c => c.Started(routine)); }
-		public void StopCoroutine(string methodName) { StandInEngine.StopCoroutines(this, c => c.methodName == methodName); }
 		public void StopAllCoroutines() { StandInEngine.StopCoroutines(this, c => true); }
 
-		public void Invoke(string methodName, float time) { StandInEngine.invokes.Add(new StandInEngine.PendingInvoke { target = this, method = methodName, due = Time.time + time }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { StandInEngine.invokes.Add(new StandInEngine.PendingInvoke { target = this, method = methodName, due = Time.time + time, repeat = repeatRate }); }
-		public void CancelInvoke() { StandInEngine.invokes.RemoveAll(i => i.target == this); }
-		public void CancelInvoke(string methodName) { StandInEngine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return StandInEngine.invokes.Exists(i => i.target == this && i.method == methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -105,7 +105,6 @@ namespace UnityEngine
 		internal bool isDoneValue;
 		public bool allowSceneActivation = true;
 		public bool isDone { get { return isDoneValue; } }
-		public float progress { get { return progressValue; } }
 		public event Action<AsyncOperation> completed;
 		internal void Complete() { completed?.Invoke(this); }
 	}

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static partial class StandInEngine
 	{
-		internal static Object Clone(Object original, Transform parent, bool worldPositionStays, bool place = false, Vector3 position = default(Vector3), Quaternion rotation = default(Quaternion))
+		internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -32,7 +32,6 @@ namespace UnityEngine
 				ct.SetParent(parent, worldPositionStays);
 				if (!worldPositionStays) { ct.localPosition = lp; ct.localRotation = lr; }
 			}
-			if (place) { ct.position = position; ct.rotation = rotation; }
 			if (copy.activeInHierarchy) HierarchyActivationChanged(copy, true);
 			return original is GameObject ? (Object)copy : (Object)map[original];
 		}

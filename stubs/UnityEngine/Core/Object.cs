@@ -20,8 +20,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
 		public override int GetHashCode() { return instanceId; }
@@ -37,14 +35,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)StandInEngine.Clone(original, null, false); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)StandInEngine.Clone(original, parent, false); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)StandInEngine.Clone(original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Instantiate(original, position, rotation, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			T copy = (T)StandInEngine.Clone(original, parent, false, true, position, rotation);
-			return copy;
-		}
-		public static Object Instantiate(Object original) { return StandInEngine.Clone(original, null, false); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
@@ -53,7 +43,6 @@ namespace UnityEngine
 			if (t <= 0f) StandInEngine.destroyQueue.Add(obj);
 			else StandInEngine.delayedDestroys.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
 		}
-		public static void DestroyImmediate(Object obj) { StandInEngine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -1,5 +1,5 @@
 // The stand-in's own class (not part of Unity): it keeps the live objects and steps the engine one
-// frame at a time (Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, Destroy).
+// frame at a time (Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, Destroy).
 // The host program and the tests call Step and Reset; no game code does.
 using System;
 using System.Collections;
@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal static List<GameObject> roots = new List<GameObject>();
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static List<KeyValuePair<float, Object>> delayedDestroys = new List<KeyValuePair<float, Object>>();
-		internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static Scene dontDestroyScene = new Scene(-1, "DontDestroyOnLoad");
 		internal static Scene activeScene = new Scene(0, "Start");
@@ -25,14 +24,6 @@ namespace UnityEngine
 
 		/// <summary>Scene names by build index, as the build settings would list them; set by the host.</summary>
 		public static List<string> scenesInBuild = new List<string>();
-
-		internal class PendingInvoke
-		{
-			public MonoBehaviour target;
-			public string method;
-			public float due;
-			public float repeat;
-		}
 
 		/// <summary>Steps the engine one frame of dt seconds (scaled by Time.timeScale).</summary>
 		public static void Step(float dt = 1f / 60f)
@@ -59,7 +50,6 @@ namespace UnityEngine
 
 			foreach (MonoBehaviour m in LiveBehaviours()) if (m.started && m.isActiveAndEnabled) Call(m, "Update");
 			ResumeCoroutines(Phase.Update);
-			RunInvokes();
 			foreach (MonoBehaviour m in LiveBehaviours()) if (m.started && m.isActiveAndEnabled) Call(m, "LateUpdate");
 			ResumeCoroutines(Phase.EndOfFrame);
 			RunDestroys();
@@ -75,7 +65,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in roots.ToArray()) DestroyNow(g);
-			roots.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); invokes.Clear(); coroutines.Clear(); pendingLoads.Clear();
+			roots.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); coroutines.Clear(); pendingLoads.Clear();
 			activeScene = new Scene(0, scenesInBuild.Count > 0 ? scenesInBuild[0] : "Start");
 			loadedScenes = new List<Scene> { activeScene };
 			Time.Reset();
@@ -246,17 +236,6 @@ namespace UnityEngine
 			if (mi == null) return null;
 			try { return mi.Invoke(m, mi.GetParameters().Length == 0 ? null : new[] { arg }); }
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); return null; }
-		}
-
-		static void RunInvokes()
-		{
-			foreach (PendingInvoke i in invokes.ToArray())
-			{
-				if (i.due > Time.time) continue;
-				if (i.target == null) { invokes.Remove(i); continue; }
-				if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
-				CallByName(i.target, i.method, null);
-			}
 		}
 
 		// ---- coroutines ----

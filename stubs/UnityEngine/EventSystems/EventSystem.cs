@@ -18,8 +18,6 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public GameObject currentSelectedGameObject { get { return selected; } }
-
 		public void SetSelectedGameObject(GameObject selected)
 		{
 			this.selected = selected;

@@ -13,10 +13,6 @@ namespace UnityEngine
 
 		int mask;
 
-		public int value { get { return mask; } set { mask = value; } }
-		public static implicit operator int(LayerMask m) { return m.mask; }
-		public static implicit operator LayerMask(int intVal) { LayerMask m; m.mask = intVal; return m; }
-
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName)) return -1;

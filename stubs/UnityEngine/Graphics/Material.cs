@@ -44,22 +44,16 @@ namespace UnityEngine
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public void SetColor(string propertyName, Color value) { int i = Find(propertyName, true); Property p = properties[i]; p.color = value; properties[i] = p; }
 		public Color GetColor(string propertyName) { return Get(propertyName).color; }
 		public void SetFloat(string propertyName, float value) { int i = Find(propertyName, true); Property p = properties[i]; p.number = value; properties[i] = p; }
-		public float GetFloat(string propertyName) { return Get(propertyName).number; }
-		public void SetInt(string propertyName, int value) { SetFloat(propertyName, value); }
-		public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
 		public void SetVector(string propertyName, Vector4 value) { int i = Find(propertyName, true); Property p = properties[i]; p.vector = value; properties[i] = p; }
-		public Vector4 GetVector(string propertyName) { return Get(propertyName).vector; }
 		public void SetMatrix(string propertyName, Matrix4x4 value) { int i = Find(propertyName, true); Property p = properties[i]; p.matrix = value; properties[i] = p; }
 		public void SetTexture(string propertyName, Texture value) { int i = Find(propertyName, true); Property p = properties[i]; p.texture = value; properties[i] = p; }
 		public Texture GetTexture(string propertyName) { return Get(propertyName).texture; }
 		public void SetTextureOffset(string propertyName, Vector2 value) { int i = Find(propertyName, true); Property p = properties[i]; p.offset = value; properties[i] = p; }
 		public Vector2 GetTextureOffset(string propertyName) { return Get(propertyName).offset; }
 		public void SetTextureScale(string propertyName, Vector2 value) { int i = Find(propertyName, true); Property p = properties[i]; p.scale = value; properties[i] = p; }
-		public Vector2 GetTextureScale(string propertyName) { return Get(propertyName).scale; }
 	}
 }

@@ -41,11 +41,6 @@ namespace UnityEngine
 			if (textureWidth == 0 || textureHeight == 0) return;
 			pixels[Wrap(y, textureHeight) * textureWidth + Wrap(x, textureWidth)] = color;
 		}
-		public Color GetPixel(int x, int y)
-		{
-			if (textureWidth == 0 || textureHeight == 0) return Color.clear;
-			return pixels[Wrap(y, textureHeight) * textureWidth + Wrap(x, textureWidth)];
-		}
 		public void Apply() { }
 
 		public byte[] EncodeToPNG()

@@ -11,21 +11,6 @@ namespace UnityEngine
 		public float inTangent { get; set; }
 		public float outTangent { get; set; }
 
-		public Keyframe(float time, float value)
-		{
-			this.time = time;
-			this.value = value;
-			inTangent = 0f;
-			outTangent = 0f;
-		}
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
 	}
 
 	// Non-weighted cubic Hermite between keys; outside the key range the end values hold (clamp).
@@ -36,11 +21,6 @@ namespace UnityEngine
 
 		public AnimationCurve()
 		{
-		}
-
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			this.keys = keys;
 		}
 
 		public Keyframe[] keys

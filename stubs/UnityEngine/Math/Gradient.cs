@@ -36,28 +36,6 @@ namespace UnityEngine
 		GradientColorKey[] m_ColorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
 		GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
-		public GradientColorKey[] colorKeys
-		{
-			get { return (GradientColorKey[])m_ColorKeys.Clone(); }
-			set { SetKeys(value, m_AlphaKeys); }
-		}
-
-		public GradientAlphaKey[] alphaKeys
-		{
-			get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-			set { SetKeys(m_ColorKeys, value); }
-		}
-
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-		{
-			GradientColorKey[] c = (GradientColorKey[])colorKeys.Clone();
-			GradientAlphaKey[] a = (GradientAlphaKey[])alphaKeys.Clone();
-			Array.Sort(c, (p, q) => p.time.CompareTo(q.time));
-			Array.Sort(a, (p, q) => p.time.CompareTo(q.time));
-			m_ColorKeys = c;
-			m_AlphaKeys = a;
-		}
-
 		public Color Evaluate(float time)
 		{
 			Color c = Color.white;

@@ -56,6 +56,5 @@ namespace UnityEngine
 			if (ignore) ignoredLayerPairs.Add(LayerPair(layer1, layer2));
 			else ignoredLayerPairs.Remove(LayerPair(layer1, layer2));
 		}
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayerPairs.Contains(LayerPair(layer1, layer2)); }
 	}
 }

@@ -25,8 +25,6 @@ namespace UnityEngine.SceneManagement
 		public string name { get { return sceneName; } }
 		public int buildIndex { get { return index; } }
 		public bool isLoaded { get { int h = handle; return StandInEngine.loadedScenes.Any(s => s.handle == h); } }
-		public bool IsValid() { return sceneName != null; }
-		public GameObject[] GetRootGameObjects() { int h = handle; return StandInEngine.roots.Where(g => g.sceneValue.handle == h).ToArray(); }
 	}
 
 	public static class SceneManager

@@ -43,7 +43,6 @@ namespace UnityEngine.UI
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
 		public float value { get { return m_Value; } set { Set(value, true); } }
-		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		void Set(float input, bool sendCallback)
 		{
