@@ -15,7 +15,8 @@ public static class MyExtensions
 	// --- Conversion -------------------------------------------------------------------------------
 
 	/// <summary>
-	/// Numbers are truncated toward zero, bools give 1 or 0, text is parsed; anything else gives 0.
+	/// Numbers are truncated toward zero, bools give 1 or 0, text is parsed, a tweak (what the Tweaks
+	/// context answers) gives its value; anything else gives 0.
 	/// </summary>
 	public static int ToInt(this object o)
 	{
@@ -24,12 +25,14 @@ public static class MyExtensions
 		if (o is double d) return (int)d;
 		if (o is bool b) return b ? 1 : 0;
 		if (o is string s) return s.ToInt();
+		if (o is Tweak t) return t.AsInt();
 		if (o is IConvertible c) return (int)c.ToDouble(CultureInfo.InvariantCulture);
 		return 0;
 	}
 
 	/// <summary>
-	/// Bools give 1 or 0, text is parsed; anything else that is not a number gives 0.
+	/// Bools give 1 or 0, text is parsed, a tweak gives its value; anything else that is not a number
+	/// gives 0.
 	/// </summary>
 	public static float ToFloat(this object o)
 	{
@@ -38,6 +41,7 @@ public static class MyExtensions
 		if (o is double d) return (float)d;
 		if (o is bool b) return b ? 1f : 0f;
 		if (o is string s) return s.ToFloat();
+		if (o is Tweak t) return t.AsFloat();
 		if (o is IConvertible c) return (float)c.ToDouble(CultureInfo.InvariantCulture);
 		return 0f;
 	}

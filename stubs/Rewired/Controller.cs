@@ -1,4 +1,5 @@
-// Stand-in for Rewired's controllers (Controller, Joystick, Keyboard, Mouse, CustomController), their maps and templates: they exist, and no input comes from them.
+// Stand-in for Rewired's controllers (Controller, Joystick, Keyboard, Mouse, CustomController), their maps and templates: they exist, and no input comes from them
+// (a custom controller keeps the axis values set on it).
 using System;
 using System.Collections.Generic;
 
@@ -46,7 +47,9 @@ namespace Rewired
 	{
 		internal CustomController(int id, string name) : base(id, name, ControllerType.Custom) { }
 
-		public void SetAxisValue(string axisName, float value) { }
+		internal readonly Dictionary<string, float> axisValues = new Dictionary<string, float>();
+
+		public void SetAxisValue(string axisName, float value) { axisValues[axisName] = value; }
 	}
 
 	public class ControllerMap

@@ -1,4 +1,5 @@
-// Stand-in for Rewired.Player: a player's actions and controllers; nothing is pressed unless a test presses it with SetButtonForTest.
+// Stand-in for Rewired.Player: a player's actions and controllers; nothing is pressed unless a test presses it with
+// SetButtonForTest or tilts it with SetAxisForTest, or a custom controller that a test assigns has its axis set.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ namespace Rewired
 		}
 
 		readonly Dictionary<string, ButtonState> buttons = new Dictionary<string, ButtonState>();
+		readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		internal Player(int id)
 		{
@@ -37,7 +39,26 @@ namespace Rewired
 			return buttons.TryGetValue(actionName, out s) && s.down && !s.wasDown && Time.frameCount == s.changeFrame;
 		}
 
-		public float GetAxis(string actionName) { return 0f; }
+		// A custom controller's axis feeds the action of the same name (the stand-in's only map).
+		public float GetAxis(string actionName)
+		{
+			float v;
+			if (axes.TryGetValue(actionName, out v) && v != 0f) return v;
+			foreach (CustomController c in controllers.CustomControllers)
+				if (c.axisValues.TryGetValue(actionName, out v) && v != 0f) return v;
+			return 0f;
+		}
+
+		// Stand-in only: a test tilts an action's axis (0 lets it go); GetAxis answers it at once.
+		public void SetAxisForTest(string actionName, float value) { axes[actionName] = value; }
+
+		// Stand-in only: a test assigns this player a custom controller, as an on-screen control would be.
+		public CustomController AddCustomControllerForTest(string name)
+		{
+			CustomController c = new CustomController(controllers.CustomControllers.Count, name);
+			controllers.AddController(c, false);
+			return c;
+		}
 
 		public void SetVibration(int motorIndex, float motorLevel, float duration) { }
 		public void StopVibration() { }
