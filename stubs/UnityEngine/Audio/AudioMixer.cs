@@ -13,6 +13,7 @@ namespace UnityEngine.Audio
 			exposed[name] = value;
 			return true;
 		}
+		public bool GetFloat(string name, out float value) { return exposed.TryGetValue(name, out value); }
 	}
 
 	public class AudioMixerGroup : Object
