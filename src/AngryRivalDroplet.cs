@@ -45,7 +45,7 @@ public class AngryRivalDroplet : BaseInterviewDroplet
             "[DRIVER_DISPUTE]",
             post_response,
             TWK.AngriestRival,
-            cast: null,
+            null,
             opt1: "[NEWS_POST_RACE_DILEMMA_ANGRY_ANSWER_1]",
             opt2: "[NEWS_POST_RACE_DILEMMA_ANGRY_ANSWER_2]");
 

@@ -35,7 +35,7 @@ public class CharityDroplet : BaseInterviewDroplet
         yield return Interview.inst.DoInterview(
             "[TITLE_SAVE_THE_WORLD]",
             "[DILEMMA_SAVE_THE_WORLD]",
-            cast: null,
+            null, null,
             opt1: "[SAVE_THE_WORLD_OPT1]".WithParams(buxCost),
             opt2: "[SAVE_THE_WORLD_OPT2]");
 

@@ -74,7 +74,7 @@ public class Droplet : MonoBehaviour
         }
     }
 
-    public void TriggerCooldown(int i, int amt = -1)
+    public void TriggerCooldown(int i = 0, int amt = -1)
     {
         activeCooldownType = cooldowns[i].type;
         // A negative amt picks a random value, and the +1 makes value.y reachable because int

@@ -56,7 +56,7 @@ public class GainLoseLeadDroplet : CooldownDroplet
         yield return Interview.inst.DoInterview(
             "[BREAKING_NEWS]",
             "[NEWS_POST_RACE_DILEMMA_GOOD_RESULT]",
-            cast: null,
+            null, null,
             opt1: "[CONTINUE]",
             opt2: "");
     }

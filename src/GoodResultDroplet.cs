@@ -50,7 +50,7 @@ public class GoodResultDroplet : BaseInterviewDroplet
         yield return Interview.inst.DoInterview(
             "[GOOD_RESULT]",
             "[NEWS_POST_RACE_DILEMMA_GOOD_RESULT]",
-            cast: null,
+            null, null,
             opt1: opt1.WithParams(MyExtensions.Loc("[P1_TABLEFT]")),
             opt2: opt2.WithParams(MyExtensions.Loc("[P1_TABRIGHT]")));
 

@@ -23,7 +23,7 @@ public class MatchFixingDroplet : CooldownDroplet
         yield return Interview.inst.DoInterview(
             "[TITLE_POST_RACE_MATCH_FIXING]",
             "[INTERVIEW_POST_RACE_MATCH_FIXING]",
-            cast: null,
+            null, null,
             opt1: "[INTERVIEW_POST_RACE_MATCH_FIXING_RESPONSE_1]",
             opt2: "[INTERVIEW_POST_RACE_MATCH_FIXING_RESPONSE_2]");
         // Set unconditionally; falloutChance has no effect here.

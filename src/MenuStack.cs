@@ -51,6 +51,18 @@ public class MenuStack : MonoBehaviour
 	}
 
 	/// <summary>
+	/// As SHideAndPush(name), for a screen that the caller holds itself (a droplet's call screen).
+	/// </summary>
+	public static GameObject SHideAndPush(GameObject screen)
+	{
+		if (inst.stack.Count > 0)
+			inst.stack[inst.stack.Count - 1].SetActive(false);
+		inst.stack.Add(screen);
+		screen.SetActive(true);
+		return screen;
+	}
+
+	/// <summary>
 	/// Hides the top screen and shows the one beneath it again.
 	/// </summary>
 	public static void SPop()

@@ -96,7 +96,7 @@ public class RepairRequestDroplet : CooldownDroplet
         // before rounding down.
         requestAmount += Random.Range(0, (100 - TWK.ComponentFailChance)) * requestAmount / 100;
         requestAmount += Random.Range(0, (100 - TWK.ComponentFailChance)) * requestAmount / 100;
-        requestAmount = Economy.RoundDown(requestAmount);
+        requestAmount = Economy.RoundDown(requestAmount, 20, 20);
 
         if (mechFailCode == 'Y')
         {
