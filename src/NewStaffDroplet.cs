@@ -154,7 +154,7 @@ public class NewStaffDroplet : CooldownDroplet
         TWK.PhoneOpt1 = "[HIRE_NEW_STAFF]".WithParams(cost).Loc();
         TWK.PhoneOpt2 = "[REJECT_NEW_STAFF]".Loc();
 
-        callCompareScreen.SetChildText("Text_Body", hire["ProspectCall"].ToString());
+        callCompareScreen.SetChildText("Text_Body", hire["ProspectCall"].ToString().Loc());
         Debug.Log("Showing staff replace screen");
 
         MenuStack.SHideAndPush(callCompareScreen);

@@ -127,7 +127,7 @@ public class RepairRequestDroplet : CooldownDroplet
         TWK.PhoneShowRel = 1;
         TWK.HeaderBux = 1;
 
-        requestScreen.SetChildText("Text_Body", statement.WithParams(TWK.ComponentFailChance)); 
+        requestScreen.SetChildText("Text_Body", statement.WithParams(TWK.ComponentFailChance).Loc());
         Debug.Log("Showing Repair Request Screen");
 
         MenuStack.SHideAndPush(requestScreen);
