@@ -413,7 +413,7 @@ public class PitWallNewsTests : GameFixture
 // Job: perks. The perk screen's relay activates the pressed perk's display: an owned perk goes
 // into the chosen slot (a sponsor perk puts its logo on the car) and shows as active, pressing it
 // again takes it out, and a locked perk stays out.
-public class PerkTests : GameFixture
+public class PerkActivationTests : GameFixture
 {
 	[Fact]
 	public void TheRelaySlotsAnOwnedPerkAndTheDisplayShowsIt()
