@@ -15,6 +15,13 @@ public class InputTests : GameFixture
 {
 	static Player P(int id) { return ReInput.players.GetPlayer(id); }
 
+	public InputTests()
+	{
+		// The frame a press last fired is a static that outlives the engine's reset, and frames
+		// count from 0 again in every test: clear it, as a fresh run would start.
+		typeof(ControllerButtonEvents).GetField("frameTriggered", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, -1);
+	}
+
 	[Fact]
 	public void AButtonPressReachesListenersOnceAndSetsItsTweakLate()
 	{

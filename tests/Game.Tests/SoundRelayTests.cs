@@ -9,6 +9,8 @@ public class SoundRelayTests : GameFixture
 	[Fact]
 	public void RelaysReachHullabaloo()
 	{
+		// No cheer is asked for yet (the tweak outlives the tests before).
+		TWK.CheeringFactor = 0f;
 		GameObject lib = SoundScene.Library("UI_Click", "Music_Menu", "Crowd");
 		SoundScene.Group(lib, "Music_Menu").looped = true;
 		NoiseGroup crowd = SoundScene.Group(lib, "Crowd");

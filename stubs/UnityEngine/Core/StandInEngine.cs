@@ -61,7 +61,7 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Step(dt);
 		}
 
-		/// <summary>Destroys every object and clears time, scenes and PlayerPrefs: a fresh engine for the next test.</summary>
+		/// <summary>Destroys every object and clears time, scenes, the random sequence and PlayerPrefs: a fresh engine for the next test.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject g in roots.ToArray()) DestroyNow(g);
@@ -69,6 +69,8 @@ namespace UnityEngine
 			activeScene = new Scene(0, scenesInBuild.Count > 0 ? scenesInBuild[0] : "Start");
 			loadedScenes = new List<Scene> { activeScene };
 			Time.Reset();
+			// Each test starts from the same random sequence.
+			Random.InitState(12345);
 			PlayerPrefs.DeleteAll();
 			Rewired.ReInput.ResetStandIn();
 			Input.ResetStandIn();
