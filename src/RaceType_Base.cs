@@ -170,7 +170,7 @@ public class RaceType_Base : MonoBehaviour  {
 
 
 
-	static public Vehicle SetupPlayer(RacingContext rc, int overrideInstalledLevel, bool hideDriverInfo = false) {
+	static public Vehicle SetupPlayer(RacingContext rc, int overrideInstalledLevel = -1, bool hideDriverInfo = false) {
 		rc.gameObject.SetActive(true);
 		Vehicle vc = rc.vehicle;
 		vc.gameObject.SetActive(true);

@@ -118,10 +118,10 @@ public class RaceType_Multiplayer : RaceType_Base
 
 			int topIndex = vehiclesInGridOrder.Length;
 						
-			var racers = RacingContextManager.inst.activeRacingContexts;
+			var activeRacers = RacingContextManager.inst.activeRacingContexts;
 
 			// build vehicle order first
-			foreach(var i in racers)
+			foreach(var i in activeRacers)
 			{
 				i.tla = CONT.Multiplayer.driverTLA[i.playerIndex];
 				i.ConfigureFromSingleSettingAndHandicap(CONT.Multiplayer.tier, CONT.Multiplayer.driverHCap[i.playerIndex] );			
@@ -200,7 +200,7 @@ public class RaceType_Multiplayer : RaceType_Base
 			float startFuel = CONT.ActiveTrackData.fuelPerLapByTier[CONT.Multiplayer.tier] * 2f;
 			RacingContextManager.inst.EnableSeparators();
 
-			foreach(RacingContext ctx in racers)
+			foreach(RacingContext ctx in activeRacers)
 			{
 				ctx.vehicle.fuelTank.contents = startFuel;
 				ctx.vehicle.driverInfo.gameObject.SetActive(false);
@@ -218,7 +218,7 @@ public class RaceType_Multiplayer : RaceType_Base
 
 			if(CONT.Multiplayer.pitting == 1)
 			{			
-				foreach(RacingContext ctx in racers)
+				foreach(RacingContext ctx in activeRacers)
 				{
 					PittingTrigger.inst.StartFromPits(ctx.vehicle);
 				}

@@ -154,7 +154,7 @@ public class RaceType_NormalRace : RaceType_Base
 		RecordRacePositions();
 		
 		playerFinishPos = RacingContextManager.inst.SinglePlayer.vehicle.raceRecord.position;
-		StartCoroutine(FinishEvent("EndRaceGP", WonGO(raceTypeUI), LostGO(raceTypeUI), "[EVENT_RACE_OVER]", "DEBUG"));
+		StartCoroutine(FinishEvent("EndRaceGP", WonGO(raceTypeUI), LostGO(raceTypeUI), "[EVENT_RACE_OVER]", "DEBUG", playerFinishPos));
 	}
 
 	protected override void QuitRace()

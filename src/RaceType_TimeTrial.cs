@@ -268,7 +268,7 @@ public static RaceType_TimeTrial inst;
 
         if (nemesis)
         {
-            RacingContextManager.inst.SinglePlayer.feedback.QueuePitMessage("[PITMESSAGE_INTRUDER]".WithParams(nemesis.control.team.driver.lastName), "Pete", "PM_Appear", RacingContextManager.inst.SinglePlayer.feedback.PitMessageFuel, null, 0f, autoRemove: false);
+            RacingContextManager.inst.SinglePlayer.feedback.QueuePitMessage("[PITMESSAGE_INTRUDER]".WithParams(nemesis.control.team.driver.lastName), "Pete", "PM_Appear", RacingContextManager.inst.SinglePlayer.feedback.PitMessageFuel, null, 0f);
         }
     }
     IEnumerator AutoDriveCountdown()
