@@ -87,6 +87,10 @@ public class Persistent : MonoBehaviour
 		}
 		CareerData.saveAllCareerData = null;
 		CareerData.loadAllCareerData = null;
+		// The tweaks on this root outlive the reboot and hooked the career's save and load only as
+		// they woke: they hook them again.
+		CareerData.saveAllCareerData += Tweaks.inst.SaveCareerData;
+		CareerData.loadAllCareerData += Tweaks.inst.LoadCareerData;
 		foreach (GameObject g in spawns)
 		{
 			if (g.name != "Flow" && g.name != "HullabalooLibrary" && g.name != "SteamManager" && g.name != "PlayerHeadGenerator")

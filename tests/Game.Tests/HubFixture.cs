@@ -18,10 +18,19 @@ public abstract class HubFixture : GameFixture
 			prepare();
 		CareerData.Save("DEFAULT");
 		StandInEngine.Reset();
-		OnSceneLoad(scene => { if (scene.buildIndex == 2) { SaveSlotsScene.Build(); HubScene.Build(); } });
+		OnSceneLoad(scene => { if (scene.buildIndex == 2) BuildMenuScene(); });
 		StartGame();
 		FlowPump.Message("Start");
 		StandInEngine.Steps(40);
+	}
+
+	/// <summary>
+	/// What the menu scene holds as it loads; fixtures for other screens add theirs.
+	/// </summary>
+	protected virtual void BuildMenuScene()
+	{
+		SaveSlotsScene.Build();
+		HubScene.Build();
 	}
 
 	protected void EnterHub()

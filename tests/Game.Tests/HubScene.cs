@@ -32,7 +32,7 @@ public static class HubScene
 		ScreenRaceEvents s = screen.AddComponent<ScreenRaceEvents>();
 		s.globeAnimator = screen.AddComponent<Animator>();
 
-		// The globe, with its one F5 location.
+		// The globe, with its one location, where the leagues that are ready (F5 and F4) race.
 		GlobeControl globe = Child(screen, "Globe").AddComponent<GlobeControl>();
 		GameObject marker = Child(globe.gameObject, "Marker_Italy");
 		Child(marker, "Img_Crown");
@@ -44,7 +44,7 @@ public static class HubScene
 		globe.locs = new[] { italy };
 		globe.locationsByTier = new GlobeControl.GlobeLocationOrder[6];
 		for (int t = 0; t < 6; t++)
-			globe.locationsByTier[t] = new GlobeControl.GlobeLocationOrder { locs = t == 5 ? new[] { italy } : new GlobeLocation[0] };
+			globe.locationsByTier[t] = new GlobeControl.GlobeLocationOrder { locs = t >= 4 ? new[] { italy } : new GlobeLocation[0] };
 		s.globe = globe;
 		s.locationCar = Child(screen, "LocationCar").transform;
 
@@ -195,12 +195,12 @@ public static class HubScene
 		return row;
 	}
 
-	static T Blank<T>()
+	public static T Blank<T>()
 	{
 		return (T)Activator.CreateInstance(typeof(T), true);
 	}
 
-	static TMP_Text Text(GameObject parent, string path)
+	public static TMP_Text Text(GameObject parent, string path)
 	{
 		return Path(parent, path).AddComponent<TextMeshProUGUI>();
 	}
@@ -215,7 +215,7 @@ public static class HubScene
 	/// <summary>
 	/// The object at the path below parent, made with any missing objects along the way.
 	/// </summary>
-	static GameObject Path(GameObject parent, string path)
+	public static GameObject Path(GameObject parent, string path)
 	{
 		foreach (string name in path.Split('/'))
 		{
