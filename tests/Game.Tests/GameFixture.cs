@@ -21,6 +21,13 @@ public abstract class GameFixture : IDisposable
 		StandInEngine.Reset();
 		ReadySteady.Reset("");
 		CareerData.id = "Career1";
+		// The tweaks are statics: each test starts from their first values, as a fresh run does.
+		foreach (Tweak t in TWK.registry.Values)
+		{
+			System.Reflection.FieldInfo value = t.GetType().GetField("value");
+			if (value != null)
+				value.SetValue(t, value.FieldType == typeof(string) ? "" : value.FieldType.IsValueType ? Activator.CreateInstance(value.FieldType) : null);
+		}
 		PlayerFile.Load();
 	}
 
