@@ -88,7 +88,6 @@ public static class Program
 		DefaultTweaks defaults = Child(root, "DefaultTweaks").AddComponent<DefaultTweaks>();
 		// A new career starts in the lowest league.
 		defaults.defaults.Add("String:(League|F5)");
-		defaults.defaults.Add("Int:(MaxLeagueUnlocked|5)");
 		// The player's team, the last of each league's ten.
 		defaults.defaults.Add("String:(TeamName|PlayerTeam)");
 		// The keyboard's default key for each action ("Action=Key", comma-separated).
