@@ -33,6 +33,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
 		public T GetComponentInParent<T>(bool includeInactive) { return gameObjectValue.GetComponentInParent<T>(includeInactive); }
+		public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
 	}
 
 	public partial class Behaviour : Component

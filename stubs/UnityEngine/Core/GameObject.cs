@@ -155,5 +155,11 @@ namespace UnityEngine
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return StandInEngine.AllObjects(false).FirstOrDefault(g => g.tag == tag); }
 
+		public void SendMessage(string methodName, object value)
+		{
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour m) StandInEngine.CallByName(m, methodName, value);
+		}
+
 	}
 }

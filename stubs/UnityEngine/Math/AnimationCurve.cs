@@ -11,6 +11,14 @@ namespace UnityEngine
 		public float inTangent { get; set; }
 		public float outTangent { get; set; }
 
+		public Keyframe(float time, float value)
+		{
+			this.time = time;
+			this.value = value;
+			inTangent = 0f;
+			outTangent = 0f;
+		}
+
 	}
 
 	// Non-weighted cubic Hermite between keys; outside the key range the end values hold (clamp).
@@ -21,6 +29,11 @@ namespace UnityEngine
 
 		public AnimationCurve()
 		{
+		}
+
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			this.keys = keys;
 		}
 
 		public Keyframe[] keys
