@@ -83,7 +83,15 @@ public class RaceOutcome
 		public int jockeyCount;
 
 		public float ScoreImpact;
-		public float WorstImpact;
+		/// <summary>
+		/// The hardest impact of the race: each impact set keeps the larger of it and those before.
+		/// </summary>
+		public float WorstImpact
+		{
+			get { return worstImpact; }
+			set { worstImpact = Mathf.Max(worstImpact, value); }
+		}
+		float worstImpact;
 		public float ScoreOffTrack;
 		public float ScoreRacingLine;
 		public float ScoreWasteFuel;

@@ -109,3 +109,48 @@ public class PreRacePitTests : GameFixture
 		Assert.IsType<F_InRace>(Current);
 	}
 }
+
+// The AI's pit stop: a rival with a broken part, in the window before the pit lane, takes its
+// garage, is held there while a car blocks the exit, comes out repaired and frees the garage.
+public class AIPitStopTests : GameFixture
+{
+	[Fact]
+	public void ARivalStopsInItsGarageAndLeavesRepaired()
+	{
+		StartGame();
+		RaceScene.Build(aiCars: true);
+		RaceScene.Start();
+		TWK.PittingEnabled = 1;
+		Vehicle ai = RaceType_Base.vehiclesInGridOrder[0];
+		CarControl control = ai.control;
+		ai.engine.broken = true;
+		RaceScene.Place(ai, ai.trackCounter.racePosition.y = 150f, 40f);
+		StandInEngine.Steps(3);
+		PitGarage garage = control.pitGarage;
+		Assert.Equal(CarControl.PitStage.Approach, control.pitStage);
+		Assert.Equal(ai.control.team.pitGarageIndex, garage.index);
+		Assert.True(garage.busy && control.pitting);
+		// Driven up to its garage, it parks in it and waits for the crew.
+		ai.transform.position = garage.transform.position + Vector3.right;
+		StandInEngine.Steps(45);
+		Assert.Equal(CarControl.PitStage.Wait, control.pitStage);
+		Assert.Equal(garage.transform.position, ai.transform.position);
+		// A car across the exit holds it past its time.
+		garage.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
+		StandInEngine.Steps(200);
+		Assert.Equal(CarControl.PitStage.Wait, control.pitStage);
+		Assert.True(ai.engine.broken);
+		// Once clear, it leaves repaired on fresh dry tyres and fuel to the end, freeing the garage.
+		garage.SendMessage("OnTriggerExit", RaceScene.Player.carCollider);
+		StandInEngine.Steps(3);
+		Assert.Equal(CarControl.PitStage.Leave, control.pitStage);
+		Assert.False(ai.engine.broken);
+		Assert.False(garage.busy);
+		Assert.EndsWith("1M", control.team.lastTyreStrat);
+		Assert.Equal(CONT.ActiveTrackData.fuelPerLapByTier[5], ai.fuelTank.contents);
+		// Down the lane and back on the track, it races on.
+		RaceScene.Drive(4f, (ai, 60f));
+		Assert.Equal(CarControl.PitStage.None, control.pitStage);
+		Assert.False(control.pitting);
+	}
+}

@@ -18,6 +18,7 @@ public static class RaceScene
 	public const float Radius = 120f;
 	public static WorldEvent_Checkpoint Event;
 	public static RaceType_Checkpoint RaceType;
+	public static Collider Surface;
 
 	static GameObject templates;
 
@@ -32,10 +33,11 @@ public static class RaceScene
 	public static void Build(bool aiCars = false, Action setup = null)
 	{
 		CareerData.Load();
+		EachFrame = null;
 		templates = Inactive("Prefabs");
 		// The events library's own multiplayer event, whose lap count sets the AI's pace.
 		Child(WorldEventsLibrary.Inst.gameObject, "Multiplayer").AddComponent<WorldEvent_Multiplayer>();
-		Event = Child(WorldEventsLibrary.Inst.gameObject, "Test", false).AddComponent<WorldEvent_Checkpoint>();
+		Event = Child(WorldEventsLibrary.Inst.gameObject, "CheckpointEvent", false).AddComponent<WorldEvent_Checkpoint>();
 		Event.gameObject.SetActive(true);
 		Event.trackName = "Tutorial_Circuit";
 		Event.keyId = "Test.F5.Checkpoint";
@@ -46,6 +48,9 @@ public static class RaceScene
 		CONT.ActiveTrackData.fuelPerLapByTier[5] = 10f;
 		TWK.FirstTimeHintQuickStart = 0;
 		TWK.FirstTimeHintPits = 0;
+		// No part is due to fail unless the crew has said so (the last race's results cleared it).
+		TWK.ComponentFailChance = 0;
+		TWK.ComponentToFail = "";
 		if (setup != null)
 			setup();
 
@@ -106,9 +111,17 @@ public static class RaceScene
 		{
 			for (int i = 0; i < cars.Length; i++)
 				Place(cars[i].car, at[i] += cars[i].speed / 60f / Environment.inst.trackDistanceToUnityDistance, cars[i].speed);
+			if (EachFrame != null)
+				EachFrame();
 			StandInEngine.Step();
 		}
 	}
+
+	/// <summary>
+	/// What the physics does besides moving the cars while they are driven (a trigger touched each
+	/// step, say); cleared as the scene is built.
+	/// </summary>
+	public static Action EachFrame;
 
 	/// <summary>
 	/// Moves the car by its own velocity for the given seconds, a frame at a time, as the physics
@@ -170,7 +183,27 @@ public static class RaceScene
 		main[6].pitlane = new Route { dest = entry };
 		entry.next = new Route { dest = exit };
 		exit.next = new Route { dest = main[2] };
+		// Respawn points: the default one at the start line, another half way round.
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject point = new GameObject("Respawn" + i);
+			point.transform.position = OnCircle(i * 180f, Radius);
+			point.AddComponent<BoxCollider>();
+			point.AddComponent<RespawnPoint>().isDefault = i == 0;
+		}
 
+		// The racing line drawn from the waypoints' circuit, and the player's view of it.
+		TrackMap map = new GameObject("AutoRacingLine", typeof(RectTransform)).AddComponent<TrackMap>();
+		map.trackWidth = 2f;
+		map.mapSize = map.uvScale = 1f;
+		RacingLine line = RacingContextManager.inst.SinglePlayer.racingLine.AddComponent<RacingLine>();
+		line.racingContext = RacingContextManager.inst.SinglePlayer;
+		line.mainMeshFilter = Child(line.gameObject, "Line").AddComponent<MeshFilter>();
+		line.mainMeshFilter.gameObject.AddComponent<MeshRenderer>().sharedMaterial = NewMaterial();
+		line.meshRenderer = line.mainMeshFilter.GetComponent<MeshRenderer>();
+		// The track's surface, whose tag names its surface data.
+		Surface = new GameObject("TrackSurface").AddComponent<BoxCollider>();
+		Surface.gameObject.tag = "Track";
 		GameObject env = Inactive("Environment");
 		Environment e = env.AddComponent<Environment>();
 		e.surfaces = new[] { new SurfaceData { name = "Track", grip = 1f, wetgrip = 0.5f, rainEffect = 1f, onTrack = true, wearFactor = 1f, impactDamage = Flat(0f), abrasionDamage = Flat(0f) } };
@@ -187,11 +220,13 @@ public static class RaceScene
 	{
 		GameObject g = Inactive("RaceServices");
 		g.AddComponent<PositionTracker>();
+		g.AddComponent<ParticlePool>();
 		Wire(g.AddComponent<HBMusic>());
 		Wire(Child(g, "Feedback").AddComponent<Feedback>());
 		Perks.PerkRegistry perks = Child(g, "PerkRegistry").AddComponent<Perks.PerkRegistry>();
 		perks.allPerks = new Perks.Perk[0];
-		perks.defaultCollisionDamageByTier = perks.defaultImpairmentReductionByTier = perks.defaultOffTrackHandlingByTier = new float[6];
+		perks.defaultCollisionDamageByTier = new[] { 1f, 1f, 1f, 1f, 1f, 1f };
+		perks.defaultImpairmentReductionByTier = perks.defaultOffTrackHandlingByTier = new float[6];
 		Wire(Child(g, "Rewind").AddComponent<Rewind>());
 		PitWallNews news = Wire(Child(g, "PitWallNews").AddComponent<PitWallNews>());
 		news.pitWallNewsWaterfall = Child(news.gameObject, "Waterfall").AddComponent<Droplet>();
@@ -220,6 +255,8 @@ public static class RaceScene
 		foreach (string mark in new[] { "POS", "TICK", "NO_AWARD" })
 			Child(finance, mark);
 		g.SetActive(true);
+		// As the race menu does before each race: the career's perks (none slotted).
+		perks.ApplyCareerPerks();
 	}
 
 	// ---- prefabs: the cars, their settings and the tyre sets ----
@@ -257,7 +294,7 @@ public static class RaceScene
 		engine.idleRPM = 1000f;
 		engine.spindownrate = 0.98f;
 		engine.mass = 100f;
-		engine.consumption = 1f;
+		engine.consumption = 0.01f;
 		engine.estimatedTopSpeed = 200f;
 		Gearbox gearbox = g.AddComponent<Gearbox>();
 		gearbox.ratios = new[] { 0f, 3f, 2f, 1.5f, 1.2f, 1f };
@@ -309,7 +346,9 @@ public static class RaceScene
 	{
 		g.AddComponent<WheelCollider>();
 		Tyre t = g.AddComponent<Tyre>();
-		t.stiffness = t.performanceCurve = t.moistureMod = t.extremum = t.powerCurve = Flat(1f);
+		t.performanceCurve = t.moistureMod = t.extremum = t.powerCurve = Flat(1f);
+		// Grip falls off as the tyre wears.
+		t.stiffness = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(100f, 0.5f));
 		t.wearFactor = 1f;
 		t.blowOut = 110f;
 		Child(Child(g, "Hub"), "Rim");
@@ -347,6 +386,7 @@ public static class RaceScene
 			v.wearMonitor = car.AddComponent<WearMonitor>();
 			v.wearMonitor.engineWearScale = v.wearMonitor.brakesWearScale = v.wearMonitor.gearboxWearScale = v.wearMonitor.suspensionWearScale = 1f;
 			car.AddComponent<PlayerMechanicalFailure>();
+			car.AddComponent<ResetCarMonitor>();
 		}
 		else
 			car.AddComponent<MechanicalFailure>();
@@ -387,8 +427,7 @@ public static class RaceScene
 
 	static DriverInfo NamePlate(GameObject parent)
 	{
-		DriverInfo info = Wire(Child(parent, "DriverInfo").AddComponent<DriverInfo>());
-		return info;
+		return Wire(Child(parent, "DriverInfo").AddComponent<DriverInfo>());
 	}
 
 	// ---- the racing contexts ----
@@ -431,9 +470,17 @@ public static class RaceScene
 		foreach (string icon in new[] { "carIconTemplate", "thisPlayerCarIconTemplate", "playerCarIconTemplate", "targetCarIconTemplate" })
 			typeof(CarBlip).GetField(icon).SetValue(player.carBlip, Child(templates, icon).AddComponent<Image>().gameObject);
 		Wire(player.carBlip);
-		// The HUD's checkpoint panel, found under the HUD camera.
+		// The HUD, under the HUD camera: the lap clock, the respawn button, the position readout
+		// and the checkpoint panel.
 		GameObject hud = Child(player.hudCamera.gameObject, "HUDCanvas");
 		Wire(Child(hud, "RaceTimer").AddComponent<RaceTimer>()).racingContext = player;
+		Wire(Child(hud, "Respawn").AddComponent<RespawnUI>()).racingContext = player;
+		Child(hud, "POSITION");
+		GameObject panel = Child(hud, "Checkpoint");
+		Wire(Child(panel, "CHECKPOINT TIMER", false).AddComponent<CheckpointTimer>());
+		Texts(Child(panel, "Checkpoints Completed", false), "CPT (TMP)", "SubCPT (TMP)");
+		foreach (string shown in new[] { "CheckpointMissed", "Won", "Lost" })
+			Child(panel, shown, false);
 		// The rain that falls round the player's camera.
 		RainMaker rain = Wire(Child(player.gameObject, "Rain").AddComponent<RainMaker>());
 		rain.racingContext = player;
@@ -443,14 +490,6 @@ public static class RaceScene
 		rain.bounds = new Vector3(40f, 100f, 40f);
 		rain.velocity = new Vector3(0f, 40f, 0f);
 		rain.dropletCount = 10;
-		Child(hud, "POSITION");
-		GameObject panel = Child(hud, "Checkpoint");
-		CheckpointTimer timer = Wire(Child(panel, "CHECKPOINT TIMER", false).AddComponent<CheckpointTimer>());
-		GameObject completed = Child(panel, "Checkpoints Completed", false);
-		Texts(completed, "CPT (TMP)", "SubCPT (TMP)");
-		Child(panel, "CheckpointMissed", false);
-		Child(panel, "Won", false);
-		Child(panel, "Lost", false);
 		// The player's car stands in the scene, ready for its context.
 		player.vehicle = Car(null, "PlayerCar", true).GetComponent<Vehicle>();
 		player.vehicle.racingContext = player;
@@ -548,7 +587,7 @@ public static class RaceScene
 
 	// ---- helpers ----
 
-	public static AnimationCurve Flat(float value)
+	static AnimationCurve Flat(float value)
 	{
 		return new AnimationCurve(new Keyframe(0f, value), new Keyframe(1000f, value));
 	}

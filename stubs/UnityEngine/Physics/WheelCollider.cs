@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.WheelCollider and its value types: keeps torques, steering and suspension as set; the wheel never touches the ground.
+// Stand-in for UnityEngine.WheelCollider and its value types: keeps torques, steering and suspension as set; the wheel
+// never touches the ground unless a test puts it there with SetGroundHitForTest.
 using System;
 
 namespace UnityEngine
@@ -62,10 +63,19 @@ namespace UnityEngine
 			quat = transform.rotation;
 		}
 
+		[NonSerialized] WheelHit? groundHit;
+
 		public bool GetGroundHit(out WheelHit hit)
 		{
-			hit = default(WheelHit);
-			return false;
+			hit = groundHit ?? default(WheelHit);
+			return groundHit.HasValue;
+		}
+
+		// Stand-in only: a test puts the wheel on the ground as the physics would, with the contact it
+		// makes (the surface's collider, the load, the slips); null lifts it off again.
+		public void SetGroundHitForTest(WheelHit? hit)
+		{
+			groundHit = hit;
 		}
 	}
 }
