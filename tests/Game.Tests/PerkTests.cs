@@ -76,7 +76,7 @@ public class PerkTests : GameFixture
 		sponsor.achievementThreshold = 5f;
 		team.lastResult = 1;
 		Assert.Equal(0, sponsor.GetReward());
-		team.raceRecord.WorstImpact = 4f;
+		team.raceRecord = new RaceOutcome.RaceRecord { WorstImpact = 4f };
 		Assert.Equal(500, sponsor.GetReward());
 		// No reward in other events, or without a commercial manager at work.
 		CONT.WorldEvent.raceType = "TimeTrial";
