@@ -21,6 +21,7 @@ public static class MyExtensions
 	public static int ToInt(this object o)
 	{
 		if (o is int i) return i;
+		if (o is Tweak t) return t.AsInt();
 		if (o is float f) return (int)f;
 		if (o is double d) return (int)d;
 		if (o is bool b) return b ? 1 : 0;
@@ -37,6 +38,7 @@ public static class MyExtensions
 	public static float ToFloat(this object o)
 	{
 		if (o is float f) return f;
+		if (o is Tweak t) return t.AsFloat();
 		if (o is int i) return i;
 		if (o is double d) return (float)d;
 		if (o is bool b) return b ? 1f : 0f;
