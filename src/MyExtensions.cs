@@ -26,7 +26,6 @@ public static class MyExtensions
 		if (o is double d) return (int)d;
 		if (o is bool b) return b ? 1 : 0;
 		if (o is string s) return s.ToInt();
-		if (o is Tweak t) return t.AsInt();
 		if (o is IConvertible c) return (int)c.ToDouble(CultureInfo.InvariantCulture);
 		return 0;
 	}
@@ -43,7 +42,6 @@ public static class MyExtensions
 		if (o is double d) return (float)d;
 		if (o is bool b) return b ? 1f : 0f;
 		if (o is string s) return s.ToFloat();
-		if (o is Tweak t) return t.AsFloat();
 		if (o is IConvertible c) return (float)c.ToDouble(CultureInfo.InvariantCulture);
 		return 0f;
 	}
