@@ -33,4 +33,40 @@ public class RaceTypeTests : GameFixture
 		Assert.Equal("[EVENT_END_VICTORY]", RaceHudScene.Body.text);
 		Assert.Equal(new List<string> { "EndRaceGP" }, RaceHudScene.Continue());
 	}
+
+	[Fact]
+	public void AnEliminationKnocksOutTheLastCarEachTimeTheClockRunsOut()
+	{
+		StartGame();
+		EliminationTimer timer = null;
+		RaceType_Elimination el = RaceHudScene.Build<WorldEvent_Elimination, RaceType_Elimination>("Elimination", 0, hud: panel =>
+		{
+			timer = RaceHudScene.Wire(RaceHudScene.Child(panel.gameObject, "ELIMINATION TIMER", false).AddComponent<EliminationTimer>());
+			GameObject general = RaceHudScene.Child(panel.gameObject, "General", false);
+			RaceHudScene.Text(general, "TEXTMsg (TMP)");
+			RaceHudScene.Text(general, "TEXTMsg LAST (TMP)");
+		});
+		el.eliminationRoot = RaceHudScene.Child(el.gameObject, "Root", false);
+		el.killOffTime = 2f;
+		RaceHudScene.Start();
+		Vehicle player = RaceScene.Player;
+		Assert.Equal(6, PositionTracker.inst.carsOnTrack.Count);
+		// The clock shows once the player crosses the line, and counts down from the kill-off time.
+		RaceScene.Drive(0.5f, (player, 120f));
+		Assert.True(timer.gameObject.activeSelf);
+		Assert.InRange(TWK.EventTime, 1f, 1.9f);
+		Assert.Equal("01.", timer.countdownText.text);
+		// Each time it runs out the last car is knocked out; the player, ahead, wins when one rival is left.
+		Vehicle[] order = PositionTracker.inst.carsInRaceOrder;
+		Vehicle last = order[order.Length - 1];
+		RaceScene.Drive(2f, (player, 120f));
+		Assert.True(last.engine.broken);
+		Assert.Equal(0, TWK.ChallengeEventOver);
+		RaceScene.Drive(8f, (player, 120f));
+		Assert.Equal(1, TWK.ChallengeEventOver);
+		Assert.Equal(3, TWK.EventWon);
+		Assert.Equal("ELWinNoRewind", TWK.RaceGoal);
+		Assert.Equal("[EL_RIVALS_ELIMINATED_NORW]", RaceHudScene.Body.text);
+		Assert.Equal(new List<string> { "EndRaceElimination" }, RaceHudScene.Continue());
+	}
 }
