@@ -48,7 +48,10 @@ public static class RaceHudScene
 		arrows.playerHelmet = Child(alert, "Helmet").AddComponent<SpriteRenderer>();
 		RacingContextManager.inst.driverInfoTrackerAI = tag;
 		InRaceFeedback feedback = RaceScene.Context.feedback;
+		feedback.gameObject.AddComponent<RectTransform>();
 		feedback.canvas = feedback.gameObject.AddComponent<Canvas>();
+		feedback.emoteTemplate.AddComponent<LocationTracker>();
+		feedback.emoteTemplate.AddComponent<TextMeshProUGUI>();
 		// The race lights; their animation's green state sets the race on (SetTweakFromAnim),
 		// which the stand-in's animator does not play: the test's callback does it.
 		Child(null, "RaceLights").AddComponent<Countdown>();
@@ -77,6 +80,34 @@ public static class RaceHudScene
 	}
 
 	/// <summary>
+	/// Starts a race whose player leaves from the pits: the car is brought to its box, the
+	/// strategy is picked, it leaves for the grid, and the race starts as in Start.
+	/// </summary>
+	public static void StartFromPits()
+	{
+		FlowPump.inst.current = new F_Racing();
+		StandInEngine.Steps(5);
+		RaceScene.Coast(8f, RaceScene.Player);
+		RaceScene.Context.pitMinigame.ChooseStrat("1S");
+		RaceScene.Coast(2f, RaceScene.Player);
+		RaceScene.Press("UISelect");
+		for (int i = 0; i < 600 && TWK.RaceState != "Racing"; i++)
+			StandInEngine.Step();
+	}
+
+	/// <summary>
+	/// Puts each car of the grid on the centre line at a distance round the circuit (in grains),
+	/// where the track's surface would have held it.
+	/// </summary>
+	public static void Grid(params (Vehicle car, float distance)[] cars)
+	{
+		foreach ((Vehicle car, float distance) in cars)
+			RaceScene.Place(car, car.trackCounter.racePosition.y = car.trackCounter.furthestPosition = distance);
+	}
+
+	public static Vehicle Rival(int gridSlot) { return RaceType_Base.vehiclesInGridOrder[gridSlot]; }
+
+	/// <summary>
 	/// Lets the player through the end-of-event message and returns what its flow heard.
 	/// </summary>
 	public static List<string> Continue()
@@ -86,6 +117,8 @@ public static class RaceHudScene
 		RaceScene.Press("UISelect");
 		return heard.names;
 	}
+
+	public static GameObject Message { get { return GameObject.FindGameObjectWithTag("EventCompleteMessage"); } }
 
 	public static TMP_Text Body { get { return GameObject.FindGameObjectWithTag("EventCompleteMessage").GetComponentInChild<TMP_Text>("Text_Body"); } }
 

@@ -11,23 +11,14 @@ public class RaceTypeTests : GameFixture
 	{
 		StartGame();
 		RaceType_NormalRace gp = RaceHudScene.Build<WorldEvent_GP, RaceType_NormalRace>("NormalRace", 1);
-		FlowPump.inst.current = new F_Racing();
-		StandInEngine.Steps(5);
+		// The player starts from the pits (a strategy is chosen there) and the rest from the grid.
+		RaceHudScene.StartFromPits();
 		Vehicle player = RaceScene.Player;
-		// The player starts from the pits: a strategy is chosen there and the car leaves for the grid.
-		RaceScene.Coast(8f, player);
-		Assert.True(RaceScene.Context.pitMinigame.carStopped);
-		RaceScene.Context.pitMinigame.ChooseStrat("1S");
-		RaceScene.Coast(2f, player);
-		RaceScene.Press("UISelect");
-		for (int i = 0; i < 600 && TWK.RaceState != "Racing"; i++)
-			StandInEngine.Step();
 		Assert.Equal("Racing", TWK.RaceState);
 		Assert.Equal(10, PositionTracker.inst.carsOnTrack.Count);
-		System.Console.WriteLine("GP " + Current + " pos " + player.racePosition + " y " + player.trackCounter.racePosition.y);
 		RaceScene.Drive(10f, (player, 120f));
-		System.Console.WriteLine("GP " + Current + " pos " + player.racePosition + " y " + player.trackCounter.racePosition.y + " over " + TWK.ChallengeEventOver);
 		Assert.Equal(1, TWK.ChallengeEventOver);
+		Assert.Equal("1", RaceHudScene.Message.GetComponentInChild<TMPro.TMP_Text>("Text_PosA").text);
 		Assert.Equal(3, TWK.EventWon);
 		Assert.Equal("GPFirst", TWK.RaceGoal);
 		Assert.Equal("[EVENT_END_VICTORY]", RaceHudScene.Body.text);
@@ -68,5 +59,45 @@ public class RaceTypeTests : GameFixture
 		Assert.Equal("ELWinNoRewind", TWK.RaceGoal);
 		Assert.Equal("[EL_RIVALS_ELIMINATED_NORW]", RaceHudScene.Body.text);
 		Assert.Equal(new List<string> { "EndRaceElimination" }, RaceHudScene.Continue());
+	}
+
+	[Fact]
+	public void AMirrorRaceNeedsAPodium()
+	{
+		StartGame();
+		RaceHudScene.Build<WorldEvent_Mirror, RaceType_Mirror>("Mirror", 1);
+		RaceHudScene.StartFromPits();
+		Vehicle player = RaceScene.Player;
+		Assert.Same(player, RaceHudScene.Rival(5));
+		// Three rivals ahead of the player at the line: fourth is no podium, and lost.
+		RaceHudScene.Grid((player, 0f), (RaceHudScene.Rival(0), 60f), (RaceHudScene.Rival(1), 50f), (RaceHudScene.Rival(2), 40f), (RaceHudScene.Rival(3), -30f), (RaceHudScene.Rival(4), -40f));
+		RaceScene.Drive(10f, (player, 120f), (RaceHudScene.Rival(0), 120f), (RaceHudScene.Rival(1), 120f), (RaceHudScene.Rival(2), 120f));
+		Assert.Equal(1, TWK.ChallengeEventOver);
+		Assert.Equal(4, player.raceRecord.position);
+		Assert.Equal(0, TWK.EventWon);
+		Assert.Equal("[NO_PODIUM]", RaceHudScene.Body.text);
+		Assert.Equal(new List<string> { "EndRaceMirror" }, RaceHudScene.Continue());
+	}
+
+	[Fact]
+	public void AHeadToHeadIsLostWhenTheRivalFinishesFirst()
+	{
+		StartGame();
+		TWK.EndRivalRaceEarly = 1;
+		RaceType_HeadToHead h2h = RaceHudScene.Build<WorldEvent_HeadToHead, RaceType_HeadToHead>("HeadToHead", 1, setup: e => e.rivalIndex = 2);
+		h2h.locatorPlayer = RaceHudScene.Child(h2h.gameObject, "LocatorPlayer");
+		h2h.locatorRival = RaceHudScene.Child(h2h.gameObject, "LocatorRival");
+		RaceHudScene.Start();
+		Vehicle player = RaceScene.Player, rival = RaceHudScene.Rival(0);
+		Assert.Equal(2, PositionTracker.inst.carsOnTrack.Count);
+		Assert.Equal(60f, player.fuelTank.contents);
+		// The rival crosses the line first: with the early end on, the event is lost at once.
+		RaceHudScene.Grid((player, 0f), (rival, 30f));
+		RaceScene.Drive(10f, (player, 100f), (rival, 120f));
+		Assert.Equal(1, TWK.ChallengeEventOver);
+		Assert.Equal(0, TWK.EventWon);
+		Assert.Equal("RIComplete", TWK.RaceGoal);
+		Assert.StartsWith("[RVL_LOST]{", RaceHudScene.Body.text);
+		Assert.Equal(new List<string> { "EndRaceHeadToHead" }, RaceHudScene.Continue());
 	}
 }
