@@ -158,4 +158,40 @@ public static class RaceHudScene
 	{
 		return Child(parent, name).AddComponent<TextMeshProUGUI>();
 	}
+
+	// ---- the HUD's gauges and timers, on the player's HUD canvas ----
+
+	public static GameObject Canvas { get { return RaceScene.Context.hudCamera.gameObject.FindInChildren("HUDCanvas"); } }
+
+	/// <summary>
+	/// Adds a HUD part of type T for the player's context, its plain parts wired.
+	/// </summary>
+	public static T Hud<T>(string name, bool active = true) where T : Component
+	{
+		GameObject g = Child(Canvas, name, false);
+		g.AddComponent<RectTransform>();
+		T part = Wire(g.AddComponent<T>());
+		FieldInfo rc = typeof(T).GetField("racingContext");
+		if (rc != null)
+			rc.SetValue(part, RaceScene.Context);
+		g.SetActive(active);
+		return part;
+	}
+
+	public static BarReadout Bar(Component owner)
+	{
+		GameObject g = Child(owner.gameObject, "Bar");
+		g.AddComponent<UnityEngine.UI.Image>();
+		BarReadout bar = g.AddComponent<BarReadout>();
+		bar.visibleScaleTweak = bar.fillTweak = bar.glowTweak = "";
+		return bar;
+	}
+
+	public static TMP_Text[] Texts(GameObject parent, string name, int count)
+	{
+		TMP_Text[] texts = new TMP_Text[count];
+		for (int i = 0; i < count; i++)
+			texts[i] = Text(parent, name + i);
+		return texts;
+	}
 }
