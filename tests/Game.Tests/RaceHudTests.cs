@@ -35,6 +35,7 @@ public class RaceHudTests : GameFixture
 		player.fuelTank.contents = 10f;
 		player.slipstream.contents = 40f;
 		TWK.FuelConsumptionEnabled = 1;
+		RaceScene.Input.SetAxisForTest("Accelerate", 1f);
 		RaceScene.Drive(1.5f, (player, 120f));
 		Assert.Equal(((int)(120f * 0.6923077f * 2.23694f)).ToString(), speedo.text.text);
 		Assert.InRange(player.fuelTank.contents, 1f, 9f);
