@@ -112,6 +112,9 @@ public class F_InRace : Flow
 	{
 		if (raceComplete)
 			TWK.CareerRaces++;
+		// Research runs by races: each finished race brings it one closer.
+		if (raceComplete)
+			UpgradeTree.inst.ResearchTick();
 
 		TWK.FuelConsumptionEnabled = 0;
 		TWK.TyreWearEnabled = 0;

@@ -33,6 +33,9 @@ public class F_Racing : Flow {
 	public void EndRaceCommon(bool raceComplete = false) {
 		if(raceComplete)
 			TWK.CareerRaces ++;
+		// Research runs by races: each finished race brings it one closer.
+		if(raceComplete)
+			UpgradeTree.inst.ResearchTick();
 
 		TWK.FuelConsumptionEnabled = 0;
 		TWK.TyreWearEnabled = 0;

@@ -168,6 +168,15 @@ public class UpgradeTree : MonoBehaviour
 	/// Brings the tweaks the garage screens show in line with the upgrade state: shell ownership,
 	/// installed component levels, upgrade counts and the cost of the upgrade on the reel.
 	/// </summary>
+	/// <summary>
+	/// A race is over: every part under research is a race nearer done.
+	/// </summary>
+	public void ResearchTick()
+	{
+		foreach (UpgradeNode root in componentUpgradeTrees)
+			root.ResearchTick();
+	}
+
 	public void RefreshTweaks()
 	{
 		// A shell can be picked once its cosmetic has been bought or unlocked.

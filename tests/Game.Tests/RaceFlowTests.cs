@@ -82,10 +82,17 @@ public class RaceFlowTests : HubFixture
 		StartRace("Italy.F5.NormalRace");
 		CarsFinish(2);
 		int races = TWK.CareerRaces;
+		UpgradeNode research = new GameObject("Part").AddComponent<UpgradeNode>();
+		research.researchTimer = 1;
+		research.isBaseComponent = true;
+		UpgradeTree.inst.componentUpgradeTrees.Add(research);
 
 		FlowPump.Message("EndRaceGP");
 		Assert.IsType<F_ResultsInRaceScene>(Current);
 		Assert.Equal(races + 1, TWK.CareerRaces);
+		// The finished race completes the research that had one race to go.
+		Assert.Equal(0, research.researchTimer);
+		Assert.Equal(1, research.notchesOwned);
 		Assert.Equal(1, CONT.Tier.seasonProgress);
 		Assert.Equal(18, TWK.PlayerTeamData.championshipPoints);
 		Assert.Equal("None", TWK.RaceState);
