@@ -31,4 +31,35 @@ public class RaceTypeMoreTests : GameFixture
 		Assert.Equal(new List<string> { "QuitRace" }, heard.names);
 		Assert.Equal(0, TWK.QuitRace);
 	}
+
+	[Fact]
+	public void AQuickRaceFieldsRivalsByItsDifficultyAndEndsAfterItsLaps()
+	{
+		StartGame();
+		TWK.QR_Diff = "[HARD]";
+		RaceHudScene.Build<WorldEvent_GP, RaceType_QuickRace>("QuickRace", 1, false, e => e.raceType = "QuickRace");
+		// The last event's race data is still set: the quick race finds its own tier's.
+		TWK.RaceData = GameObject.Find("RaceDataF4").GetComponent<RaceData>();
+		RaceHudScene.Heard heard = new RaceHudScene.Heard();
+		new F_Racing();
+		FlowPump.inst.current = heard;
+		StandInEngine.Steps(3);
+		// The race data of the event's tier is found; nine rivals join the player, the front one the fastest.
+		Assert.Same(GameObject.Find("RaceDataF5").GetComponent<RaceData>(), TWK.RaceData);
+		Assert.Equal(new List<string> { "PNPRaceReady" }, heard.names);
+		Vehicle[] cars = Object.FindObjectsOfType<Vehicle>();
+		Assert.Equal(10, cars.Length);
+		Vehicle front = TWK.RaceData.teamsInRace[0].raceRecord.vehicle;
+		Assert.Equal(1f, front.control.team.traits.profileThisRace.acceleration);
+		Assert.Equal(0.8f, TWK.RaceData.teamsInRace[8].raceRecord.vehicle.control.team.traits.profileThisRace.acceleration, 3);
+		// Once the player has driven the event's laps, the race ends as a GP's does, with no goal.
+		Vehicle player = RaceScene.Player;
+		RaceScene.Place(player, player.trackCounter.racePosition.y = player.trackCounter.furthestPosition = 0f);
+		RaceScene.Drive(3f, (player, 120f));
+		Assert.Empty(heard.names.FindAll(n => n == "EndRaceGP"));
+		RaceScene.Drive(5f, (player, 120f));
+		Assert.Equal("EndRaceGP", heard.names[1]);
+		Assert.Equal("", TWK.RaceGoal);
+		Assert.True(WorldEventsLibrary.GetComplete(CONT.WorldEvent));
+	}
 }
