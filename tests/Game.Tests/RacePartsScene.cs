@@ -29,4 +29,57 @@ public static class RacePartsScene
 		for (int i = 0; i < 900 && TWK.RaceState != "Racing"; i++)
 			RaceScene.Coast(1f / 60f, RaceScene.Player);
 	}
+
+	/// <summary>
+	/// The garage's upgrade tree (UpgradeScene's) whose stock engine also holds the efficiency the
+	/// fuel predictor reads, and the engine efficiency a level gives.
+	/// </summary>
+	public static UpgradeTree Tree(int engineEfficiency, int gearboxEfficiency)
+	{
+		UpgradeTree tree = UpgradeScene.BuildTree();
+		List<StatModifier> mods = tree.componentUpgradeTrees[0].notches[0].modifiers;
+		mods.Add(new StatModifier { stat = "EngineEfficiency", amount = engineEfficiency });
+		mods.Add(new StatModifier { stat = "GearboxEfficiency", amount = gearboxEfficiency });
+		tree.upgradedEngineEffiency = new[] { 10f, 20f };
+		return tree;
+	}
+
+	/// <summary>
+	/// A menu panel with the component T, its named bars (each a BarReadout) and the bar sound.
+	/// </summary>
+	public static T Panel<T>(params string[] bars) where T : Component
+	{
+		GameObject g = RaceHudScene.Child(null, typeof(T).Name, false);
+		foreach (string bar in bars)
+			RaceHudScene.Bar(RaceHudScene.Child(g, bar).transform);
+		RaceHudScene.Child(g, "BarSFX").AddComponent<BarSFX>().noise = "BarTick";
+		T part = g.AddComponent<T>();
+		g.SetActive(true);
+		return part;
+	}
+
+	/// <summary>
+	/// A pit-stop wheel on the player's pit panel with a repair choice for each category given.
+	/// </summary>
+	public static RepairHub Hub(params RepairChoice.Category[] categories)
+	{
+		PitMinigame pit = RaceScene.Context.pitMinigame;
+		GameObject g = RaceHudScene.Child(pit.mainCanvas, "RepairHub", false);
+		g.AddComponent<UnityEngine.UI.Image>();
+		RepairHub hub = RaceHudScene.Wire(g.AddComponent<RepairHub>());
+		hub.racingContext = RaceScene.Context;
+		int n = 0;
+		foreach (RepairChoice.Category category in categories)
+		{
+			RepairChoice choice = RaceHudScene.Wire(RaceHudScene.Child(g, category + "" + n++).AddComponent<RepairChoice>());
+			choice.racingContext = RaceScene.Context;
+			choice.category = category;
+			choice.subcategory = category == RepairChoice.Category.Tyre ? RepairChoice.Subcategory.Soft : RepairChoice.Subcategory.None;
+			choice.duration = 2f;
+			choice.timerImage = RaceHudScene.Child(choice.timerBackground, "Fill").AddComponent<UnityEngine.UI.Image>();
+			choice.repairedItems = category == RepairChoice.Category.Tyre ? new[] { TWK.RaceData.dryAITyres } : new GameObject[0];
+		}
+		g.SetActive(true);
+		return hub;
+	}
 }
