@@ -80,6 +80,21 @@ public static class RacePartsScene
 			choice.repairedItems = category == RepairChoice.Category.Tyre ? new[] { TWK.RaceData.dryAITyres } : new GameObject[0];
 		}
 		g.SetActive(true);
+		// The pit panel is hidden until a stop brings it up.
+		pit.mainCanvas.SetActive(false);
 		return hub;
+	}
+
+	/// <summary>
+	/// A one-second sound in the host's sound library, under its id; the clip is the id in lower case.
+	/// </summary>
+	public static void Sound(string id)
+	{
+		Noise noise = RaceHudScene.Child(Hullabaloo.inst.gameObject, id).AddComponent<Noise>();
+		noise.clip = new AudioClip { name = id.ToLower() };
+		typeof(AudioClip).GetField("m_Length", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(noise.clip, 1f);
+		NoiseGroup group = noise.gameObject.AddComponent<NoiseGroup>();
+		group.noises = new[] { noise };
+		Hullabaloo.inst.library[id] = group;
 	}
 }

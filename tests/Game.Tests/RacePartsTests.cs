@@ -95,3 +95,93 @@ public class RacePartsTests : GameFixture
 		Assert.Equal(15f, checker.pitAdvantageGained, 0);
 	}
 }
+public class RacePartsMenuTests : GameFixture
+{
+	[Fact]
+	public void TheStartingFuelPredictsTheLapsAndTicksTheBar()
+	{
+		StartGame();
+		RacePartsScene.Tree(1, 15);
+		TWK.FuelTankCapacity = 100f;
+		TWK.FuelTankStartingContents = 50f;
+		TWK.LapEstimateConsumptionFactor = 1f;
+		RacePartsScene.Sound("BarTick");
+		StartingFuel fuel = RacePartsScene.Panel<StartingFuel>();
+		StandInEngine.Step();
+		// 20 a lap at level 1, cut to 17 by a gearbox at 15: 50 is between two and three laps.
+		Assert.Equal("2-3 laps", TWK.LapsHint);
+		Assert.Equal(75f, TWK.FuelRelatedLapSpeedHint);
+		Assert.Null(SoundScene.Playing("bartick"));
+		// The stick adds fuel a frame at a time, the bar ticking, to 60.
+		RaceScene.Input.SetAxisForTest("RightStickX", 1f);
+		StandInEngine.Steps(10);
+		Assert.NotNull(SoundScene.Playing("bartick"));
+		RaceScene.Input.SetAxisForTest("RightStickX", 0f);
+		StandInEngine.Step();
+		Assert.Equal(60f, TWK.FuelTankStartingContents, 1);
+		Assert.Equal("3 laps", TWK.LapsHint);
+		Assert.Equal("60%", TWK.FuelTankPercentage);
+		// The buttons never take it past the tank's bounds.
+		fuel.DirectFuelChange(-100f);
+		StandInEngine.Step();
+		Assert.Equal(0f, TWK.FuelTankStartingContents);
+		Assert.Equal("0 laps", TWK.LapsHint);
+	}
+
+	[Fact]
+	public void TheWingsTradeTopSpeedForHandling()
+	{
+		StartGame();
+		RacePartsScene.Tree(0, 0);
+		TWK.FrontWing = 6;
+		TWK.RearWing = 9;
+		BodyShellAdjuster shell = RacePartsScene.Panel<BodyShellAdjuster>("HANDLING", "TOP SPEED");
+		StandInEngine.Step();
+		BarReadout handling = shell.transform.Find("HANDLING").GetComponentInChildren<BarReadout>();
+		BarReadout speed = shell.transform.Find("TOP SPEED").GetComponentInChildren<BarReadout>();
+		Assert.Equal(6f, handling.fillValue);
+		Assert.Equal(9f, speed.fillValue);
+		Assert.Equal(15f, handling.maxScaleValue);
+		// More front wing, past its top: clamped at 15, more handling, less speed.
+		RacePartsScene.Sound("BarTick");
+		Assert.Null(SoundScene.Playing("bartick"));
+		shell.UpdateFrontWingSlider(20);
+		StandInEngine.Steps(2);
+		Assert.Equal(15, TWK.FrontWing);
+		Assert.Equal(7.8f, handling.fillValue, 3);
+		Assert.Equal(7.2f, speed.fillValue, 3);
+		Assert.NotNull(SoundScene.Playing("bartick"));
+	}
+
+	[Fact]
+	public void ThePitWheelSpinsItsChoicesAndTheStickPicksOne()
+	{
+		StartGame();
+		RaceScene.Build();
+		RepairHub hub = RacePartsScene.Hub(RepairChoice.Category.Tyre, RepairChoice.Category.Engine, RepairChoice.Category.FrontWing, RepairChoice.Category.RearWing, RepairChoice.Category.Gearbox);
+		RaceScene.Start();
+		Vehicle player = RaceScene.Player;
+		RacingContext rc = RaceScene.Context;
+		TWK.PittingEnabled = 1;
+		player.fuelTank.contents = 50f;
+		rc.engineWear = 90f;
+		RaceScene.Drive(3f, (player, 60f));
+		PittingTrigger.inst.SendMessage("OnTriggerEnter", player.carCollider);
+		StandInEngine.Steps(60);
+		RaceScene.Coast(8f, player);
+		Assert.True(rc.pitMinigame.carStopped);
+		// Tyres, the worn engine and both wings show (the healthy gearbox does not), round the wheel.
+		RepairChoice[] choices = hub.GetComponentsInChildren<RepairChoice>(true);
+		Assert.Equal(new[] { true, true, true, true, false }, System.Array.ConvertAll(choices, c => c.gameObject.activeSelf));
+		Assert.All(choices, c => Assert.True(!c.gameObject.activeSelf || Mathf.Abs(c.transform.localPosition.magnitude - hub.radius) < 0.01f));
+		// The stick points at one: it is picked, and the select button starts its repair.
+		RepairChoice engine = choices[1];
+		Vector3 at = engine.transform.localPosition.normalized;
+		RaceScene.Input.SetAxisForTest("UI X", at.x);
+		RaceScene.Input.SetAxisForTest("UI Y", at.y);
+		StandInEngine.Step();
+		Assert.True(engine.selected);
+		RaceScene.Press("UISelect");
+		Assert.Equal(1, rc.RepairsActive);
+	}
+}
