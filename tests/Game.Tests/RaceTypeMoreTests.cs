@@ -62,4 +62,42 @@ public class RaceTypeMoreTests : GameFixture
 		Assert.Equal("", TWK.RaceGoal);
 		Assert.True(WorldEventsLibrary.GetComplete(CONT.WorldEvent));
 	}
+
+	[Fact]
+	public void ATimeTrialScoresTheTimeAgainstItsTargets()
+	{
+		StartGame();
+		TimeTrialTimer timer = null;
+		RaceType_TimeTrial tt = RaceHudScene.Build<WorldEvent_TimeTrial, RaceType_TimeTrial>("TimeTrial", 1, false, hud: panel =>
+		{
+			timer = RaceHudScene.Wire(RaceHudScene.Child(panel.gameObject, "TIMETRIAL TIMER", false).AddComponent<TimeTrialTimer>());
+			RaceHudScene.Text(RaceHudScene.Child(panel.gameObject, "General", false), "TEXTMsg (TMP)");
+			GameObject targets = RaceHudScene.Child(panel.gameObject, "Targets", false);
+			for (int i = 1; i <= 3; i++)
+				RaceHudScene.Text(targets, "TEXT_TT_Goal_" + i + " (TMP)");
+			RaceHudScene.Child(RaceHudScene.Child(panel.parent.gameObject, "TIME"), "TIME_DisableHelper");
+		});
+		tt.locatorPlayer = RaceScene.RaceType.locatorPlayer;
+		RaceHudScene.Text(RaceScene.Context.autoDriveWarn, "Text_LEAVING PITS");
+		tt.startingTime = 8f;
+		RaceHudScene.Start();
+		Vehicle player = RaceScene.Player;
+		Assert.Equal("Racing", TWK.RaceState);
+		// The clock counts up from the line, shown urgent in the last three seconds of the top target.
+		RaceScene.Drive(6f, (player, 80f));
+		Assert.Equal("08.00", TWK.TTTime1);
+		Assert.Equal("13.00", TWK.TTTime2);
+		Assert.InRange(TWK.EventTime, 5.5f, 6.1f);
+		Assert.True(timer.showUrgent);
+		Assert.Equal("06.", timer.countdownUrgentText.text);
+		// The lap done in just over 8 seconds: past the top target, inside the second.
+		RaceScene.Drive(8f, (player, 80f));
+		Assert.Equal(1, TWK.ChallengeEventOver);
+		Assert.InRange(TWK.EventTime, 8f, 13f);
+		Assert.Equal(0, TWK.EventWon);
+		Assert.Equal("TTLowerWindow", TWK.RaceGoal);
+		Assert.Equal("[TT_COMPLETE]", RaceHudScene.Body.text);
+		Assert.Equal("[NEWS_TT_AMATEURTIME_TITLE]", TWK.RaceEventNewsTitle);
+		Assert.Equal(new List<string> { "EndRaceTimeTrial" }, RaceHudScene.Continue());
+	}
 }
