@@ -7,6 +7,8 @@ public static class ArrayShuffle
 {
 	public static void Do<T>(T[] array, int swaps)
 	{
+		if (array.Length < 2)
+			return;
 		for (int i = 0; i < swaps; i++)
 		{
 			int a = Random.Range(0, array.Length);
