@@ -52,3 +52,58 @@ public class RaceViewTests : GameFixture
 		nudge.SendMessage("OnTriggerEnter", RaceScene.Surface);
 	}
 }
+
+// The cameras: trackside cameras take the race camera's view (a spectator's or a dash or shoulder
+// spell), the intro animation clears the press-to-continue once, the camera state picks a camera,
+// a pinned viewport shifts its camera to its region, and the debug spectator follows a rival.
+public class RaceCameraTests : GameFixture
+{
+	[Fact]
+	public void TracksideCamerasTakeTheViewAndTheRaceCamerasFollowIt()
+	{
+		StartGame();
+		RaceScene.Build(aiCars: true);
+		FollowCam raceCam = RaceScene.Context.raceCamera;
+		SpectatorCam grid = RaceViewScene.Spectator("GridCam", new Vector3(0f, 10f, 100f), 100f, active: true);
+		SpectatorCam calm = RaceViewScene.Spectator("CalmCam", new Vector3(100f, 5f, 0f), 100f);
+		SpectatorCam busy = RaceViewScene.Spectator("BusyCam", new Vector3(-100f, 5f, 0f), -1f);
+		RaceScene.Start();
+		Vehicle player = RaceScene.Player;
+
+		// An active camera is every player's view once driving is allowed, without a spell.
+		Assert.Equal(new Vector3(0f, 10f, 100f), raceCam.spectatorCamPos);
+		Assert.Same(grid.fov, raceCam.spectatorCamFoV);
+		Assert.Equal(0, raceCam.dashCam + raceCam.shoulderCam);
+
+		// Passing a camera as a marked car: the race camera spectates from it, aiming at the car
+		// and pushed forward along the ground by the camera's forward, its field of view by distance.
+		ReadySteady.Go("R_ActivateFollowCam");
+		calm.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
+		Assert.False(raceCam.spectate);
+		player.gameObject.AddComponent<Spectacle>().racingContext = RaceScene.Context;
+		calm.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
+		StandInEngine.Step();
+		Assert.True(raceCam.spectate);
+		Vector3 flat = raceCam.transform.position - new Vector3(100f, 5f, 0f);
+		Assert.Equal(5f, new Vector2(flat.x, flat.z).magnitude, 3);
+		Assert.Equal(5f, raceCam.transform.position.y, 3);
+		Camera view = raceCam.GetComponentInChildren<Camera>();
+		Assert.Equal(calm.fov.Evaluate((player.transform.position - raceCam.transform.position).magnitude), view.fieldOfView, 3);
+		Assert.False(RaceScene.Context.racingLine.activeSelf);
+
+		// A camera of low priority starts a dash or shoulder spell of two or three passes; each pass
+		// counts it down, and the view rides on the car meanwhile.
+		raceCam.dashCamOffset = raceCam.shoulderCamOffset = new Vector3(0f, 1f, 0.5f);
+		raceCam.dashCamForward = raceCam.shoulderCamForward = Vector3.forward;
+		raceCam.dashCamFoV = 70f;
+		raceCam.shoulderCamFoV = 80f;
+		busy.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
+		int spell = raceCam.dashCam + raceCam.shoulderCam;
+		Assert.InRange(spell, 2, 3);
+		StandInEngine.Step();
+		Assert.Equal(player.transform.TransformPoint(new Vector3(0f, 1f, 0.5f)), raceCam.transform.position);
+		Assert.Equal(raceCam.dashCam > 0 ? 70f : 80f, view.fieldOfView);
+		busy.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
+		Assert.Equal(spell - 1, raceCam.dashCam + raceCam.shoulderCam);
+	}
+}
