@@ -26,4 +26,49 @@ public static class RaceViewScene
 		g.SetActive(true);
 		return cam;
 	}
+
+	/// <summary>
+	/// The intro's animated object: an animator and its director.
+	/// </summary>
+	public static IntroAnimDirector Intro(bool triggerContinue)
+	{
+		GameObject g = new GameObject("Intro");
+		g.SetActive(false);
+		g.AddComponent<Animator>();
+		IntroAnimDirector intro = g.AddComponent<IntroAnimDirector>();
+		intro.triggerContinue = triggerContinue;
+		g.SetActive(true);
+		return intro;
+	}
+
+	/// <summary>
+	/// A 100 by 100 canvas ten units in front of the camera it is seen through (at the origin),
+	/// holding a region of the given size at the given place that pins the returned camera's view.
+	/// </summary>
+	public static Camera Pin(Vector2 size, Vector3 at)
+	{
+		GameObject canvas = new GameObject("UICanvas", typeof(RectTransform));
+		canvas.transform.position = new Vector3(0f, 0f, 10f);
+		canvas.AddComponent<UICameraDirector>().visibleVia = new GameObject("UICam").AddComponent<Camera>();
+		GameObject region = new GameObject("Region", typeof(RectTransform));
+		region.SetActive(false);
+		region.transform.SetParent(canvas.transform, false);
+		((RectTransform)region.transform).sizeDelta = size;
+		region.transform.localPosition = at;
+		Camera cam = new GameObject("PinnedCam").AddComponent<Camera>();
+		region.AddComponent<PinVP>().myCamera = cam;
+		region.SetActive(true);
+		return cam;
+	}
+
+	/// <summary>
+	/// Presses and releases a key, a frame each.
+	/// </summary>
+	public static void Key(KeyCode key)
+	{
+		Input.SetKeyForTest(key, true);
+		StandInEngine.Step();
+		Input.SetKeyForTest(key, false);
+		StandInEngine.Step();
+	}
 }

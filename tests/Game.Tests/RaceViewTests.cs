@@ -106,4 +106,78 @@ public class RaceCameraTests : GameFixture
 		busy.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
 		Assert.Equal(spell - 1, raceCam.dashCam + raceCam.shoulderCam);
 	}
+
+	[Fact]
+	public void IntroSelectorPinnedViewportAndDebugSpectatorTakeTheirViews()
+	{
+		StartGame();
+		RaceScene.Build(aiCars: true);
+		// The intro animation: its race type's bool is set; after its first loop the press to
+		// continue is cleared, once; one that does not trigger continue leaves it.
+		TWK.PressToContinue = 1;
+		IntroAnimDirector intro = RaceViewScene.Intro(true);
+		IntroAnimDirector still = RaceViewScene.Intro(false);
+		StandInEngine.Steps(30);
+		Assert.True(intro.GetComponent<Animator>().GetBool(CONT.WorldEvent.RaceType));
+		Assert.Equal(1, TWK.PressToContinue);
+		StandInEngine.Steps(40);
+		Assert.Equal(0, TWK.PressToContinue);
+		Assert.False(intro.enabled || still.enabled);
+
+		// A camera shown for the camera states it matches, hidden for any other.
+		CameraSelector selector = new GameObject("Selector").AddComponent<CameraSelector>();
+		selector.matches = new[] { "Podium", "Grid" };
+		selector.camera = new GameObject("SelectedCam").AddComponent<Camera>();
+		selector.cameraObject = new GameObject("SelectedRig");
+		foreach ((string state, bool shown) in new[] { ("Grid", true), ("Gri", false), ("Podium", true), ("", false) })
+		{
+			TWK.CameraState = state;
+			StandInEngine.Step();
+			Assert.Equal(shown, selector.camera.enabled);
+			Assert.Equal(shown, selector.cameraObject.activeSelf);
+		}
+
+		// A viewport pinned to the right half of a canvas seen straight on: its camera's
+		// projection is shifted half a view to the side, and follows the camera's field of view.
+		Camera pinned = RaceViewScene.Pin(new Vector2(50f, 100f), new Vector3(25f, 0f, 0f));
+		StandInEngine.Step();
+		Assert.Equal(-0.5f, pinned.projectionMatrix[0, 2], 4);
+		Assert.Equal(0f, pinned.projectionMatrix[1, 2], 4);
+		pinned.fieldOfView = 30f;
+		StandInEngine.Step();
+		Assert.Equal(1f / (float)Math.Tan(15.0 * Math.PI / 180.0), pinned.projectionMatrix[1, 1], 3);
+		Assert.Equal(-0.5f, pinned.projectionMatrix[0, 2], 4);
+
+		// Far scenery is culled from the main camera.
+		Camera main = new GameObject("MainCam").AddComponent<Camera>();
+		main.tag = "MainCamera";
+		GameObject far = new GameObject("FarStand");
+		Renderer stand = far.AddComponent<MeshRenderer>();
+		far.transform.position = new Vector3(500f, 0f, 0f);
+		far.AddComponent<DistanceCull>();
+		StandInEngine.Step();
+		Assert.False(stand.enabled);
+
+		// The debug spectator: a number key hands the player's car to the AI, shows the scenery,
+		// marks the car at that place and follows it, and hides the race UI; the next key moves
+		// the mark.
+		RaceScene.Start();
+		GameObject ui = RaceHudScene.Child(RaceScene.Context.gameObject, "Racing_UI_REV3");
+		new GameObject("SpectateHack").AddComponent<SpectateHack>();
+		Vehicle second = PositionTracker.inst.carsInRaceOrder[2];
+		RaceViewScene.Key(KeyCode.Alpha2);
+		Assert.True(RaceScene.Player.control.selfDrive);
+		Assert.Equal(2, RaceScene.Player.control.aiVersion);
+		Assert.True(stand.enabled);
+		Assert.NotNull(second.GetComponent<Spectacle>());
+		Assert.Same(second, RaceScene.Context.raceCamera.spectatorCamTarget);
+		Assert.False(ui.activeSelf);
+		StandInEngine.Step();
+		Assert.True(stand.enabled);
+		Vehicle third = PositionTracker.inst.carsInRaceOrder[3];
+		RaceViewScene.Key(KeyCode.Alpha3);
+		Assert.Null(second.GetComponent<Spectacle>());
+		Assert.NotNull(third.GetComponent<Spectacle>());
+		Assert.Same(third, RaceScene.Context.raceCamera.spectatorCamTarget);
+	}
 }
