@@ -71,4 +71,29 @@ public static class RaceViewScene
 		Input.SetKeyForTest(key, false);
 		StandInEngine.Step();
 	}
+
+	/// <summary>
+	/// The race scene's initialiser with its prefabs (the racing contexts, holding the camera
+	/// selector and the player's car template, and the race menus) and its mark for the player's
+	/// car (its first child), woken.
+	/// </summary>
+	public static RaceSceneInitialiser Initialiser(Vector3 at, Quaternion facing)
+	{
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		GameObject contexts = RaceHudScene.Child(prefabs, "RacingContextsPrefab");
+		contexts.AddComponent<CameraSelector>();
+		RaceHudScene.Child(RaceHudScene.Child(contexts, "SinglePlayerRacingContext"), "PlayerCarTemplate");
+		GameObject g = new GameObject("RaceSceneInitialiser");
+		g.SetActive(false);
+		Transform mark = RaceHudScene.Child(g, "DummyCar").transform;
+		mark.position = at;
+		mark.rotation = facing;
+		RaceSceneInitialiser init = g.AddComponent<RaceSceneInitialiser>();
+		init.cameraObject = MyExtensions.FindEvenInactiveBreadthFirst("RaceCam");
+		init.racingContextsPrefab = contexts;
+		init.raceMenusPrefab = RaceHudScene.Child(prefabs, "RaceMenusPrefab");
+		g.SetActive(true);
+		return init;
+	}
 }

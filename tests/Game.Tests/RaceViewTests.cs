@@ -181,3 +181,40 @@ public class RaceCameraTests : GameFixture
 		Assert.Same(third, RaceScene.Context.raceCamera.spectatorCamTarget);
 	}
 }
+
+// The race scene's start: the initialiser spawns the racing contexts (renamed, handed the race
+// camera, the player's car on the scene's mark) and the race menus; the car spawner publishes its
+// event, upgrades and tier.
+public class RaceSceneStartTests : GameFixture
+{
+	[Fact]
+	public void TheInitialiserSpawnsTheContextsOnItsMarkAndTheSpawnerPublishesItsSettings()
+	{
+		StartGame();
+		GameObject raceCam = RaceHudScene.Child(null, "RaceCam", false);
+		RaceSceneInitialiser init = RaceViewScene.Initialiser(new Vector3(5f, 0f, 7f), Quaternion.Euler(0f, 90f, 0f));
+		GameObject contexts = GameObject.Find("RacingContexts");
+		Assert.Equal(raceCam, contexts.GetComponent<CameraSelector>().cameraObject);
+		Transform car = contexts.FindInChildren("SinglePlayerRacingContext").FindInChildren("PlayerCarTemplate").transform;
+		Assert.Equal(new Vector3(5f, 0f, 7f), car.position);
+		Assert.Equal(Quaternion.Euler(0f, 90f, 0f), car.rotation);
+		Assert.NotNull(GameObject.Find("RaceMenus"));
+		// Grabbing the configuration from the scene: the mark takes the car's place and the camera.
+		car.position = new Vector3(-3f, 1f, 2f);
+		init.cameraObject = null;
+		init.GrabConfigFromScene();
+		Assert.Equal(new Vector3(-3f, 1f, 2f), init.transform.GetChild(0).position);
+		Assert.Equal(raceCam, init.cameraObject);
+
+		GameObject g = RaceHudScene.Child(null, "AllCarSpawner", false);
+		AllCarSpawner spawner = g.AddComponent<AllCarSpawner>();
+		spawner.worldEvent = RaceHudScene.Child(g, "Event").AddComponent<WorldEvent_Checkpoint>();
+		spawner.settings = RaceHudScene.Child(g, "Upgrades").AddComponent<CarUpgradeSettings>();
+		spawner.tier = RaceHudScene.Child(g, "Tier").AddComponent<TierContext>();
+		g.SetActive(true);
+		StandInEngine.Step();
+		Assert.Same(spawner.worldEvent, CONT.WorldEvent);
+		Assert.Same(spawner.settings, CONT.Upgrades);
+		Assert.Same(spawner.tier, CONT.Tier);
+	}
+}
