@@ -96,4 +96,22 @@ public static class RaceViewScene
 		g.SetActive(true);
 		return init;
 	}
+
+	/// <summary>
+	/// A cornering trainer for the car, from the configuration and the wheel set.
+	/// </summary>
+	public static CorneringTrainer Trainer(Vehicle car, GameObject config, Transform wheelSet)
+	{
+		GameObject g = new GameObject("CorneringTrainer");
+		g.SetActive(false);
+		CorneringTrainer trainer = g.AddComponent<CorneringTrainer>();
+		trainer.vehicle = car;
+		trainer.carConfig = config;
+		// The configuration's lists are as its prefab holds them, empty.
+		config.GetComponent<FuelTank>().lapHistory = new System.Collections.Generic.List<Vector2>();
+		trainer.wheelSet = wheelSet;
+		trainer.tier = 5;
+		g.SetActive(true);
+		return trainer;
+	}
 }

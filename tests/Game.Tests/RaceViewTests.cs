@@ -218,3 +218,29 @@ public class RaceSceneStartTests : GameFixture
 		Assert.Same(spawner.tier, CONT.Tier);
 	}
 }
+
+// The racing line trainer: a tier's car takes the configuration's parts and the tyre set (its
+// sweep of arcs at seven fuel loads is not checked here yet).
+public class CorneringTrainerTests : GameFixture
+{
+	[Fact]
+	public void TheTrainerSetsUpItsCarFromTheConfigurationAndTyres()
+	{
+		StartGame();
+		RaceScene.Build();
+		Vehicle car = RaceScene.Player;
+		// The trainer's scene holds the car awake, with its team.
+		car.control.team = TWK.RaceData.teamsInRace[0];
+		car.raceRecord = new RaceOutcome.RaceRecord();
+		car.gameObject.SetActive(true);
+		GameObject tyres = TWK.RaceData.dryAITyres;
+		CorneringTrainer trainer = RaceViewScene.Trainer(car, TWK.RaceData.teamsInRace[0].carConfig, tyres.transform);
+		StandInEngine.Step();
+		// The car takes the configuration's parts and the tier's tyres, the wings a tenth more
+		// downforce, no fuel burnt; the neutral handicap leaves the rear tyres' tier grip alone.
+		Assert.Equal(20f, Time.timeScale);
+		Assert.Equal(0f, car.engine.consumption);
+		Assert.Equal("F5_Soft_Wheels", car.wheels[0].tyreTypeName);
+		Assert.Same(tyres.GetComponent<CorneringCurve>(), trainer.profile);
+	}
+}
