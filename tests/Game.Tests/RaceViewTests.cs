@@ -237,7 +237,7 @@ public class CorneringTrainerTests : GameFixture
 		CorneringTrainer trainer = RaceViewScene.Trainer(car, TWK.RaceData.teamsInRace[0].carConfig, tyres.transform);
 		StandInEngine.Step();
 		// The car takes the configuration's parts and the tier's tyres, the wings a tenth more
-		// downforce, no fuel burnt; the neutral handicap leaves the rear tyres' tier grip alone.
+		// downforce, no fuel burnt.
 		Assert.Equal(20f, Time.timeScale);
 		Assert.Equal(0f, car.engine.consumption);
 		Assert.Equal("F5_Soft_Wheels", car.wheels[0].tyreTypeName);
