@@ -31,7 +31,7 @@ public class MultiplayerRaceTests : GameFixture
 		Assert.Equal(20f, p2.engineWear);
 		Assert.Equal(30f, two.frontWing.damage);
 		Assert.Equal(20f, two.fuelTank.contents);
-		// The first player takes the line: handed to the AI, and the other is told and shown the
+		// The first player takes the line and is handed to the AI; the other, still out, is shown the
 		// end-race timer.
 		RaceHudScene.Grid((one, 0f), (two, -10f));
 		GameObject timer1 = p1.multiplayerHUD.FindInChildren("END RACE TIMER"), timer2 = p2.multiplayerHUD.FindInChildren("END RACE TIMER");
