@@ -65,7 +65,6 @@ namespace UnityEngine
 			}
 			return StandInEngine.StartCoroutine(this, routine);
 		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)StandInEngine.CallByName(this, methodName, null)); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
 		public void StopAllCoroutines() { StandInEngine.StopCoroutines(this, c => true); }
 

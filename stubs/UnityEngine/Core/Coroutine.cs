@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal IEnumerator first;
-		internal string methodName;
 		internal bool stopped, done;
 		internal object wait;
 		internal int yieldFrame;
@@ -21,13 +19,8 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			first = routine;
 			stack.Push(routine);
-			string n = routine.GetType().Name;
-			methodName = n.StartsWith("<") && n.Contains(">") ? n.Substring(1, n.IndexOf('>') - 1) : n;
 		}
-
-		internal bool Started(IEnumerator routine) { return first == routine || stack.Contains(routine); }
 
 		internal void Wait(object y)
 		{
