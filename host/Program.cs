@@ -81,13 +81,18 @@ public static class Program
 		cursor.transform.SetParent(root.transform);
 		cursor.SetActive(false);
 		// The tweaks sit on the root, off until the first Persistent turns them on; only the
-		// first copy registers, and it outlives reboots.
+		// first copy registers, and it outlives reboots with its defaults beside it.
 		Tweaks tweaks = root.AddComponent<Tweaks>();
 		tweaks.makeSingleton = true;
 		tweaks.enabled = false;
-		DefaultTweaks defaults = Child(root, "DefaultTweaks").AddComponent<DefaultTweaks>();
-		// A new career starts in the lowest league.
+		DefaultTweaks defaults = root.AddComponent<DefaultTweaks>();
+		// Every tweak's starting value, as the editor exports them, then a new career's own.
+		if (firstValues == null)
+			firstValues = TWK.registry.Where(t => !(t.Value is RuntimeOnlyTweak)).Select(t => t.Value.Export(t.Key)).ToList();
+		defaults.defaults.AddRange(firstValues);
+		// A new career starts in the lowest league, unlocked.
 		defaults.defaults.Add("String:(League|F5)");
+		defaults.defaults.Add("Int:(MaxLeagueUnlocked|5)");
 		// The player's team, the last of each league's ten.
 		defaults.defaults.Add("String:(TeamName|PlayerTeam)");
 		// The keyboard's default key for each action ("Action=Key", comma-separated).
@@ -99,6 +104,7 @@ public static class Program
 	}
 
 	static GameObject[] spawns;
+	static List<string> firstValues;
 
 	static GameObject[] Spawns()
 	{

@@ -3,8 +3,8 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Sits under the Tweaks singleton and holds the starting values of the tweaks, one line each in
-/// the form Tweak.Export writes: "Int:(key|value)", "Delimited:(key|value)", "Float:(key|value)",
+/// Sits on or under the Tweaks singleton and holds the starting values of the tweaks, one line each
+/// in the form Tweak.Export writes: "Int:(key|value)", "Delimited:(key|value)", "Float:(key|value)",
 /// "String:(key|value)" or "Col:(key|value)". Tweaks.ResetAll puts them all back.
 /// </summary>
 public class DefaultTweaks : MonoBehaviour

@@ -91,6 +91,9 @@ public class Persistent : MonoBehaviour
 		// they woke: they hook them again.
 		CareerData.saveAllCareerData += Tweaks.inst.SaveCareerData;
 		CareerData.loadAllCareerData += Tweaks.inst.LoadCareerData;
+		// The tweaks start over from their starting values; the globals and the chosen career load
+		// over them.
+		Tweaks.ResetAll();
 		foreach (GameObject g in spawns)
 		{
 			if (g.name != "Flow" && g.name != "HullabalooLibrary" && g.name != "SteamManager" && g.name != "PlayerHeadGenerator")

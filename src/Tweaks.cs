@@ -355,7 +355,8 @@ public class Tweaks : BaseMonoContext
 
 			CareerData.saveAllCareerData += SaveCareerData;
 			CareerData.loadAllCareerData += LoadCareerData; 
-			// Every run and every reboot starts from the default values; saved ones load over them.
+			// Every run starts from the default values (Persistent.Reboot puts them back); saved ones
+			// load over them.
 			ResetAll();
 		}
 	}

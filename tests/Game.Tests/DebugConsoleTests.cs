@@ -59,6 +59,7 @@ public class DebugConsoleTests : GameFixture
 	public void TypedCommandsRunAgainstTheLoadedCareer()
 	{
 		StartGame();
+		MenuScreens.LeaguePrefabData();
 		BuildConsole();
 		Press(KeyCode.BackQuote);
 		Assert.True(DebugConsole.isOnScreen);
@@ -99,6 +100,7 @@ public class DebugConsoleTests : GameFixture
 	public void BatchesRunTheirCommandsAndBadCommandsChangeNothing()
 	{
 		StartGame();
+		MenuScreens.LeaguePrefabData();
 		BuildConsole(new BatchedCommands { name = "first", commands = new List<string> { "prop:Player.Happiness:1" } },
 			new BatchedCommands { name = "promote", commands = new List<string> { "startleague:F3", "swapdrivers:20:21" } });
 		Press(KeyCode.BackQuote);

@@ -6,7 +6,8 @@ using Xunit;
 // over career over the default); its buttons go through their segues to the career hub (race
 // events, and save slots, which take the same way), to the multiplayer screen (on the
 // multiplayer loading screen), each of which backs out to game mode; backing out of game mode
-// loads the first scene and the title flow starts again.
+// loads the first scene and the title flow starts again. Game mode keeps the chosen career in
+// play, with the first-time hints off.
 public class GameModeTests : MenuFixture
 {
 	[Fact]
@@ -62,5 +63,44 @@ public class GameModeTests : MenuFixture
 	static bool[] Hints(ScreenModeSelect s)
 	{
 		return new[] { s.hintMultiplayer.activeSelf, s.hintCareer.activeSelf, s.hintDef.activeSelf };
+	}
+
+	/// <summary>
+	/// Careers in slots 2 and 3, slot 2 played last: game mode and the hub keep it in play by
+	/// every way in, and the hub saves into it.
+	/// </summary>
+	[Fact]
+	public void TheChosenCareerStaysInPlayInGameModeAndTheHub()
+	{
+		StartSavedCareer(() =>
+		{
+			CareerData.id = "Career3";
+			TWK.Bux = 3333;
+			CareerData.Save("DEFAULT");
+			CareerData.id = "Career2";
+			TWK.Bux = 2222;
+		});
+		AssertCareer2(2222);
+		TWK.Bux = 2500;
+		EnterHub();
+		AssertCareer2(2500);
+		Assert.Equal(1, TWK.FtueHintsEnabled);
+		PlayerFile.Load();
+		Assert.Contains("|Bux|I|2500|", PlayerFile.GetString("Career2Tweaks"));
+		Assert.Contains("|Bux|I|3333|", PlayerFile.GetString("Career3Tweaks"));
+		FlowPump.Message("MenuPop");
+		AssertCareer2(2500);
+		Assert.Equal(0, TWK.FtueHintsEnabled);
+
+		FlowPump.inst.current = EnterFlow.EnterProfile();
+		FlowPump.Message(new ParamPacket("SelectSlot", "2"));
+		StandInEngine.Steps(40);
+		AssertCareer2(2500);
+	}
+
+	static void AssertCareer2(int bux)
+	{
+		Assert.Equal("Career2", CareerData.id);
+		Assert.Equal(bux, TWK.Bux);
 	}
 }

@@ -16,6 +16,9 @@ public abstract class HubFixture : GameFixture
 		CastList.inst.thePlayer.lastName = "Racer";
 		if (prepare != null)
 			prepare();
+		// The career was the last one played, as entering it saves in the globals.
+		TWK.MostRecentSlot = CareerData.id[6] - '0';
+		Tweaks.inst.SaveGlobals();
 		CareerData.Save("DEFAULT");
 		StandInEngine.Reset();
 		OnSceneLoad(scene => { if (scene.buildIndex == 2) BuildMenuScene(); });

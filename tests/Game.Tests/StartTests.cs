@@ -49,6 +49,8 @@ public class StartWithCareerTests : GameFixture
 	{
 		StartGame();
 		CastList.inst.thePlayer.lastName = "Racer";
+		TWK.MostRecentSlot = 1;
+		Tweaks.inst.SaveGlobals();
 		CareerData.Save("DEFAULT");
 		StandInEngine.Reset();
 		OnSceneLoad(scene => { if (scene.buildIndex == 2) SaveSlotsScene.Build(); });

@@ -19,13 +19,6 @@ public class SteamTests : GameFixture
 		Assert.Contains("SteamAPI_Init() failed", log.ToString());
 		Assert.False(Application.quitRequested);
 
-		// Starting a league awards its trophy, and with it the Steam achievement of that id.
-		Object.FindObjectOfType<TrophyCabinet>().trophies.Add(new TrophyCabinet.TrophyData { id = "F4", title = "[TROPHY_F4]" });
-		F_ShowPromotion.StartLeague("F4");
-		Assert.True(TrophyCabinet.Awarded("F4"));
-		Assert.Equal("F4", TWK.LastTrophyAwarded);
-		Assert.DoesNotContain("Steam achievement", log.ToString());
-
 		CastList.inst.thePlayer.lastName = "Racer";
 		CareerData.Save();
 		FlowPump.Message("Start");
@@ -34,6 +27,14 @@ public class SteamTests : GameFixture
 		Assert.Same(steam, Object.FindObjectOfType<SteamManager>());
 		Assert.Single(Object.FindObjectsOfType<SteamManager>());
 		Assert.False(SteamManager.Initialized);
+
+		// Starting a league awards its trophy, and with it the Steam achievement of that id.
+		MenuScreens.LeaguePrefabData();
+		Object.FindObjectOfType<TrophyCabinet>().trophies.Add(new TrophyCabinet.TrophyData { id = "F4", title = "[TROPHY_F4]" });
+		F_ShowPromotion.StartLeague("F4");
+		Assert.True(TrophyCabinet.Awarded("F4"));
+		Assert.Equal("F4", TWK.LastTrophyAwarded);
+		Assert.DoesNotContain("Steam achievement", log.ToString());
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 }

@@ -25,8 +25,6 @@ public class TrophyTests : MenuFixture
 	{
 		StartSavedCareer(() =>
 		{
-			// A new career's highest league is F5.
-			TWK.MaxLeagueUnlocked = 5;
 			CONT.TierF5.seasonProgress = CONT.TierF5.displayedProgress = 8;
 			TeamData[] teams = GameObject.Find("RaceDataF5").GetComponent<RaceData>().teamsInRace;
 			teams[9].championshipPoints = 100;
@@ -238,7 +236,7 @@ public class TrophyTests : MenuFixture
 	[Fact]
 	public void WinningTheTopLeagueShowsTheVictoryCreditsOnce()
 	{
-		StartSavedCareer(() => TWK.MaxLeagueUnlocked = 5);
+		StartSavedCareer();
 		MenuScreens.LeaguePrefabData();
 		F_ShowPromotion.StartLeague("F1");
 		CONT.Tier.seasonProgress = 8;
