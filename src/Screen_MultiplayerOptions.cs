@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-#if !NO_UMENU
-#endif
 using LitJson;
 using Rewired;
 
