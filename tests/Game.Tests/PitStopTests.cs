@@ -135,12 +135,12 @@ public class AIPitStopTests : GameFixture
 		StandInEngine.Steps(45);
 		Assert.Equal(CarControl.PitStage.Wait, control.pitStage);
 		Assert.Equal(garage.transform.position, ai.transform.position);
-		// A car across the exit holds it past its time.
+		// A car across the exit holds it past its time (half a second to park, then half its pit time: 2.5 s).
 		garage.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
-		StandInEngine.Steps(200);
+		StandInEngine.Steps(140);
 		Assert.Equal(CarControl.PitStage.Wait, control.pitStage);
 		Assert.True(ai.engine.broken);
-		// Once clear, it leaves repaired on fresh dry tyres and fuel to the end, freeing the garage.
+		// Once clear, it leaves at once, repaired on fresh dry tyres and fuel to the end, freeing the garage.
 		garage.SendMessage("OnTriggerExit", RaceScene.Player.carCollider);
 		StandInEngine.Steps(3);
 		Assert.Equal(CarControl.PitStage.Leave, control.pitStage);

@@ -4,7 +4,9 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time;
-		public static float deltaTime;
+		// Inside the physics steps, the physics step; else the frame's.
+		public static float deltaTime { get { return inFixedTimeStep ? fixedDeltaTime : frameDeltaTime; } }
+		static float frameDeltaTime;
 		public static float unscaledTime;
 		public static float unscaledDeltaTime;
 		public static float fixedDeltaTime = 0.02f;
@@ -22,13 +24,13 @@ namespace UnityEngine
 			unscaledDeltaTime = dt;
 			unscaledTime += dt;
 			realtimeSinceStartup += dt;
-			deltaTime = dt * timeScale;
-			time += deltaTime;
+			frameDeltaTime = dt * timeScale;
+			time += frameDeltaTime;
 		}
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = realtimeSinceStartup = timeSinceLevelLoadStart = 0f;
+			time = frameDeltaTime = unscaledTime = unscaledDeltaTime = fixedTime = realtimeSinceStartup = timeSinceLevelLoadStart = 0f;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
 			frameCount = 0;
