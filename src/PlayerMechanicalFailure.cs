@@ -10,7 +10,7 @@ public class PlayerMechanicalFailure : MonoBehaviour, ISnapshot
     // Vars
 
     private Vehicle vehicle;
-    private float malfunctionPoint;
+    private float malfunctionPoint = float.MaxValue;
     private bool hasMalfunctioned;
     private float severity = 1.0f;
 

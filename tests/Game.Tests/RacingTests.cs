@@ -277,8 +277,15 @@ public class MechanicalFailureTests : GameFixture
 		RaceScene.Start();
 		Vehicle player = RaceScene.Player;
 		RacingContext rc = RaceScene.Context;
-		// The gearbox the crew warned of gave trouble as the car got under way.
+		// The gearbox the crew warned of holds on the grid, then fails at its point in the race
+		// (between a fifth of a lap and a lap and a half of the two), and the pit wall says so.
+		Assert.Equal(0f, rc.gearboxWear);
+		for (int i = 0; i < 900 && rc.gearboxWear < 30f; i++)
+			RaceScene.Drive(1f / 60f, (player, 120f));
+		StandInEngine.Step();
+		Assert.InRange(player.trackCounter.racePosition.y / Environment.inst.trackLength, 0.2f, 1.5f);
 		Assert.InRange(rc.gearboxWear, 60f, 100f);
+		Assert.Equal(Locale.Get("[RELIABILITY_PITMESSAGE_GEARBOX]"), rc.feedback.pitMessageEngiText.text);
 		// A rival knocks the player's nose hard, then lightly: both are scored, the record keeps
 		// the harder, the suspension, brakes and wings take wear, and the rival's driver minds.
 		Vehicle ai = RaceType_Base.vehiclesInGridOrder[0];
