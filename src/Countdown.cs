@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The race lights in the race scene: once "R_BeginCountdown" is raised they count down, then
-/// raise "R_CanDrive".
+/// raise "R_CanDrive" and give each car driven by a player its launch boost.
 /// </summary>
 public class Countdown : MonoBehaviour
 {
@@ -28,5 +28,10 @@ public class Countdown : MonoBehaviour
 	{
 		yield return new WaitForSeconds(duration);
 		ReadySteady.Go("R_CanDrive");
+		foreach (Vehicle car in FindObjectsOfType<Vehicle>())
+		{
+			if (car.racingContext != null)
+				car.control.ApplyRPMBoost();
+		}
 	}
 }

@@ -413,3 +413,31 @@ public class RespawnTests : GameFixture
 		Assert.Equal(Vector3.zero, player.rigid.velocity);
 	}
 }
+
+// The launch: as the lights go green, the revs held on the grid set the player's start (over the
+// limit, a poor one that impairs the rear tyres); the quick-start perk sets its own.
+public class LaunchTests : GameFixture
+{
+	[Theory]
+	[InlineData(0f, "[POOR_START]")]
+	[InlineData(0.8f, "[GREAT_START]{80}")]
+	public void TheRevsAtTheGreenLightOrThePerkSetTheStart(float perk, string start)
+	{
+		StartGame();
+		RaceHudScene.Build<WorldEvent_GP, RaceType_NormalRace>("NormalRace", 1, setup: e =>
+		{
+			if (perk == 0f)
+				return;
+			Perks.Perk quickStart = new GameObject("QuickStart").AddComponent<Perks.AutoQuickstartPerk>();
+			quickStart.staffType = CastList.CharType.Engineer;
+			quickStart.value = perk;
+			CONT.Tier.activePerks[0] = quickStart;
+		});
+		RaceScene.Input.SetAxisForTest("Accelerate", 1f);
+		RaceHudScene.StartFromPits();
+		StandInEngine.Step();
+		Vehicle player = RaceScene.Player;
+		Assert.Equal(Locale.Get(start), RaceScene.Context.feedback.pitMessageEngiText.text);
+		Assert.Equal(perk > 0f ? 0f : 80f, player.wheels[0].impairment);
+	}
+}
