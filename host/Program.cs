@@ -357,7 +357,8 @@ public static class Program
 			for (int i = 0; i < 10; i++)
 				race.teamsInRace[i] = new TeamData { teamName = i == 9 ? "PlayerTeam" : "Team" + league + i, shortName = "T" + league + i, driverId = (league - 1) * 10 + i, traits = new TeamTraits(), strategies = new RaceStrategy[0] };
 			race.buxForPlacement = new int[10];
-			race.pointsForPlacement = new int[10];
+			// Points by place from index 1 (index 0 is never awarded): one entry more than the teams.
+			race.pointsForPlacement = new[] { 0, 25, 18, 15, 12, 10, 8, 6, 4, 2, 1 };
 		}
 		NoData(Child(g, "PreviewUpgrades").AddComponent<CarUpgradeSettings>());
 		return g;

@@ -78,7 +78,6 @@ public class RaceFlowTests : HubFixture
 	public void AGrandPrixThatEndsScoresTheRaceAndShowsItsResults()
 	{
 		StartSavedCareer();
-		TWK.RaceData.pointsForPlacement = new[] { 0, 25, 18, 15, 12, 10, 8, 6, 4, 2, 1 };
 		StartRace("Italy.F5.NormalRace");
 		CarsFinish(2);
 		int races = TWK.CareerRaces;
