@@ -570,11 +570,11 @@ public static class RaceScene
 		RaceType.locatorPlayer.transform.forward = OnCircle(135f, 1f);
 		RaceType.checkpointsRoot = Child(type, "Checkpoints", false);
 		RaceType.checkpointRoute = Child(RaceType.checkpointsRoot, "Route", false);
-		// Two checkpoints a lap: half way round, and at the start line.
+		// Two checkpoints a lap: two thirds of the way round, and at the start line.
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject cp = Child(RaceType.checkpointRoute, "Checkpoint" + i);
-			cp.transform.position = OnCircle(180f + i * 180f, Radius);
+			cp.transform.position = OnCircle(240f + i * 120f, Radius);
 			Checkpoint trigger = Child(cp, "Checkpoint_Trigger").AddComponent<Checkpoint>();
 			trigger.times = new List<int> { 10, 10, 10 };
 			trigger.board0 = Child(cp, "Board0");

@@ -81,15 +81,16 @@ public class CheckpointRuleTests : GameFixture
 		Vehicle player = RaceScene.Player;
 		Checkpoint[] checkpoints = RaceScene.RaceType.checkpointRoute.GetComponentsInChildren<Checkpoint>(true);
 		GameObject panel = RaceScene.Context.hudCamera.gameObject.FindInChildren("Checkpoint");
-		RaceScene.Drive(2.2f, (player, 120f));
+		RaceScene.Drive(3.3f, (player, 120f));
 		Assert.True(checkpoints[0].gameObject.activeInHierarchy);
-		// The car runs through the first checkpoint: its time is added and the next one lit.
+		// The car runs through the first checkpoint: its time is added, the next one lit, none missed.
 		float left = TWK.EventTime;
 		checkpoints[0].SendMessage("OnTriggerEnter", player.carCollider);
 		StandInEngine.Step();
 		Assert.InRange(TWK.EventTime - left, 9.9f, 10f);
 		Assert.True(checkpoints[1].transform.parent.gameObject.activeSelf);
 		Assert.Equal("1", panel.GetComponentInChild<TMP_Text>("CPT (TMP)").text);
+		Assert.False(panel.FindInChildren("CheckpointMissed").activeSelf);
 		// It drives past the second without touching it: the miss is flagged.
 		RaceScene.Drive(3.5f, (player, 120f));
 		Assert.True(panel.FindInChildren("CheckpointMissed").activeSelf);
