@@ -181,17 +181,27 @@ public static class CareerNewsScene
 	{
 		GameObject list = new GameObject("PerkList");
 		foreach (Perks.Perk perk in perks)
-		{
-			Perks.PerkDisplay display = Child(list, perk.name).AddComponent<Perks.PerkDisplay>();
-			display.lockedUnlockedOwned = display.gameObject.AddComponent<Animator>();
-			display.titleText = Child(display.gameObject, "Title").AddComponent<TextMeshProUGUI>();
-			display.descriptionText = Child(display.gameObject, "Description").AddComponent<TextMeshProUGUI>();
-			Child(display.gameObject, "ApplyText").AddComponent<TextMeshProUGUI>();
-			foreach (string image in new[] { "Img_Eng", "Img_Com", "Img_Pit", "Img_Perk_Icon" })
-				Child(display.gameObject, image).AddComponent<Image>();
-			display.HookUp(perk);
-		}
+			PerkDisplay(list, perk.name).HookUp(perk);
 		return list.AddComponent<Perks.PerkActivationRelay>();
+	}
+
+	/// <summary>
+	/// A perk's display, as the perk template prefab holds it: its rect, animator, texts, icons and
+	/// the outline a list shows on the selected one.
+	/// </summary>
+	public static Perks.PerkDisplay PerkDisplay(GameObject parent, string name)
+	{
+		GameObject g = Child(parent, name);
+		g.AddComponent<RectTransform>();
+		Perks.PerkDisplay display = g.AddComponent<Perks.PerkDisplay>();
+		display.lockedUnlockedOwned = g.AddComponent<Animator>();
+		display.titleText = Child(g, "Title").AddComponent<TextMeshProUGUI>();
+		display.descriptionText = Child(g, "Description").AddComponent<TextMeshProUGUI>();
+		Child(g, "ApplyText").AddComponent<TextMeshProUGUI>();
+		foreach (string image in new[] { "Img_Eng", "Img_Com", "Img_Pit", "Img_Perk_Icon" })
+			Child(g, image).AddComponent<Image>();
+		Child(g, "Img_Outline_SELECTED");
+		return display;
 	}
 
 	public static GameObject Screen(string name)

@@ -136,7 +136,7 @@ public static class UpgradeScene
 		shop.perkSlotParent = Child(screen, "Perk_Slots");
 		shop.perkListParent = Child(screen, "Perk_List");
 		shop.perkNavigation = Child(shop.perkListParent, "Perks").AddComponent<NavScrollList>();
-		shop.perkTemplate = Child(dots.dotTemplate.transform.parent.gameObject, "Perk");
+		shop.perkTemplate = CareerNewsScene.PerkDisplay(dots.dotTemplate.transform.parent.gameObject, "Perk").gameObject;
 		GameObject slot = Child(shop.perkSlotParent, "Perk_Slot_0");
 		foreach (string text in new[] { "Text_Perk_Desc", "Text_Buy", "Text_Select", "Text_Perk_Name" })
 			Text(slot, text);

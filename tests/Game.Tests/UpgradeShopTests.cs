@@ -39,6 +39,8 @@ public class UpgradeShopTests : HubFixture
 		Assert.Equal(cost.ToString(), Text(garage, "Text_Cost"));
 		Assert.True(garage.transform.Find("Reel/Page_0").gameObject.activeSelf);
 		Assert.False(garage.transform.Find("Reel/Page_1").gameObject.activeSelf);
+		// The perk list shows the engineer's perks, each on its own display.
+		Assert.Equal(new[] { "F5LowWear", "F5LowWear2" }, shop.perkNavigation.elements.ConvertAll(e => e.GetComponent<Perks.PerkDisplay>().perk.name));
 
 		shop.BuyCurrentlyVisibleUpgrade();
 		Assert.Equal(1, CONT.Upgrades.acceleration);
