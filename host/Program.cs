@@ -268,7 +268,8 @@ public static class Program
 		tutorial.trackName = "Tutorial_Circuit";
 		tutorial.raceType = "Tutorial";
 		tutorial.tier = 5;
-		tutorial.laps = 3;
+		// The tutorial puts the player ten laps on and has no finish: laps to spare keep it racing.
+		tutorial.laps = 99;
 		return g;
 	}
 
