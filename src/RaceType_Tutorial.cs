@@ -229,7 +229,7 @@ public class RaceType_Tutorial : RaceType_Base
         PitMinigame.blockFuel = true;
         rc1.feedback.locked = false;
         rc1.feedback.DismissAllPitMessages();
-        rc1.feedback.QueuePitMessage("[TUTORIAL_PITTING_PIT_MESSAGE2]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f);
+        rc1.feedback.QueuePitMessage("[TUTORIAL_PITTING_PIT_MESSAGE2]", "Pete", "PM_Appear", rc1.feedback.PitMessageInfo, null, 1000f, evenInPits: true);
         rc1.feedback.locked = true;
         while (rc1.pitMinigame.playingMinigame)
         {
@@ -318,7 +318,7 @@ public class RaceType_Tutorial : RaceType_Base
         RacingContextManager.inst.SinglePlayer.feedback.Show();
         if (pithint != "")
         {
-            RacingContextManager.inst.SinglePlayer.feedback.QueuePitMessage(pithint, "Pete", "PM_Appear", RacingContextManager.inst.SinglePlayer.feedback.PitMessageInfo, null, 1000f);
+            RacingContextManager.inst.SinglePlayer.feedback.QueuePitMessage(pithint, "Pete", "PM_Appear", RacingContextManager.inst.SinglePlayer.feedback.PitMessageInfo, null, 1000f, evenInPits: true);
         }
         RacingContextManager.inst.SinglePlayer.feedback.locked = true;
         // Restores the mouse setting saved on entry.

@@ -50,5 +50,30 @@ public class TutorialTests : GameFixture
 		RaceScene.Drive(3.5f, (player, 60f));
 		RaceScene.Input.SetButtonForTest("Boost", false);
 		Close("[TUTORIAL_RACING_LINE_TITLE]");
+		// Three seconds on the racing line; a rewind held, then let go.
+		RaceScene.Drive(4.5f, (player, 60f));
+		Close("[TUTORIAL_REWIND_TITLE]");
+		RaceScene.Press("Rewind");
+		RaceScene.Input.SetAxisForTest("RewindAxis", -1f);
+		StandInEngine.Steps(20);
+		RaceScene.Input.SetAxisForTest("RewindAxis", 0f);
+		RaceScene.Press("Rewind");
+		StandInEngine.Steps(70);
+		// The rain blends in over a fifth of a lap; then into the pits, where the hints and the pit
+		// wall's instructions still show: wet tyres fitted, fuel taken on, then the way out.
+		Close("[TUTORIAL_WEATHER_TITLE]");
+		RaceScene.Drive(3f, (player, 120f));
+		Close("[TUTORIAL_PITTING_TITLE]");
+		PittingTrigger.inst.SendMessage("OnTriggerEnter", player.carCollider);
+		StandInEngine.Steps(60);
+		RaceScene.Coast(8f, player);
+		Close("[TUTORIAL_TYRES_TITLE]");
+		Assert.Equal(Locale.Get("[TUTORIAL_TYRES_PIT_MESSAGE]"), rc.feedback.pitMessageEngiText.text);
+		rc.pitMinigame.transform.Find("TyreWet").GetComponent<RepairChoice>().OnPointerClick(null);
+		RaceScene.Coast(3f, player);
+		Close("[TUTORIAL_FUEL_TITLE]");
+		RaceScene.Input.SetAxisForTest("Fuel", 1f);
+		RaceScene.Coast(1.5f, player);
+		Assert.Equal(Locale.Get("[TUTORIAL_PITTING_PIT_MESSAGE2]"), rc.feedback.pitMessageEngiText.text);
 	}
 }
