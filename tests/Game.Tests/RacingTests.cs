@@ -81,15 +81,16 @@ public class CheckpointRuleTests : GameFixture
 		Vehicle player = RaceScene.Player;
 		Checkpoint[] checkpoints = RaceScene.RaceType.checkpointRoute.GetComponentsInChildren<Checkpoint>(true);
 		GameObject panel = RaceScene.Context.hudCamera.gameObject.FindInChildren("Checkpoint");
-		RaceScene.Drive(2.2f, (player, 120f));
+		RaceScene.Drive(3.3f, (player, 120f));
 		Assert.True(checkpoints[0].gameObject.activeInHierarchy);
-		// The car runs through the first checkpoint: its time is added and the next one lit.
+		// The car runs through the first checkpoint: its time is added, the next one lit, none missed.
 		float left = TWK.EventTime;
 		checkpoints[0].SendMessage("OnTriggerEnter", player.carCollider);
 		StandInEngine.Step();
 		Assert.InRange(TWK.EventTime - left, 9.9f, 10f);
 		Assert.True(checkpoints[1].transform.parent.gameObject.activeSelf);
 		Assert.Equal("1", panel.GetComponentInChild<TMP_Text>("CPT (TMP)").text);
+		Assert.False(panel.FindInChildren("CheckpointMissed").activeSelf);
 		// It drives past the second without touching it: the miss is flagged.
 		RaceScene.Drive(3.5f, (player, 120f));
 		Assert.True(panel.FindInChildren("CheckpointMissed").activeSelf);
@@ -277,8 +278,15 @@ public class MechanicalFailureTests : GameFixture
 		RaceScene.Start();
 		Vehicle player = RaceScene.Player;
 		RacingContext rc = RaceScene.Context;
-		// The gearbox the crew warned of gave trouble as the car got under way.
+		// The gearbox the crew warned of holds on the grid, then fails at its point in the race
+		// (between a fifth of a lap and a lap and a half of the two), and the pit wall says so.
+		Assert.Equal(0f, rc.gearboxWear);
+		for (int i = 0; i < 900 && rc.gearboxWear < 30f; i++)
+			RaceScene.Drive(1f / 60f, (player, 120f));
+		StandInEngine.Step();
+		Assert.InRange(player.trackCounter.racePosition.y / Environment.inst.trackLength, 0.2f, 1.5f);
 		Assert.InRange(rc.gearboxWear, 60f, 100f);
+		Assert.Equal(Locale.Get("[RELIABILITY_PITMESSAGE_GEARBOX]"), rc.feedback.pitMessageEngiText.text);
 		// A rival knocks the player's nose hard, then lightly: both are scored, the record keeps
 		// the harder, the suspension, brakes and wings take wear, and the rival's driver minds.
 		Vehicle ai = RaceType_Base.vehiclesInGridOrder[0];
@@ -404,5 +412,33 @@ public class RespawnTests : GameFixture
 		RaceScene.Press("Respawn");
 		Assert.Equal(furthest, player.trackCounter.racePosition.y, 2);
 		Assert.Equal(Vector3.zero, player.rigid.velocity);
+	}
+}
+
+// The launch: as the lights go green, the revs held on the grid set the player's start (over the
+// limit, a poor one that impairs the rear tyres); the quick-start perk sets its own.
+public class LaunchTests : GameFixture
+{
+	[Theory]
+	[InlineData(0f, "[POOR_START]")]
+	[InlineData(0.8f, "[GREAT_START]{80}")]
+	public void TheRevsAtTheGreenLightOrThePerkSetTheStart(float perk, string start)
+	{
+		StartGame();
+		RaceHudScene.Build<WorldEvent_GP, RaceType_NormalRace>("NormalRace", 1, setup: e =>
+		{
+			if (perk == 0f)
+				return;
+			Perks.Perk quickStart = new GameObject("QuickStart").AddComponent<Perks.AutoQuickstartPerk>();
+			quickStart.staffType = CastList.CharType.Engineer;
+			quickStart.value = perk;
+			CONT.Tier.activePerks[0] = quickStart;
+		});
+		RaceScene.Input.SetAxisForTest("Accelerate", 1f);
+		RaceHudScene.StartFromPits();
+		StandInEngine.Step();
+		Vehicle player = RaceScene.Player;
+		Assert.Equal(Locale.Get(start), RaceScene.Context.feedback.pitMessageEngiText.text);
+		Assert.Equal(perk > 0f ? 0f : 80f, player.wheels[0].impairment);
 	}
 }
