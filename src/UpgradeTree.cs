@@ -166,7 +166,8 @@ public class UpgradeTree : MonoBehaviour
 
 	/// <summary>
 	/// Brings the tweaks the garage screens show in line with the upgrade state: shell ownership,
-	/// installed component levels, upgrade counts and the cost of the upgrade on the reel.
+	/// installed component levels, upgrade counts, the cost of repairing every part and the cost
+	/// of the upgrade on the reel.
 	/// </summary>
 	/// <summary>
 	/// A race is over: every part under research is a race nearer done.
@@ -188,11 +189,14 @@ public class UpgradeTree : MonoBehaviour
 		int owned = 0;
 		int inProgress = 0;
 		int total = 0;
+		int repair = 0;
 		foreach (UpgradeNode root in componentUpgradeTrees)
 		{
 			root.PresentLevelTweaks();
 			total += root.CountUpgrades(ref owned, ref inProgress);
+			repair += RepairCost(root);
 		}
+		TWK.RepairAllCost = repair;
 		TWK.UpgradesBought = owned;
 		TWK.UpgradesInProgress = inProgress;
 		TWK.UpgradeRemaining = total - owned;
@@ -207,6 +211,23 @@ public class UpgradeTree : MonoBehaviour
 				TWK.UpgradeCost = CONT.Upgrades["Cost" + reelUpgrades[visible]].ToInt();
 			}
 		}
+	}
+
+	/// <summary>
+	/// What repairing the installed parts of node's subtree costs; a node under several parents
+	/// counts under its first.
+	/// </summary>
+	int RepairCost(UpgradeNode node)
+	{
+		int cost = node.installed ? node.RepairCost() : 0;
+		foreach (UpgradeNode child in node.children)
+		{
+			if (child.parents[0] == node)
+			{
+				cost += RepairCost(child);
+			}
+		}
+		return cost;
 	}
 
 	/// <summary>

@@ -27,9 +27,9 @@ public class PreRaceTests : HubFixture
 			pnp.AddComponent<PlugNPlay>();
 			normalRace = Child(pnp, "NormalRace", false);
 		});
+		// The garage's tree: its stock engine is worn, and its repair is 20 bux.
+		UpgradeScene.BuildTree();
 		EnterHub();
-		// What the repair dialog asks for everything.
-		TWK.RepairAllCost = 300;
 	}
 
 	void PressContinueAndEnterRace()
@@ -57,7 +57,7 @@ public class PreRaceTests : HubFixture
 	[Fact]
 	public void AWornCarIsRepairedWhenTheBuxAllowItThenTheTrackLoads()
 	{
-		EnterHubOfWornCar(200);
+		EnterHubOfWornCar(10);
 		PressContinueAndEnterRace();
 		Assert.Equal("F_LastChanceRepair", Current.GetType().Name);
 		Assert.Equal("Dialog_Comp_Warning", Top().name);
@@ -65,17 +65,17 @@ public class PreRaceTests : HubFixture
 		// Too few bux: nothing is charged and the warning stays.
 		FlowPump.Message("RepairAll");
 		Assert.Equal("F_LastChanceRepair", Current.GetType().Name);
-		Assert.Equal(200, TWK.Bux);
+		Assert.Equal(10, TWK.Bux);
 		Assert.Equal(60, CONT.Tier.reliability);
 
 		TWK.Bux = 500;
 		FlowPump.Message("RepairAll");
-		Assert.Equal(200, TWK.Bux);
+		Assert.Equal(480, TWK.Bux);
 		Assert.Equal(100, CONT.Tier.reliability);
 		// The charge and the repair are saved together.
 		PlayerFile.Load();
 		Assert.Equal("100", PlayerFile.GetString("Career1TierF5_Reliability"));
-		Assert.Contains("|Bux|I|200|", PlayerFile.GetString("Career1Tweaks"));
+		Assert.Contains("|Bux|I|480|", PlayerFile.GetString("Career1Tweaks"));
 		Assert.Equal("Screen_Race_Events", Top().name);
 		AssertRaceStartsOnTheTrack();
 	}
