@@ -36,7 +36,7 @@ public class F_ExitThroughGiftShop_Segue : F_Segue
 			// The perk request is cleared so a match-fixing result never also plays the perk
 			// fallout call.
 			TWK.RequestFalloutPerk = "";
-			return new F_RaceEventsWaterfall(false);
+			return new F_CaughtRaceFixing();
 		}
 
 		if (TWK.RequestFalloutPerk != "")

@@ -15,13 +15,13 @@ public class Goals : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Empties the current league's three goal slots, as Randomise leaves a slot it finds no goal for.
+	/// Empties the current league's three goal slots: no goal, its description, and no reward.
 	/// </summary>
 	public void ClearGoals()
 	{
 		GoalSelection goals = CONT.Goals;
 		goals.goal1 = goals.goal2 = goals.goal3 = GoalSelection.Type.None;
 		goals.goal1String = goals.goal2String = goals.goal3String = goals.GetTargetDescription(GoalSelection.Type.None);
-		goals.reward1 = goals.reward2 = goals.reward3 = goals.GetRewardValue(GoalSelection.Type.None);
+		goals.reward1 = goals.reward2 = goals.reward3 = 0;
 	}
 }

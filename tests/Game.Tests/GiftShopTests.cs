@@ -46,16 +46,25 @@ public class GiftShopTests : MenuFixture
 	}
 
 	[Fact]
-	public void ACaughtMatchFixerSkipsTheShopAndTheRequestFallout()
+	public void ACaughtMatchFixerIsPunishedThenGoesToTheHub()
 	{
 		StartSavedCareer();
 		TWK.InterviewFallout = "CAUGHT_MATCHFIXING";
 		TWK.RequestFalloutPerk = "SomePerk";
+		TWK.PlayerTeamData.championshipPoints = 4;
+		CastList.inst.hiredEngineer.happiness = 1f;
 		FlowPump.inst.current = new F_ExitThroughGiftShop_Segue().Scene(2, false, false, false);
 		StandInEngine.Steps(80);
-		Assert.IsType<F_RaceEventsWaterfall>(Current);
-		Assert.Equal("Screen_Race_Events", Top().name);
+		// The fallout, not the request's: the staff sour, the points go (no more than there are), saved.
+		Assert.IsType<F_CaughtRaceFixing>(Current);
+		Assert.Equal("You were caught race fixing and lose 4 points.", Top().GetChildTextObject("Text_Body_HALF").text);
+		Assert.Equal(-2f, CastList.inst.hiredEngineer.happiness);
 		Assert.Equal("", TWK.RequestFalloutPerk);
+		PlayerFile.Load();
+		Assert.StartsWith("0|", PlayerFile.GetString("Career1RaceDataF5PlayerTeamA"));
+		FlowPump.Message("MenuPop");
+		Assert.IsType<F_RaceEventsScreen>(Current);
+		Assert.Equal("Screen_Race_Events", Top().name);
 	}
 }
 

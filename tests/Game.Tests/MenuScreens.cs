@@ -8,7 +8,7 @@ using UnityEngine.Events;
 /// settings and its pages (the credits page's relays start and stop the credits roll), player
 /// details and achievements, the store, the upgrade screen the race comes back to, promotion and
 /// the hub's hidden tier buttons that reveal a league, the victory credits, the phone call, the
-/// trophy room, and the scene's feedback overlay.
+/// match-fixing dialog, the sponsor goals' templates, the trophy room, and the scene's feedback overlay.
 /// </summary>
 public static class MenuScreens
 {
@@ -28,6 +28,8 @@ public static class MenuScreens
 		Relay("CreditsOut", () => roll.SetActive(false));
 		Screen(canvas, "Screen_Promotion").AddComponent<Animator>();
 		HubScene.Text(Screen(canvas, "Dialog_PhoneCall"), "Text_Body");
+		HubScene.Text(Screen(canvas, "Dialog_CaughtMatchFixing"), "Text_Body_HALF");
+		Child(canvas, "Goals").AddComponent<Goals>();
 		GameObject dummies = new GameObject("Buttons_Tier_Select_DUMMIES");
 		Child(dummies, "Parent").SetActive(false);
 		for (int t = 1; t <= 5; t++)
