@@ -93,8 +93,7 @@ public class Screen_ResultsView : MonoBehaviour {
                 go.name = td.teamName;
                 go.transform.localPosition = entryPos;
                 go.SetChildText("UID_DriverName", td.driver["FullName"].ToString());
-                // The position is the 0-based index, so the first entry shows 0 plus its suffix.
-                go.SetChildText("UID_Position", index.ToString() + index.Ordinal(false));
+                go.SetChildText("UID_Position", (index + 1).ToString() + (index + 1).Ordinal(false));
                 foreach (var image in go.GetComponentsInChildren<UnityEngine.UI.Image>("UID_TeamColour_1"))
                     image.color = td.teamCol1;
                 go.GetImage("UID_TeamColour_2").color = td.teamCol2;
@@ -112,8 +111,7 @@ public class Screen_ResultsView : MonoBehaviour {
                 }
                 portraitSpot.clipRegion = panel.transform.parent as RectTransform;
                 Context.Box("LeagueDriver" + color.ToString(), td.driver);
-                var tyreStint = td.lastTyreStrat;
-                tyreStint = "M2M2M";
+                var tyreStint = worldEventProgress.lastRaceRecord[index].lastTyreStrat;
                 // The stint string alternates compound and lap count, e.g. "M2M2M" is 5
                 // characters, which gives (5-1)/2 = 2 stops and so Pit_Strat_2. The stop count is
                 // clamped to 1..3.

@@ -19,7 +19,7 @@ public class CareerHubTests : HubFixture
 			f5.teamsInRace[3].championshipPoints = 25;
 			f5.teamsInRace[9].championshipPoints = 18;
 			WEProgress race = WorldEventsLibrary.Inst.GetProgress("Italy.F5.NormalRace");
-			race.lastRaceRecord.Add(new WEProgress.TeamRecord { team = "Team53", lastTyreStrat = "M2M" });
+			race.lastRaceRecord.Add(new WEProgress.TeamRecord { team = "Team53", lastTyreStrat = "S3H" });
 			race.lastRaceRecord.Add(new WEProgress.TeamRecord { team = "PlayerTeam", lastTyreStrat = "M2M" });
 			TWK.LastEventKeyId = "Italy.F5.NormalRace";
 		});
@@ -61,10 +61,14 @@ public class CareerHubTests : HubFixture
 		Assert.Equal("25 pts", Text(table.GetChild(0), "UID_Points"));
 		Assert.Equal("PlayerTeam", table.GetChild(1).name);
 		Assert.True(table.GetChild(1).Find("UID_Highlight").gameObject.activeSelf);
-		// The results of the league's grand prix, in finishing order.
+		// The results of the league's grand prix, in finishing order from 1st, with the tyre stints run.
 		Transform results = league.GetComponent<Screen_ResultsView>().panel.transform;
 		Assert.Equal(new[] { "Team53", "PlayerTeam" }, Enumerable.Range(0, results.childCount).Select(i => results.GetChild(i).name));
 		Assert.Equal("The Racer", Text(results.GetChild(1), "UID_DriverName"));
+		Assert.Equal("1st", Text(results.GetChild(0), "UID_Position"));
+		Assert.Equal("2nd", Text(results.GetChild(1), "UID_Position"));
+		Transform stints = results.GetChild(0).Find("Pit_Strat_1");
+		Assert.Equal(new[] { "S", "3", "H" }, new[] { "Text_Tyre_0", "Text_Laps_Tyre_1", "Text_Tyre_1" }.Select(t => Text(stints, t)));
 
 		FlowPump.Message("MenuPop");
 		Assert.IsType<F_RaceEventsScreen>(Current);

@@ -168,13 +168,17 @@ public static class HubScene
 		league.championshipPlaceTemplate = Row(templates, "Championship_Place");
 		results.panel = Child(screen, "UID_ResultsPanel");
 		results.raceResultTemplate = Row(templates, "Race_Result");
-		GameObject strat = Path(results.raceResultTemplate, "Pit_Strat_2");
-		for (int i = 0; i < 3; i++)
+		// A row's tyre stints: one set for each count of stops, one to three.
+		for (int stops = 1; stops <= 3; stops++)
 		{
-			Text(strat, "Text_Tyre_" + i);
-			Child(strat, "Img_Tyre_" + i + "_Col").AddComponent<Image>();
-			if (i > 0)
-				Text(strat, "Text_Laps_Tyre_" + i);
+			GameObject strat = Path(results.raceResultTemplate, "Pit_Strat_" + stops);
+			for (int i = 0; i <= stops; i++)
+			{
+				Text(strat, "Text_Tyre_" + i);
+				Child(strat, "Img_Tyre_" + i + "_Col").AddComponent<Image>();
+				if (i > 0)
+					Text(strat, "Text_Laps_Tyre_" + i);
+			}
 		}
 	}
 
