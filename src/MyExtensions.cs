@@ -365,11 +365,12 @@ public static class MyExtensions
 	// --- UI text ----------------------------------------------------------------------------------
 
 	/// <summary>
-	/// Sets the text of the named descendant as given, without localising it.
+	/// Sets the text of the named descendant: a tag shows its text, as SetUnlocalisedText does; a
+	/// plain text is set as it is.
 	/// </summary>
 	public static void SetChildText(this GameObject go, string name, string text)
 	{
-		go.GetChildTextObject(name).text = text;
+		go.GetChildTextObject(name).text = text.Loc();
 	}
 
 	/// <summary>

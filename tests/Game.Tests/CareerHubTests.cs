@@ -21,6 +21,8 @@ public class CareerHubTests : HubFixture
 			WEProgress race = WorldEventsLibrary.Inst.GetProgress("Italy.F5.NormalRace");
 			race.lastRaceRecord.Add(new WEProgress.TeamRecord { team = "Team53", lastTyreStrat = "S3H" });
 			race.lastRaceRecord.Add(new WEProgress.TeamRecord { team = "PlayerTeam", lastTyreStrat = "M2M" });
+			race.lastPlayerResult = 2;
+			CONT.TierF5.seasonProgress = 1;
 			TWK.LastEventKeyId = "Italy.F5.NormalRace";
 		});
 		Assert.IsType<F_GameModeInCareer>(Current);
@@ -39,13 +41,15 @@ public class CareerHubTests : HubFixture
 		Assert.Equal(1, season.childCount);
 		Assert.Equal("Marker_Italy", season.GetChild(0).name);
 		Assert.True(hub.buttonsTierSelect.transform.Find("Parent/Content/Hor group/Button_RaceTier 5").GetComponent<Animator>().GetBool("ForceSelect"));
-		// The grand prix gives a card and its expanded twin; the expanded one is selected, unlocked.
+		// The grand prix gives a card and its expanded twin; the expanded one is selected, unlocked,
+		// and tells the place the player finished.
 		RaceEventsListCard[] cards = RaceEventsList.Inst.content.GetComponentsInChildren<RaceEventsListCard>(true);
 		Assert.Equal(2, cards.Length);
 		Assert.All(cards, c => Assert.IsType<WorldEvent_GP>(c.worldEvent));
 		RaceEventsListCard shown = cards.Single(c => c.gameObject.activeSelf);
 		Assert.Same(cards[0].expandedCard, shown);
 		Assert.False(shown.locked);
+		Assert.Equal("Finished 2nd", shown.transform.Find("Text_Completed").GetComponent<TMP_Text>().text);
 		Assert.Equal("Grand Prix", shown.eventTitle.text);
 		Assert.Equal("0/5", shown.trophyEarned.text);
 		Assert.Equal(new[] { "100", "100", "100", "100", "100" }, shown.rewardRows.Select(r => r.bux.text));

@@ -36,7 +36,7 @@ public class FeedTests : HubFixture
 		StandInEngine.Steps(2);
 		Assert.Equal("P1X", Text(one, "Options/Text_TLA"));
 		Assert.Equal("P2X", Text(two, "Options/Text_TLA"));
-		Assert.Equal(Locale.Get("[TROPHIES_T5]"), Text(two, "Options/Text_Era"));
+		Assert.Equal("F5", Text(two, "Options/Text_Era"));
 		Assert.Equal(Color.red, one.Find("Options/Img_Livery").GetComponent<Image>().color);
 		Assert.Equal(Color.white, two.Find("Options/Img_Livery").GetComponent<Image>().color);
 		Transform car = one.Find("Car_Preview");

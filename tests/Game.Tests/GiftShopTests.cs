@@ -89,7 +89,7 @@ public class EarlyAccessTests : MenuFixture
 		Assert.Equal(3, TWK.MaxLeagueUnlocked);
 		GameObject call = Top();
 		Assert.Equal("Dialog_PhoneCall", call.name);
-		Assert.Equal("[EARLY_ACCESS_LIMIT_BODY]", call.transform.Find("Text_Body").GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("You have reached the end of the Early Access career. Thanks for playing!", call.transform.Find("Text_Body").GetComponent<TMPro.TMP_Text>().text);
 		Assert.IsAssignableFrom<StaffCharacter>(ContextBox.Get("Caller").unboxed);
 		PlayerFile.Load();
 		Assert.Contains("|MaxLeagueUnlocked|I|3|", PlayerFile.GetString("Career1Tweaks"));

@@ -105,6 +105,7 @@ public static class HubScene
 		c.eventTitle = Text(card, "Text_Event_Title");
 		c.eventCompleteTitle = Text(card, "Text_Event_Complete_Title");
 		Text(card, "Event_Completed/Text_Event_Trophies_Earned");
+		Text(card, "Text_Completed");
 		Path(card, "Event_Difficulty/Complexity_0").SetActive(false);
 		Text(card, "Text_PB_Time");
 		Text(card, "Text_PB_Body");

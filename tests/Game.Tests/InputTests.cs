@@ -52,7 +52,7 @@ public class InputTests : GameFixture
 		Assert.Equal(new[] { 0 }, seen);
 		Assert.Equal(1, TWK.CursorVisible);
 		Assert.Equal(0, TWK.MobileRaceInputMode);
-		Assert.Equal("[MOBILE_INPUT_0]", cycle.text.text);
+		Assert.Equal("Assisted touch steering", cycle.text.text);
 
 		P(0).SetButtonForTest("UISelect", false);
 		StandInEngine.Step();

@@ -49,7 +49,7 @@ public class MultiplayerRaceTests : GameFixture
 		Assert.Equal(1, TWK.ChallengeEventOver);
 		Assert.False(timer2.activeSelf);
 		Assert.Equal(new[] { 1, 2 }, new[] { one.raceRecord.position, two.raceRecord.position });
-		Assert.Equal("[MP_WINNER_WAS]{P1X}", RaceHudScene.Body.text);
+		Assert.Equal("The winner was P1X!", RaceHudScene.Body.text);
 		Assert.True(CONT.Multiplayer.engineWear[1] >= 20f);
 		Assert.Equal(30f, CONT.Multiplayer.frontWingDamage[1]);
 		Assert.Equal(new List<string> { "EndRaceMultiplayer" }, RaceHudScene.Continue());

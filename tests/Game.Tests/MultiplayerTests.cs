@@ -81,7 +81,7 @@ public class MultiplayerTests : HubFixture
 		Slot(1).NextEra();
 		Slot(1).NextEra();
 		Assert.Same(RaceDataLibrary.inst.tiers[3].teamsInRace[0], CONT.Multiplayer.playerTeamData[1]);
-		Assert.Equal(Locale.Get("[TROPHIES_T4]"), CONT.Multiplayer.driverEra[1]);
+		Assert.Equal("F4", CONT.Multiplayer.driverEra[1]);
 		Slot(1).PreviousEra();
 		Assert.Same(F5(1), CONT.Multiplayer.playerTeamData[1]);
 		for (int i = 0; i < 7; i++)

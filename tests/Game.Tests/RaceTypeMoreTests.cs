@@ -96,7 +96,7 @@ public class RaceTypeMoreTests : GameFixture
 		Assert.InRange(TWK.EventTime, 8f, 13f);
 		Assert.Equal(0, TWK.EventWon);
 		Assert.Equal("TTLowerWindow", TWK.RaceGoal);
-		Assert.Equal("[TT_COMPLETE]", RaceHudScene.Body.text);
+		Assert.Equal("Time trial complete.", RaceHudScene.Body.text);
 		Assert.Equal("[NEWS_TT_AMATEURTIME_TITLE]", TWK.RaceEventNewsTitle);
 		Assert.Equal(new List<string> { "EndRaceTimeTrial" }, RaceHudScene.Continue());
 	}

@@ -21,7 +21,7 @@ public class RaceTypeTests : GameFixture
 		Assert.Equal("1", RaceHudScene.Message.GetComponentInChild<TMPro.TMP_Text>("Text_PosA").text);
 		Assert.Equal(3, TWK.EventWon);
 		Assert.Equal("GPFirst", TWK.RaceGoal);
-		Assert.Equal("[EVENT_END_VICTORY]", RaceHudScene.Body.text);
+		Assert.Equal("Victory!", RaceHudScene.Body.text);
 		Assert.Equal(new List<string> { "EndRaceGP" }, RaceHudScene.Continue());
 	}
 
@@ -57,7 +57,7 @@ public class RaceTypeTests : GameFixture
 		Assert.Equal(1, TWK.ChallengeEventOver);
 		Assert.Equal(3, TWK.EventWon);
 		Assert.Equal("ELWinNoRewind", TWK.RaceGoal);
-		Assert.Equal("[EL_RIVALS_ELIMINATED_NORW]", RaceHudScene.Body.text);
+		Assert.Equal("All your rivals eliminated, without a single rewind!", RaceHudScene.Body.text);
 		Assert.Equal(new List<string> { "EndRaceElimination" }, RaceHudScene.Continue());
 	}
 
@@ -75,7 +75,7 @@ public class RaceTypeTests : GameFixture
 		Assert.Equal(1, TWK.ChallengeEventOver);
 		Assert.Equal(4, player.raceRecord.position);
 		Assert.Equal(0, TWK.EventWon);
-		Assert.Equal("[NO_PODIUM]", RaceHudScene.Body.text);
+		Assert.Equal("No podium this time.", RaceHudScene.Body.text);
 		Assert.Equal(new List<string> { "EndRaceMirror" }, RaceHudScene.Continue());
 	}
 
@@ -97,7 +97,7 @@ public class RaceTypeTests : GameFixture
 		Assert.Equal(1, TWK.ChallengeEventOver);
 		Assert.Equal(0, TWK.EventWon);
 		Assert.Equal("RIComplete", TWK.RaceGoal);
-		Assert.StartsWith("[RVL_LOST]{", RaceHudScene.Body.text);
+		Assert.EndsWith(" beat you this time.", RaceHudScene.Body.text);
 		Assert.Equal(new List<string> { "EndRaceHeadToHead" }, RaceHudScene.Continue());
 	}
 }

@@ -55,7 +55,7 @@ public class RacingTests : GameFixture
 		Assert.Equal(10, RaceOutcome.inst.records.Count);
 		Assert.True(ai.raceRecord.position > 1 && ai.raceRecord.time > first.time);
 		GameObject message = GameObject.FindGameObjectWithTag("EventCompleteMessage");
-		Assert.Equal("[CP_COMPLETE_NORW]", message.GetComponentInChild<TMP_Text>("Text_Body").text);
+		Assert.Equal("All checkpoints reached, without a single rewind!", message.GetComponentInChild<TMP_Text>("Text_Body").text);
 		Assert.Equal(MyExtensions.MinutesSecondsHundredths(player.raceRecord.GetLapTime(1) / 100f), message.FindInChildren("Player_Lap_Time_Slot2").GetComponentInChild<TMP_Text>("Time").text);
 
 		int races = TWK.CareerRaces;
@@ -99,7 +99,7 @@ public class CheckpointRuleTests : GameFixture
 		Assert.Equal(1, TWK.ChallengeEventOver);
 		Assert.Equal(0, TWK.EventWon);
 		Assert.Equal("CHOneLap", TWK.RaceGoal);
-		Assert.Equal("[CP_LAP_COMPLETED]", GameObject.FindGameObjectWithTag("EventCompleteMessage").GetComponentInChild<TMP_Text>("Text_Body").text);
+		Assert.Equal("Lap completed.", GameObject.FindGameObjectWithTag("EventCompleteMessage").GetComponentInChild<TMP_Text>("Text_Body").text);
 	}
 }
 

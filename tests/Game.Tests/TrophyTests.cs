@@ -203,7 +203,7 @@ public class TrophyTests : MenuFixture
 		StandInEngine.Steps(80);
 		FlowPump.Message("SeasonPromote");
 		Assert.IsType<F_CongratulatoryPhonecall>(Current);
-		Assert.Equal("[SEASON_RESULT_GOOD]", Top().transform.Find("Text_Body").GetComponent<TMP_Text>().text);
+		Assert.Equal("Congratulations on a great season!", Top().transform.Find("Text_Body").GetComponent<TMP_Text>().text);
 		Assert.Equal("F4", TWK.League);
 		Assert.Same(CONT.TierF4, CONT.Tier);
 		Assert.Equal(4, TWK.MaxLeagueUnlocked);
