@@ -331,7 +331,7 @@ public class CareerDropletTests : GameFixture
 			return;
 		}
 		Assert.Equal("FIXPODIUM", TWK.ShadyOutcome);
-		Assert.StartsWith("Make sure Driver Number4", body);
+		Assert.StartsWith("Keep Driver Number40 off the podium", body);
 
 		// The race went as agreed: the shady character pays, and the press asks questions.
 		TWK.ShadyOutcome = "FIXPODIUM_SUCCESS";
