@@ -81,8 +81,6 @@ public class CareerDropletTests : GameFixture
 	{
 		StartGame();
 		Career();
-		for (int i = 1; i <= 3; i++)
-			Context.Box("Sponsor" + i, new Sponsor { firstName = "Acme", lastName = "Oil" });
 		interview = RaceScene(Drop<SponsorReactionNewsDroplet>("SponsorNews", null,
 			Drop<PressReactionDroplet>("PressNews", null, Drop<OtherTierNewsDroplet>("OtherTierNews"))), 2);
 		string[] news = new string[4];
@@ -92,7 +90,7 @@ public class CareerDropletTests : GameFixture
 			AfterRace(places[race]);
 			news[race] = TWK.NewsTitleString + " " + TWK.NewsString.Get();
 		}
-		Assert.Equal("[SPONSOR_PLEASED_TITLE] Acme Oil is delighted with your 2nd place finish.", news[0]);
+		Assert.Equal("[SPONSOR_PLEASED_TITLE] Your sponsors are delighted with your 2nd place finish.", news[0]);
 		Assert.Matches(@"^\[(NEWS_BAD_RESULT|PRESS_POOR_RESULT)_TITLE\] .*9th", news[1]);
 		Assert.Matches(@"^\[OTHER_TIER_NEWS_TITLE\] Driver Number\d+ and Driver Number\d+ are", news[2]);
 		Assert.NotEqual("F5", TWK.OtherLeague);
