@@ -56,7 +56,8 @@ public class NoiseSource : MonoBehaviour
 
 	/// <summary>
 	/// Takes on a group with default controls and picks the noise it will play: the next one for
-	/// Sequential, a random one other than the last for Random.
+	/// Sequential (a sequential group's lastPlayed counts one past its last, so a fresh group
+	/// starts with its first), a random one other than the last for Random.
 	/// </summary>
 	public void Noise(NoiseGroup group)
 	{
@@ -78,7 +79,7 @@ public class NoiseSource : MonoBehaviour
 
 		if (group.usage == NoiseGroup.Usage.Sequential)
 		{
-			current = (group.lastPlayed + 1) % group.Count;
+			current = group.lastPlayed % group.Count;
 		}
 		else if (group.usage == NoiseGroup.Usage.Random && group.Count > 1)
 		{
@@ -92,7 +93,7 @@ public class NoiseSource : MonoBehaviour
 		{
 			current = 0;
 		}
-		group.lastPlayed = current;
+		group.lastPlayed = group.usage == NoiseGroup.Usage.Sequential ? current + 1 : current;
 	}
 
 	/// <summary>

@@ -14,7 +14,8 @@ public class SoundTests : GameFixture
 
 	/// <summary>
 	/// The library as its prefab holds it: Hullabaloo with a small pool, its mixer groups and
-	/// listeners, HBMusic, and one NoiseGroup child an event, its Noise children one clip each.
+	/// listeners, HBMusic, and one NoiseGroup child an event (each sequential), its Noise children
+	/// one clip each.
 	/// </summary>
 	void BuildLibrary()
 	{
@@ -29,6 +30,7 @@ public class SoundTests : GameFixture
 		sound.liveListener = Child(library, "LiveListener").AddComponent<AudioListener>();
 		sound.altListener = Child(library, "AltListener").AddComponent<AudioListener>();
 		Group("Horn", 0.8f, false, Noise("HornClip", 0.5f, 0.5f));
+		Group("Chime", 1f, false, Noise("Chime1", 0.5f, 1f), Noise("Chime2", 0.5f, 1f));
 		Group("Engine", 1f, true, Noise("EngineLoop", 2f, 1f));
 		Group("MusicUI", 1f, true, Noise("UITrack", 60f, 1f));
 		Group("MusicGame", 1f, true, Noise("GameTrack", 60f, 1f));
@@ -73,6 +75,13 @@ public class SoundTests : GameFixture
 		Assert.Equal(0.4f, Playing("HornClip").volume, 3);
 		StandInEngine.Steps(31);
 		Assert.Null(Playing("HornClip"));
+		// A group of several plays them in turn, from its first.
+		Hullabaloo.AutoPlay("Chime");
+		StandInEngine.Step();
+		Assert.NotNull(Playing("Chime1"));
+		Hullabaloo.AutoPlay("Chime");
+		StandInEngine.Step();
+		Assert.NotNull(Playing("Chime2"));
 
 		// A NoiseMaker plays its event looped on its object, following it, while the object is on.
 		GameObject car = new GameObject("Car");
