@@ -165,11 +165,6 @@ public class UpgradeTree : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Brings the tweaks the garage screens show in line with the upgrade state: shell ownership,
-	/// installed component levels, upgrade counts, the cost of repairing every part and the cost
-	/// of the upgrade on the reel.
-	/// </summary>
-	/// <summary>
 	/// A race is over: every part under research is a race nearer done.
 	/// </summary>
 	public void ResearchTick()
@@ -178,6 +173,11 @@ public class UpgradeTree : MonoBehaviour
 			root.ResearchTick();
 	}
 
+	/// <summary>
+	/// Brings the tweaks the garage screens show in line with the upgrade state: shell ownership,
+	/// installed component levels, upgrade counts, the cost of repairing every part and the cost
+	/// of the upgrade on the reel.
+	/// </summary>
 	public void RefreshTweaks()
 	{
 		// A shell can be picked once its cosmetic has been bought or unlocked.

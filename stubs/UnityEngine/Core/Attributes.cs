@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's inspector and script attributes: markers only, but for
-// RequireComponent (AddComponent adds what it names) and RuntimeInitializeOnLoadMethod (StandInEngine runs it at start).
+// RequireComponent (AddComponent adds what it names).
 using System;
 
 namespace UnityEngine
@@ -22,11 +22,5 @@ namespace UnityEngine
 	{
 		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-	}
-
-	public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad, SubsystemRegistration = 4 }
-	public class RuntimeInitializeOnLoadMethodAttribute : Attribute
-	{
-		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
 	}
 }

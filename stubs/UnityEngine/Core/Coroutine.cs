@@ -37,7 +37,6 @@ namespace UnityEngine
 			if (phase != StandInEngine.Phase.Update) return false;
 			if (y is WaitForSeconds) return Time.time >= resumeTime;
 			if (y is Coroutine other) return other.done || other.stopped;
-			if (y is AsyncOperation op) return op.isDone;
 			return Time.frameCount > yieldFrame;
 		}
 	}
@@ -59,23 +58,6 @@ namespace UnityEngine
 		public void Reset() { }
 	}
 
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		public float waitTime;
-		float until = -1f;
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (until < 0f) until = Time.realtimeSinceStartup + waitTime;
-				if (Time.realtimeSinceStartup < until) return true;
-				until = -1f;
-				return false;
-			}
-		}
-	}
-
 	public sealed class WaitUntil : CustomYieldInstruction
 	{
 		Func<bool> predicate;
@@ -83,22 +65,9 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return !predicate(); } }
 	}
 
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal SceneManagement.Scene scene;
 		internal SceneManagement.LoadSceneMode mode;
-		internal float progressValue;
-		internal bool isDoneValue;
-		public bool allowSceneActivation = true;
-		public bool isDone { get { return isDoneValue; } }
-		public event Action<AsyncOperation> completed;
-		internal void Complete() { completed?.Invoke(this); }
 	}
 }

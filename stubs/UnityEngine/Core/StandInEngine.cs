@@ -306,12 +306,8 @@ namespace UnityEngine
 		{
 			foreach (AsyncOperation op in pendingLoads.ToArray())
 			{
-				if (!op.allowSceneActivation) { op.progressValue = 0.9f; continue; }
 				pendingLoads.Remove(op);
 				LoadNow(op.scene, op.mode);
-				op.progressValue = 1f;
-				op.isDoneValue = true;
-				op.Complete();
 			}
 		}
 
