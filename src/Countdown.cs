@@ -28,10 +28,9 @@ public class Countdown : MonoBehaviour
 	{
 		yield return new WaitForSeconds(duration);
 		ReadySteady.Go("R_CanDrive");
-		foreach (Vehicle car in FindObjectsOfType<Vehicle>())
+		foreach (RacingContext rc in RacingContextManager.inst.activeRacingContexts)
 		{
-			if (car.racingContext != null)
-				car.control.ApplyRPMBoost();
+			rc.vehicle.control.ApplyRPMBoost();
 		}
 	}
 }
