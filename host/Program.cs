@@ -204,8 +204,9 @@ public static class Program
 		{
 			foreach (List<int> table in new[] { e.staffLevelCost, e.promotionBonus, e.engineerDemands, e.commercialDemands, e.pitCrewDemands, e.shadyOffer, e.shadyCost, e.upgradeCosts, e.minionHireCost, e.perkSlotCost, e.charitableDonations })
 				table.Add(100 * (i + 1));
-			foreach (List<float> table in new[] { e.tierUpgradeCostMultipliers, e.buxValueScales, e.repairCosts })
+			foreach (List<float> table in new[] { e.tierUpgradeCostMultipliers, e.buxValueScales })
 				table.Add(1f);
+			e.repairCosts.Add(100f * (i + 1));
 			foreach (List<Vector2Int> table in new[] { e.goalRewards, e.staffRequestCosts, e.buxAwards, e.buxCosts })
 				table.Add(new Vector2Int(100 * (i + 1), 200 * (i + 1)));
 		}

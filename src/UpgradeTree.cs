@@ -175,8 +175,8 @@ public class UpgradeTree : MonoBehaviour
 
 	/// <summary>
 	/// Brings the tweaks the garage screens show in line with the upgrade state: shell ownership,
-	/// installed component levels, upgrade counts, the cost of repairing every part and the cost
-	/// of the upgrade on the reel.
+	/// installed component levels, upgrade counts, the cost of repairing the car's lost reliability
+	/// and the cost of the upgrade on the reel.
 	/// </summary>
 	public void RefreshTweaks()
 	{
@@ -189,14 +189,14 @@ public class UpgradeTree : MonoBehaviour
 		int owned = 0;
 		int inProgress = 0;
 		int total = 0;
-		int repair = 0;
 		foreach (UpgradeNode root in componentUpgradeTrees)
 		{
 			root.PresentLevelTweaks();
 			total += root.CountUpgrades(ref owned, ref inProgress);
-			repair += RepairCost(root);
 		}
-		TWK.RepairAllCost = repair;
+		// Repairing all buys the car's reliability back to 100: the league's par cost of one bar
+		// pays for the share of the bar that is lost.
+		TWK.RepairAllCost = Economy.RepairBux(1f, TWK.LeagueNumber, 100f - CONT.Tier.reliability, 100f);
 		TWK.UpgradesBought = owned;
 		TWK.UpgradesInProgress = inProgress;
 		TWK.UpgradeRemaining = total - owned;
@@ -211,23 +211,6 @@ public class UpgradeTree : MonoBehaviour
 				TWK.UpgradeCost = CONT.Upgrades["Cost" + reelUpgrades[visible]].ToInt();
 			}
 		}
-	}
-
-	/// <summary>
-	/// What repairing the installed parts of node's subtree costs; a node under several parents
-	/// counts under its first.
-	/// </summary>
-	int RepairCost(UpgradeNode node)
-	{
-		int cost = node.installed ? node.RepairCost() : 0;
-		foreach (UpgradeNode child in node.children)
-		{
-			if (child.parents[0] == node)
-			{
-				cost += RepairCost(child);
-			}
-		}
-		return cost;
 	}
 
 	/// <summary>

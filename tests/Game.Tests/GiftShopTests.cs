@@ -43,6 +43,8 @@ public class GiftShopTests : MenuFixture
 		Assert.IsType<F_RaceEventsWaterfall>(Current);
 		Assert.Equal("Screen_Race_Events", Top().name);
 		Assert.Single(MenuStack.inst.stack);
+		// Repairing all before the next race now pays for the 20 reliability lost.
+		Assert.Equal(120, TWK.RepairAllCost);
 	}
 
 	[Fact]

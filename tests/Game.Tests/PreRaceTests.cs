@@ -10,11 +10,12 @@ public class PreRaceTests : HubFixture
 {
 	GameObject normalRace;
 
-	void EnterHubOfWornCar(int bux, string lastEvent = "")
+	void EnterHubOfWornCar(int bux, string lastEvent = "", float reliability = 60)
 	{
+		// The car was worn down by the races before.
 		StartSavedCareer(() =>
 		{
-			CONT.TierF5.reliability = 60;
+			CONT.TierF5.reliability = reliability;
 			TWK.Bux = bux;
 			TWK.LastEventKeyId = lastEvent;
 		});
@@ -27,7 +28,6 @@ public class PreRaceTests : HubFixture
 			pnp.AddComponent<PlugNPlay>();
 			normalRace = Child(pnp, "NormalRace", false);
 		});
-		// The garage's tree: its stock engine is worn, and its repair is 20 bux.
 		UpgradeScene.BuildTree();
 		EnterHub();
 	}
@@ -61,6 +61,8 @@ public class PreRaceTests : HubFixture
 		PressContinueAndEnterRace();
 		Assert.Equal("F_LastChanceRepair", Current.GetType().Name);
 		Assert.Equal("Dialog_Comp_Warning", Top().name);
+		// The F5 par cost of a bar (600 in the host's data) for the 40 reliability lost.
+		Assert.Equal(240, TWK.RepairAllCost);
 
 		// Too few bux: nothing is charged and the warning stays.
 		FlowPump.Message("RepairAll");
@@ -70,12 +72,13 @@ public class PreRaceTests : HubFixture
 
 		TWK.Bux = 500;
 		FlowPump.Message("RepairAll");
-		Assert.Equal(480, TWK.Bux);
+		Assert.Equal(260, TWK.Bux);
 		Assert.Equal(100, CONT.Tier.reliability);
+		Assert.Equal(0, TWK.RepairAllCost);
 		// The charge and the repair are saved together.
 		PlayerFile.Load();
 		Assert.Equal("100", PlayerFile.GetString("Career1TierF5_Reliability"));
-		Assert.Contains("|Bux|I|480|", PlayerFile.GetString("Career1Tweaks"));
+		Assert.Contains("|Bux|I|260|", PlayerFile.GetString("Career1Tweaks"));
 		Assert.Equal("Screen_Race_Events", Top().name);
 		AssertRaceStartsOnTheTrack();
 	}
@@ -83,12 +86,14 @@ public class PreRaceTests : HubFixture
 	[Fact]
 	public void IgnoringTheWarningRacesTheWornCar()
 	{
-		EnterHubOfWornCar(500);
+		EnterHubOfWornCar(500, reliability: 80);
 		PressContinueAndEnterRace();
 		Assert.Equal("Dialog_Comp_Warning", Top().name);
+		// A less worn car costs less.
+		Assert.Equal(120, TWK.RepairAllCost);
 		FlowPump.Message("Ignore");
 		Assert.Equal(500, TWK.Bux);
-		Assert.Equal(60, CONT.Tier.reliability);
+		Assert.Equal(80, CONT.Tier.reliability);
 		AssertRaceStartsOnTheTrack();
 	}
 
@@ -109,8 +114,8 @@ public class PreRaceTests : HubFixture
 	public void TheCarScreenSetsTheTracksStrategyAndEntersARepairedCarStraightIntoTheRace()
 	{
 		// The grand prix was made current before (continue) and saved with the career.
-		EnterHubOfWornCar(500, "Italy.F5.NormalRace");
-		CONT.Tier.reliability = 100;
+		EnterHubOfWornCar(500, "Italy.F5.NormalRace", 100);
+		Assert.Equal(0, TWK.RepairAllCost);
 		FlowPump.Message("GoToMenu_Screen_Race_Roster");
 		Assert.Equal("Screen_Race_Roster", Top().name);
 		FlowPump.Message("GoToMenu_Screen_PreRace_Car");
