@@ -21,6 +21,7 @@ public class BuxUpdater : MonoBehaviour {
 
     void OnEnable() {
         TWK.BuxDisplay = TWK.Bux;
+        updateBuxTo = TWK.Bux;
     }
 
     void Update() {
