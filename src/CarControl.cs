@@ -1343,6 +1343,13 @@ public class CarControl : PausableBehaviour
 					}
 					this.pitting = false;
 					this.pitStage = CarControl.PitStage.None;
+					this.scriptedMove = false;
+					this.vehicle.handBrake = false;
+					if (this.pitGarage != null)
+					{
+						this.pitGarage.busy = false;
+						this.pitGarage = null;
+					}
 				}
 				bool flag7 = flag3;
 				if (flag7)
@@ -1438,8 +1445,8 @@ public class CarControl : PausableBehaviour
 			bool flag2 = this.pitGarage != null;
 			if (flag2)
 			{
-				// The garage is marked busy here and freed in Leave. Any other exit from the
-				// pitting stages leaves it marked busy.
+				// The garage is marked busy here and freed in Leave, or when a stuck car is
+				// reset. Any other exit from the pitting stages leaves it marked busy.
 				this.pitGarage.busy = true;
 				this.pitStage = CarControl.PitStage.Approach;
 			}
