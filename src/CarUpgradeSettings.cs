@@ -251,7 +251,7 @@ public class CarUpgradeSettings : BaseMonoContext
 
     }
     /// <summary>
-    /// Loading assigns the fields directly and does not call RefreshCosts.
+    /// Loading assigns the fields directly and then calls RefreshCosts.
     /// </summary>
     public override void LoadCareerData()
     {
@@ -264,6 +264,7 @@ public class CarUpgradeSettings : BaseMonoContext
         CareerData.LoadObjects(uid + "_Efficiency", ref efficiency);
         CareerData.LoadObjects(uid + "_Aerodynamics", ref aerodynamics);
         CareerData.LoadObjects(uid + "_GearChange", ref gearChange);
+        RefreshCosts();
     }
     public int Speed()
     {
