@@ -98,6 +98,7 @@ public class CustomCharacter : MonoBehaviour {
         // restores them.
         if(helmetVisCache != showHelmet) {
             helmetVisCache = showHelmet;
+            currentExpression = null;
             for(int i = 0; i < helmetHide.Count; ++i) {
                 helmetHide[i].SetActive(!helmetVisCache);
             }
