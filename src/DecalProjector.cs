@@ -71,8 +71,8 @@ public class DecalProjector : MonoBehaviour
                     
                     // Dividing by scale makes u and v map the projector rectangle to 0..1, so a
                     // 2-unit-wide projector gets a u axis half as long.
-                    lu /= tf.localScale.x;
-                    lv /= tf.localScale.y;
+                    lu /= tf.lossyScale.x;
+                    lv /= tf.lossyScale.y;
                     
                     localPositions[index] = lp;
                     localU[index] = lu;
