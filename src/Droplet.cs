@@ -32,6 +32,7 @@ public class Droplet : MonoBehaviour
         // Stored as an absolute race count, e.g. amt 2 after 10 career races saves 13.
         if (type == DropletCooldown.Type.Races) amt += TWK.CareerRaces + 1;
         if (type == DropletCooldown.Type.GPs) amt += CONT.Tier.seasonProgress + 1;
+        if (type == DropletCooldown.Type.RealTime) amt += MyExtensions.ThisMinute();
         // Keys carry the league so every league has its own cooldown.
         CareerData.SaveInt(drop + TWK.League + "_ACT", (int)type);
         CareerData.SaveInt(drop + TWK.League + "_AC", amt);
