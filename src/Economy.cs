@@ -104,9 +104,9 @@ public class Economy : MonoBehaviour
     /// <summary>
     /// Charges the entries after the current minion total, one per extra minion. Once the index
     /// reaches the last entry it stays there, so every further minion costs the last listed price.
-    /// A total at or past the last index reads beyond the list.
+    /// A total at or past the last index starts at the last entry.
     /// </summary>
-    public static int ExtraMinionsCost(int m) { if (m <= 0) return 0; else { int mm = TWK.MinionsTotal + 1; int cost = 0; int max = inst.minionHireCost.Count - 1; while (m > 0) { cost += inst.minionHireCost[mm]; if (mm < max) mm++; --m; } return cost; } }
+    public static int ExtraMinionsCost(int m) { if (m <= 0) return 0; else { int max = inst.minionHireCost.Count - 1; int mm = Mathf.Min(TWK.MinionsTotal + 1, max); int cost = 0; while (m > 0) { cost += inst.minionHireCost[mm]; if (mm < max) mm++; --m; } return cost; } }
 
     public static int ScaleBuxValue(int value, int level)
     {
