@@ -44,6 +44,7 @@ public class EventCompleteMessage : MonoBehaviour
         animator.SetBool(CONT.WorldEvent.RaceType, true);
         animator.Play("Reverse", -1, 0);
         yield return new WaitForSeconds(2);
+        Hide();
     }
 
     // Update is called once per frame
