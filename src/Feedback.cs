@@ -220,8 +220,8 @@ public class Feedback : MonoBehaviour
 
         // Jingles from one location stack: each rises 0.8 less and starts 0.2 s later than the
         // previous, e.g. 2, 1.2, 0.4, -0.4 units at 0, 0.2, 0.4, 0.6 s. A new location, or no
-        // active jingles, resets the stack.
-        if (lastJinglePos != location || jinglesActive == 0)
+        // other active jingles, resets the stack.
+        if (lastJinglePos != location || jinglesActive == 1)
         {
             jingleRise = 2;
             jingleDelay = 0;
