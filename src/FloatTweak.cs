@@ -74,9 +74,9 @@ public class FloatTweak : Tweak
         if (value != cachedValue)
         {
             cachedValue = value;
-            // Written in the current culture, so a comma-decimal locale gives text that
-            // Set(string) cannot parse back.
-            cachedString = value.ToString();
+            // Written in the invariant culture, so Set(string) can parse the text back
+            // whatever the machine locale is.
+            cachedString = value.ToString(CultureInfo.InvariantCulture);
         }
         return cachedString;
     }
