@@ -61,6 +61,7 @@ public class FollowCam : MonoBehaviour, ISnapshot
     CamConfig active = new CamConfig();
 
     Camera cam;
+    Vector3 camBaseLocalPos, camBaseLocalEuler;
 
     public TMPro.TMP_Text camNameDisplay;
     float camNameAlpha;
@@ -75,6 +76,7 @@ public class FollowCam : MonoBehaviour, ISnapshot
         inst = this;
         onCarListener = racingContext.vehicle.GetComponentInChildren<Hullabalistener>(true);
         cam = GetComponentInChildren<Camera>();
+        if (cam != null) { camBaseLocalPos = cam.transform.localPosition; camBaseLocalEuler = cam.transform.localEulerAngles; }
         trailCameraPosition = transform.position;
 
         // Stays disabled until the "R_ActivateFollowCam" signal fires, so no update runs before
@@ -387,7 +389,7 @@ public class FollowCam : MonoBehaviour, ISnapshot
                 {
                     if (occlusions[i].x < pos && occlusions[i].y > pos)
                     {
-                        if (camOccluded.occlusionDist > occlusions[i].z)
+                        if (camOccluded.occludedCam >= 0 && camOccluded.occlusionDist > occlusions[i].z)
                         {
                             // The blend rises over the first 15 units inside a section and falls
                             // over the last 15; only the last hop in the chain sets it.
@@ -571,15 +573,16 @@ public class FollowCam : MonoBehaviour, ISnapshot
             if (cam != null)
                 cam.fieldOfView = lerpedFOV;
 
-            // This path reads cam and player without null checks.
-            var camAngle = cam.transform.localEulerAngles;
-            float tilt = player.GetAxis("TiltDirect");
+            // This path reads cam without a null check.
+            var camAngle = camBaseLocalEuler;
+            float tilt = player != null ? player.GetAxis("TiltDirect") : 0f;
             this.tilt = Mathf.Lerp(this.tilt, tilt, tiltSmooth);
             // TiltSensitivity 0 gives -60 degrees of roll at full tilt and 1 gives -30.
             camAngle.z += this.tilt * Mathf.Lerp(-60, -30, TWK.TiltSensitivity);
 
             if (active.tiltLookAhead != null && active.tiltLookAhead.length > 0)
                 camAngle.y += active.tiltLookAhead.Evaluate(this.tilt) * TWK.TiltLookAhead;
+            cam.transform.localPosition = camBaseLocalPos;
             cam.transform.position += cam.transform.TransformDirection(posJiggle * active.posJiggleScale);
             cam.transform.localEulerAngles = camAngle;
             // The shake is a final local rotation on the child camera, applied after its euler
