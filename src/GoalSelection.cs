@@ -304,13 +304,13 @@ public class GoalSelection : BaseMonoContext
 		// Each goal is searched for after the previous one in the shuffled order.
 		int f;
 		f = -1;
-		while (f < counst)
+		while (f < counst - 1)
 		{f ++;
 		 if (CanPursueGoal (suborder[f])) {goal1 = suborder[f]; break;}}
-		while (f < counst)
+		while (f < counst - 1)
 		{f ++;
 		 if (CanPursueGoal (suborder[f])) {goal2 = suborder[f]; break;}}
-		while (f < counst)
+		while (f < counst - 1)
 		{f ++;
 		 if (CanPursueGoal (suborder[f])) {goal3 = suborder[f]; break;}}
 		
