@@ -12,10 +12,9 @@ public class HideShow : MonoBehaviour
 
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // GetKeyDown is read in FixedUpdate, so a press can be missed or seen twice depending on
-        // the physics step rate.
+        // GetKeyDown is read in Update, so each press is seen exactly once.
         if (Input.GetKeyDown(key))
         {
             var m = GetComponent<MeshRenderer>();
