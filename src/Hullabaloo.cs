@@ -514,7 +514,9 @@ public class Hullabaloo : MonoBehaviour {
 	}
 	public static void DampGamePop(float rate = 0.1f) {
 		if (gameDamperStack.Count>0) {
+			float current = gameDamper.x;
 			gameDamper = gameDamperStack.Pop();
+			gameDamper.x = current;
 			gameDamper.z = rate;
 		}
 	}
