@@ -104,6 +104,8 @@ public class Interview : MonoBehaviour
         RacingContextManager.inst.DisableRaceCameras();
         cameraObject.SetActive(true);
 
+        opt1Text.GetComponent<Button>().interactable = true;
+        opt2Text.GetComponent<Button>().interactable = true;
         yield return WaitForAnswer();
 
         // Disables the option that was not picked, leaving the chosen one visible.
