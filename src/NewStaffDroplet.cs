@@ -158,8 +158,8 @@ public class NewStaffDroplet : CooldownDroplet
         Debug.Log("Showing staff replace screen");
 
         MenuStack.SHideAndPush(callCompareScreen);
-        Button payButton = callScreen.FindInChildren("2 Button Layout").GetComponentInChild<Button>("Button1");
-        // The pay button is found under callScreen, although callCompareScreen is the one shown.
+        Button payButton = callCompareScreen.FindInChildren("2 Button Layout").GetComponentInChild<Button>("Button1");
+        // The pay button is found under callCompareScreen, the screen being shown.
         payButton.interactable = TWK.Bux >= cost;
 
         yield return new WaitUntil(() => TWK.CallOutcome > 0);
