@@ -97,6 +97,7 @@ public class NoiseHandle
 		cachedLocal = false;
 		cachedOffset = Vector3.zero;
 		cachedPosition = Vector3.zero;
+		autoRepeat = false;
 	}
 
 	public static NoiseHandle Obtain(GameObject go, bool persistent = false)
