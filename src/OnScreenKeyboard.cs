@@ -158,7 +158,7 @@ public class OnScreenKeyboard : MonoBehaviour
             return;
         }
 
-        if (inputField.text.Length < inputField.characterLimit)
+        if (inputField.characterLimit <= 0 || inputField.text.Length < inputField.characterLimit)
         {
             // Character keys take the text after an 11-character name prefix, e.g. "Button_Key_A"
             // gives "A". inputField is static and must be set before any key is pressed.
