@@ -103,6 +103,11 @@ namespace Perks
                     }
                     break;
                 case State.Owned:
+                    if (TWK.SelectedPerkSlot < 0)
+                    {
+                        Hullabaloo.AutoPlay("Error");
+                        break;
+                    }
                     Hullabaloo.AutoPlay("Select");
                     // Needs a slot chosen beforehand. Resetting to -1 afterwards marks that no
                     // slot is chosen.
