@@ -83,8 +83,8 @@ public class PitMinigame : MonoBehaviour
         vehicle = racingContext.vehicle;
         carStopped = false;
         player = racingContext.player;
-        // This uses the component's own enabled state rather than a literal.
-        vehicle.carCollider.enabled = enabled;
+        // The car collider stays off while the car drives to and from the pit box.
+        vehicle.carCollider.enabled = false;
 
 
         SetWorldCollisionEnabled(false);
