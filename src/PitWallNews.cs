@@ -398,7 +398,7 @@ public class PitWallNews : MonoBehaviour
             // Requires the challenger to have won at least once and to trail by two or more wins,
             // e.g. 5 against 3.
             if (challenged.numWins > 0 && (victor.numWins - challenged.numWins) > 1)
-                candidates.Add("[MP_MOST_WINS_COMPARE]".WithParams(victor.tla, challenged.tla, victor.numRaces - challenged.numRaces));
+                candidates.Add("[MP_MOST_WINS_COMPARE]".WithParams(victor.tla, challenged.tla, victor.numWins - challenged.numWins));
         }
 
     }
