@@ -209,7 +209,7 @@ public class PlugNPlay : MonoBehaviour
         }
 
         // If no event was found above, CONT.WorldEvent is still null here.
-        if (TrySetRaceType(CONT.WorldEvent.RaceType) == true) return;
+        if (CONT.WorldEvent != null && TrySetRaceType(CONT.WorldEvent.RaceType) == true) return;
 
         Debug.LogError($"Must set RaceType objects in RaceSceneHelper ");
     }
