@@ -45,7 +45,8 @@ public class PodiumSequence : MonoBehaviour
     Vehicle VehicleFinishedInPos(int i)
     {
         // Positions are 1-based: 1 means the winner.
-        return RaceOutcome.inst.GetFinishedIn(i).vehicle;
+        var finished = RaceOutcome.inst.GetFinishedIn(i);
+        return finished != null ? finished.vehicle : null;
     }
 
     public System.Collections.IEnumerator EndOfRace()
@@ -71,21 +72,21 @@ public class PodiumSequence : MonoBehaviour
             rc.raceCamera.enabled = false;
         }
 
-        if (count > 0)
+        if (count > 0 && VehicleFinishedInPos(1) != null)
         {
             first = VehicleFinishedInPos(1);
             first.engine.engineOffSFX.Stop();
             first.engine.engineOnSFX.Stop();
             first.ValetCar();
         }
-        if (count > 1)
+        if (count > 1 && VehicleFinishedInPos(2) != null)
         {
             second = VehicleFinishedInPos(2);
             second.engine.engineOffSFX.Stop();
             second.engine.engineOnSFX.Stop();
             second.ValetCar();
         }
-        if (count > 2)
+        if (count > 2 && VehicleFinishedInPos(3) != null)
         {
             third = VehicleFinishedInPos(3);
             third.engine.engineOffSFX.Stop();
