@@ -73,11 +73,11 @@ public class RaceType_Checkpoint : RaceType_Base, ISnapshot
 		{
 			return;
 		}
-		// Once a miss is flagged, it clears only when the active checkpoint index moves past the
+		// Once a miss is flagged, it clears only when the active checkpoint index moves on from the
 		// missed one, for example after a rewind or after the checkpoint is passed.
 		if (this.missedCheckpoint >= 0)
 		{
-			if (RaceType_Checkpoint.activeCheckpoint > this.missedCheckpoint)
+			if (RaceType_Checkpoint.activeCheckpoint != this.missedCheckpoint)
 			{
 				this.missedCheckpoint = -1;
 			}
@@ -314,12 +314,14 @@ public class RaceType_Checkpoint : RaceType_Base, ISnapshot
 					Vector3 position = Waypoint.track.GetPositionOnRoute(num, 0f, out num2, out num3, out trackDirection, out trackWidth);
 					RaycastHit raycastHit;
 					// A ray cast downward from 5 units above the route snaps the car onto the
-					// Track layer. If the ray hits nothing, raycastHit.point stays at its default.
-					Physics.Raycast(new Ray(position + Vector3.up * 5f, Vector3.down), out raycastHit, 10f, LayerMask.GetMask(new string[]
+					// Track layer. If the ray hits nothing, the route position is kept.
+					if (Physics.Raycast(new Ray(position + Vector3.up * 5f, Vector3.down), out raycastHit, 10f, LayerMask.GetMask(new string[]
 					{
 						"Track"
-					}));
-					position = raycastHit.point;
+					})))
+					{
+						position = raycastHit.point;
+					}
 					Vector3 vector = Waypoint.track.GetTrackDirection(num);
 					vehicle.transform.position = (vehicle.rigid.position = position + Vector3.up * 0.7f);
 					vehicle.transform.forward = vector;
