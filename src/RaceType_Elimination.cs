@@ -326,6 +326,7 @@ public class RaceType_Elimination : RaceType_Base, ISnapshot
 			return;
 		}
 		base.StartCoroutine(this.ShowKilledMsg(num + 1, vehicle.driverInfo.driverName.text));
+		this.hiddenCars[this.killCount] = vehicle;
 		this.killCount++;
 		PositionTracker.inst.RefreshPositions();
 	}
@@ -361,17 +362,9 @@ public class RaceType_Elimination : RaceType_Base, ISnapshot
 				if (!(vehicle == null))
 				{
 					// Entries before num were already knocked out at the saved moment. Entries
-					// after it come back and are registered again.
-					if (i < num)
-					{
-						vehicle.gameObject.SetActive(false);
-						PositionTracker.inst.Unregister(vehicle);
-					}
-					else
-					{
-						vehicle.gameObject.SetActive(true);
-						PositionTracker.inst.Register(vehicle);
-					}
+					// after it get their engines back.
+					vehicle.engine.broken = i < num;
+					vehicle.engine.damage = i < num ? 105f : 0f;
 				}
 			}
 			PositionTracker.inst.RefreshPositions();
