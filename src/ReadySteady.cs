@@ -142,7 +142,7 @@ public class ReadySteady
 
 	static void CheckWatchers()
 	{
-		foreach (Watcher w in watchers.Values)
+		foreach (Watcher w in new List<Watcher>(watchers.Values))
 		{
 			w.Check();
 		}
