@@ -180,7 +180,7 @@ public class RepairHub : MonoBehaviour
 			{
 				// Each spent choice is replaced in place by the next pending one, keeping its slot
 				// position.
-				if (!visibleChoices[i].available)
+				if (!visibleChoices[i].available && pendingChoices.Count > 0)
 				{
 					pendingChoices[0].transform.localPosition = visibleChoices[i].transform.localPosition;
 					pendingChoices[0].gameObject.SetActive(value: true);
