@@ -35,6 +35,7 @@ public class RepairRequestDroplet : CooldownDroplet
             // sabotage prank, and 'Y' means an ordinary failure.
             mechFailCode = CONT.Tier.mechFailSeq[CONT.Tier.seasonProgress % CONT.Tier.seasonLength];
             if (mechFailCode == 'N') return false;
+            if (mechFailCode == 'R' && TWK.DoneSabotagePrank != 0) return false;
 
             if (mechFailCode == 'R' && TWK.DoneSabotagePrank == 0)
             {
