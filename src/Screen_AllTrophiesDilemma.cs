@@ -33,8 +33,8 @@ public class Screen_AllTrophiesDilemma : MonoBehaviour
                 altOffer.Add(p);
         }
         int n = 0;
-        // Pads the offer up to two perks from the fallbacks, which must then hold enough perks.
-        while (offerOne.Count < 2)
+        // Pads the offer up to two perks from the fallbacks, as far as they go.
+        while (offerOne.Count < 2 && n < altOffer.Count)
         {
             offerOne.Add(altOffer[n]);
             n++;
