@@ -19,6 +19,7 @@ public class ScreenHelper : MonoBehaviour
     /// </summary>
     private void Awake()
     {
+        dict = new Dictionary<string, GameObject>();
         foreach (TemplateEntry e in entries)
         {
             dict[e.name] = e.template;
