@@ -304,6 +304,7 @@ public class Screen_MultiplayerOptions : MonoBehaviour
         if(locations[selectedLocation].locName == "RDM")
         {
             CycleLocation(1);
+            RefreshVisibilityTweaks();
         }
         else
         {
@@ -438,6 +439,7 @@ public class Screen_MultiplayerOptions : MonoBehaviour
         TWK.MPOpponentEditString = OpponentConfirmString(TWK.MPOpponents);
         CONT.Multiplayer.enableDamage = TWK.MPEditDamage > 0;
         TWK.MPPhysics = TWK.MPEditPhysics;
+        TWK.MPPersistentDamage = TWK.MPEditPersistentDamage;
     }
 
     public void OpenLapsDialog()
