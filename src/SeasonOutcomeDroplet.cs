@@ -73,6 +73,7 @@ public class SeasonOutcomeDroplet : CooldownDroplet
         }
 
         // select a random staff member
+        if (boxedStaff.Count == 0) yield break;
         Context.Box("Caller", boxedStaff[UnityEngine.Random.Range(0, boxedStaff.Count)]);
 
         // populate body text
