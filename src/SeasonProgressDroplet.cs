@@ -84,7 +84,7 @@ public class SeasonProgressDroplet : CooldownDroplet
                     body = "[NEWS_LAST_RACE_AHEAD_BODY]";
                 }
             }
-            else if (leaderboard[TWK.PlayerTeamData.prevChampOrder - 1].championshipPoints - TWK.PlayerTeamData.championshipPoints > 10)
+            else if (leaderboard[0].championshipPoints - TWK.PlayerTeamData.championshipPoints > 10)
             {
                 body = "[NEWS_LAST_RACE_RIVAL_UNCATCHABLE]";
             }
