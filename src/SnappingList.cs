@@ -58,6 +58,7 @@ public class SnappingList : ScrollRect
     }
     protected override void OnEnable()
     {
+        base.OnEnable();
         if (resetOnEnable.x >= 0.0f)
             SetNormalizedPosition(resetOnEnable.x, 0);
         if (resetOnEnable.y >= 0.0f)
@@ -96,7 +97,7 @@ public class SnappingList : ScrollRect
     {
         int entryCount = entries.Count;
 
-        if (entryCount == 0 || !referencePoint) return;
+        if (!referencePoint) return;
         Vector3 pos = referencePoint.position;
 
         // Sentinel for the search. It holds squared distances, which are cheaper than Sqrt.
@@ -124,6 +125,7 @@ public class SnappingList : ScrollRect
         }
 
         entryCount = entries.Count;
+        if (entryCount == 0) return;
 
         for (int i = 0; i < entryCount; ++i)
         {
@@ -212,6 +214,7 @@ public class SnappingList : ScrollRect
         {
             // The axis is decided once, from the first drag delta, and kept for the rest of the
             // gesture.
+            m_Direction = (vertical && !horizontal) ? Direction.Vertical : Direction.Horizontal;
             m_BeginDragDirection = (Mathf.Abs(eventData.delta.x) > Mathf.Abs(eventData.delta.y)) ? Direction.Horizontal : Direction.Vertical;
             if (m_BeginDragDirection != m_Direction)
             {
