@@ -90,7 +90,7 @@ public class TLADatabase : MonoBehaviour {
 			if (RR.vehicle.racingContext) {
 				int b = RR.vehicle.racingContext.playerIndex;
 				if (RR.vehicle.control.team == field[0]) CONT.Championship.CompleteGoal("WonChamp");
-				RecordTLAPerformance(RR, i+1, CONT.Championship.tier, CONT.Championship.champID, CONT.Multiplayer.cumulativePoints[RR.teamIndexInRaceData], CONT.Multiplayer.totalTime[b], CONT.Multiplayer.totalScore[b]);
+				RecordTLAPerformance(RR, field.IndexOf(RR.vehicle.control.team) + 1, CONT.Championship.tier, CONT.Championship.champID, CONT.Multiplayer.cumulativePoints[RR.teamIndexInRaceData], CONT.Multiplayer.totalTime[b], CONT.Multiplayer.totalScore[b]);
 			}
 		}
 		Save();
