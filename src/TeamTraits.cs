@@ -191,7 +191,7 @@ public class TeamTraits
             dropOffTo.acceleration  = profileThisRace.acceleration * Mathf.Lerp(dropBackModifier.acceleration, 1f, difficultyPct * 0.7f);
             dropOffTo.topSpeed      = profileThisRace.topSpeed * Mathf.Lerp(dropBackModifier.topSpeed, 1f, difficultyPct * 0.7f);
             dropOffTo.braking       = profileThisRace.braking * Mathf.Lerp(dropBackModifier.braking, 1f, difficultyPct * 0.7f);
-            dropOffTo.cornering     = profileThisRace.cornering * Mathf.Lerp(dropBackModifier.cornering, 1f, difficultyPct * 0.7f);
+            dropOffTo.cornering     = 2f - (2f - profileThisRace.cornering) * Mathf.Lerp(dropBackModifier.cornering, 1f, difficultyPct * 0.7f);
         }
     }
 
@@ -249,7 +249,7 @@ public class TeamTraits
         float distLength = dist2 / Environment.inst.trackLength;
         // Leader distance in laps: fracAggro is 1 when the leader is half a lap or more ahead and
         // 0 when this car is the furthest.
-        float fracAggro = Mathf.Clamp01((distLength + 0.5f) * 2f);
+        float fracAggro = Mathf.Clamp01(distLength * 2f);
 
         if (TWK.PretendPlayerAhead == 1) { fracAggro = 1f; }
 
