@@ -94,6 +94,7 @@ public class UpgradeDisplay : MonoBehaviour
 				SetImage("img_button", !node.installed ? UpgradeTree.inst.notInstalledImage : UpgradeTree.inst.installedImage);
 			} else {
 				if (node.Accessible()) {
+					if (node.notchesOwned == 0) base.gameObject.SetChildText("Text_Full", "");
 					if (node.Affordable()) {
 						SetImage("img_button", !node.installed ? UpgradeTree.inst.researchAvailableImage : UpgradeTree.inst.researchAvailableInstalledImage);
 					} else {
