@@ -229,7 +229,7 @@ public class UpgradeNode : MonoBehaviour
 			CompleteResearch();
 			return true;
 		}
-		return wasResearching;
+		return true;
 	}
 
 	public void CompleteResearch()
