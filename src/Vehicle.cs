@@ -406,7 +406,7 @@ public class Vehicle : MonoBehaviour, ISnapshot
             if (UnityEngine.Random.Range(0, 10000) < this.control.speed)
             {
                 DebrisSpawner.spawnNormal = Vector3.up;
-                DebrisSpawner.spawnPoint = this.scrapePoints[j];
+                DebrisSpawner.spawnPoint = base.transform.TransformPoint(this.scrapePoints[j]);
                 DebrisSpawner.velocity = this.rigid.velocity;
                 DebrisSpawner.carIndex1 = this.control.team.driverId % 10;
                 DebrisSpawner.carIndex2 = this.control.team.driverId % 10;
