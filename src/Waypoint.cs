@@ -249,7 +249,7 @@ public class Waypoint : MonoBehaviour
 			}
 
 			pitStartGrain = loop2.normalisedStartGrain;
-			if (loop2.pitlane != null)
+			if (loop2.pitlane != null && loop2.pitlane.dest != null)
 			{
                 loop2.pitlane.curveModifierCache = loop2.curveModifier;
 
