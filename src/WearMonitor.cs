@@ -169,10 +169,14 @@ public class WearMonitor : MonoBehaviour
             tyre.transform.GetChild(0).GetChild(0).localEulerAngles = new Vector3(0,0,-90);
         }
 
-        // Only the local copies of the springs get the original stiffness; they are not written
-        // back to the wheels here.
-        JointSpring js = vehicle.wheels[1].wheel.suspensionSpring; js.spring = originalSuspensionSpring;
-        js = vehicle.wheels[3].wheel.suspensionSpring; js.spring = originalSuspensionSpring;
+        // Wheels 1 and 3 get back the stiffness recorded when the suspension last snapped.
+        if (originalSuspensionSpring > 0)
+        {
+            JointSpring js = vehicle.wheels[1].wheel.suspensionSpring; js.spring = originalSuspensionSpring;
+            vehicle.wheels[1].wheel.suspensionSpring = js;
+            js = vehicle.wheels[3].wheel.suspensionSpring; js.spring = originalSuspensionSpring;
+            vehicle.wheels[3].wheel.suspensionSpring = js;
+        }
 
         vehicle.wheels[1].toe = 0;
         vehicle.wheels[3].toe = 0;
