@@ -970,7 +970,7 @@ public abstract class WorldEvent : BaseMonoContext
 	}
 
 	/// <summary>
-	/// Unlike CurrentTrophies, this has no null check for unknown goal ids. It returns null when no
+	/// Like CurrentTrophies, this skips unknown goal ids. It returns null when no
 	/// completed goal has more than 0 trophies.
 	/// </summary>
 	public EventGoal GetTopCompletedGoal()
@@ -980,7 +980,7 @@ public abstract class WorldEvent : BaseMonoContext
 		foreach (string text in WorldEventsLibrary.Inst.GetProgress(this).completedGoals)
 		{
 			EventGoal goalById = WorldEventsLibrary.GetGoalById(text);
-			if (goalById.trophies > topTrophies)
+			if (goalById != null && goalById.trophies > topTrophies)
 			{
 				result = goalById;
 				topTrophies = goalById.trophies;
