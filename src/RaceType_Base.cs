@@ -175,6 +175,8 @@ public class RaceType_Base : MonoBehaviour  {
 		Vehicle vc = rc.vehicle;
 		vc.gameObject.SetActive(true);
 		int myTeam = TWK.RaceData.teamsUsedInRace - (rc.playerIndex + 1);
+		// Occupied slots fill from the last place down, so an empty slot before this one moves it up.
+		for (int s = 0; s < rc.playerIndex; s++) if (CONT.WorldEvent.playerTeamData[s] == null) myTeam++;
 		TeamData tc = TWK.RaceData.teamsInRace[myTeam];
 		CONT.WorldEvent.participatingTeams.AddIfNew(tc);
 		tc.traits.Config_ByDifficulty("PLAYER", 1);

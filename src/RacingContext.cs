@@ -654,8 +654,8 @@ public class RacingContext : BaseMonoContext, ISnapshot
 	{
 		get
 		{
-			// Indexed from the far end, so player 0 reads slot 9; this needs at least ten entries.
-			return CONT.Multiplayer.cumulativePoints[9 - this.playerIndex];
+			// Read at the grid place that this player's team holds.
+			return CONT.Multiplayer.cumulativePoints[System.Array.IndexOf(CONT.Multiplayer.raceData.teamsInRace, CONT.Multiplayer.playerTeamData[this.playerIndex])];
 		}
 	}
 }

@@ -149,7 +149,7 @@ public class Screen_MultiplayerOptions : MonoBehaviour
             }
             else
             {
-                int driverIndex = 9 - standingsIndex;
+                int driverIndex = System.Array.IndexOf(CONT.Multiplayer.playerTeamData, CONT.Multiplayer.raceData.teamsInRace[standingsIndex]);
                 entry = Instantiate(standingsEntry, standingsTable.transform);
                 if(hasChamp && TWK.MPConcludeChamp == 1)
                 {

@@ -386,12 +386,12 @@ public class WorldEvent_Multiplayer : WorldEvent
         TWK.RaceData = raceData;
 
         int i = 0;
-        // Occupied slots are mapped to index 9 minus the slot number, e.g. slots 0 and 2 go to
-        // indices 9 and 7.
+        // Occupied slots fill from index 9 downward in slot order, e.g. slots 0 and 2 go to
+        // indices 9 and 8.
         for (int p = 0; p < playerCount; p++)
         {
             while (playerTeamData[i] == null) i++;
-            raceData.teamsInRace[9 - i] = playerTeamData[i];
+            raceData.teamsInRace[9 - p] = playerTeamData[i];
             i++;
         }
     }
@@ -411,8 +411,7 @@ public class WorldEvent_Multiplayer : WorldEvent
                 continue;
 
             // Reads points from index 9 downward per occupied slot, counting only occupied slots,
-            // so it matches grid placement only when the occupied slots are consecutive from slot
-            // 0.
+            // so it matches grid placement.
             teamIndices.Add((p << 16) + cumulativePoints[score--]);
         }
 
