@@ -72,10 +72,12 @@ public class WorldEventsLibrary : MonoBehaviour
         Debug.Log("WEL: Inst set");
 
         libBuilt = false;
+    }
 
+    private void OnEnable()
+    {
         CareerData.saveAllCareerData += SaveCareerData;
         CareerData.loadAllCareerData += LoadCareerData;
-        
     }
 
     /// <summary>
