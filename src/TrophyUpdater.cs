@@ -14,7 +14,7 @@ public class TrophyUpdater : MonoBehaviour
 
     void Start()
     {
-        
+        updateTrophiesTo = TWK.TrophyDisplay;
     }
 
     /// <summary>
