@@ -100,6 +100,10 @@ public class CastList : BaseMonoContext {
 
 	public int[] driversMap;
 
+	void OnEnable() {
+		CareerData.saveAllCareerData += SaveCareerData;
+		CareerData.loadAllCareerData += LoadCareerData;
+	}
 	void OnDisable() {
 		CareerData.saveAllCareerData -= SaveCareerData;
 		CareerData.loadAllCareerData -= LoadCareerData;
@@ -128,9 +132,6 @@ public class CastList : BaseMonoContext {
 		invisibleDriver.teamData.driver = invisibleDriver;
 
 		RegisterProvider();
-
-		CareerData.saveAllCareerData += SaveCareerData;
-		CareerData.loadAllCareerData += LoadCareerData;
 
 		inst = this;
 
