@@ -18,8 +18,8 @@ public class F_EarlyAccessCareerComplete : Flow {
 
 		// Randomly pick one of the hired crew
 		List<StaffCharacter> callerOptions = new List<StaffCharacter>();
-		// An id above 0 marks a hired member. If none are hired, the list is empty and the index
-		// below fails.
+		// An id above 0 marks a hired member. If none are hired, the post's placeholder engineer
+		// calls.
 		if(CastList.inst.hiredCommercial.id > 0) {
 			callerOptions.Add(CastList.inst.hiredCommercial);
 			CastList.inst.hiredCommercial["RelMod"] = 1;
@@ -34,6 +34,7 @@ public class F_EarlyAccessCareerComplete : Flow {
 		}
 
 		// Starts the dialogue "Caller" field off at this person (the above is just convenience funcs to find the characters)
+		if (callerOptions.Count == 0) callerOptions.Add(CastList.inst.hiredEngineer);
 		ContextBox calleeBox = Context.Box("Caller", callerOptions[Random.Range(0, callerOptions.Count)]);
 
 		// displayed happiness starts as real-happiness, but can fluctuate independently during the current conversation
