@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -304,6 +305,25 @@ public class CareerDropletTests : GameFixture
 		Assert.Equal(2000, TWK.Bux);
 		Assert.Equal("GridPosSponsorPerk", TWK.RequestFalloutPerk);
 		Assert.Equal(commercialBefore - 1f, CastList.inst.hiredCommercial.happiness);
+	}
+
+	[Fact]
+	public void ASabotagePrankDoneInAnEarlierSeasonIsNotPlayedAgain()
+	{
+		StartGame();
+		Career();
+		StringWriter log = CaptureLog();
+		TWK.DoneSabotagePrank = 1;
+		CONT.Tier.mechFailSeq = "RNNNNNNN";
+		RepairRequestDroplet repair = Drop<RepairRequestDroplet>("RepairRequest");
+		MenuScene(repair);
+		repair.requestScreen = Screen("Dialog_PhoneCall");
+
+		FlowPump.inst.current = new F_PreRaceWaterfall(null);
+		StandInEngine.Step();
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal("Screen_Race_Events", Top);
+		Assert.IsType<F_BeginRaceSegue>(Current);
 	}
 
 	[Fact]

@@ -7,9 +7,9 @@ using Xunit;
 // Jobs: trophies and the ends of seasons. The trophy table shows the event's goals and the
 // trophies won over the finance screen and gives it back; the trophy room marks what is won, new
 // or locked, parks each league's winning car and zooms from trophy to trophy; the header's
-// counter climbs to the trophies won. A season won ends on the podium, whose winner's car is
-// parked there and kept, then promotion: to the next league with its new car, a call, and the
-// hub's reveal of the league. Winning the top league shows the victory credits once.
+// counters climb to the trophies won and show the balance. A season won ends on the podium, whose
+// winner's car is parked there and kept, then promotion: to the next league with its new car, a
+// call, and the hub's reveal of the league. Winning the top league shows the victory credits once.
 public class TrophyTests : MenuFixture
 {
 	void Trophies(params string[] ids)
@@ -119,10 +119,7 @@ public class TrophyTests : MenuFixture
 	{
 		StartSavedCareer();
 		Trophies("RinseF5");
-		GameObject counter = new GameObject("Header_Trophies");
-		counter.SetActive(false);
-		counter.AddComponent<TrophyUpdater>().animator = counter.AddComponent<Animator>();
-		counter.SetActive(true);
+		GameObject counter = Header().transform.Find("Header_Trophies").gameObject;
 		CONT.TierF5.trophiesComplete = 30;
 		CONT.TierF5.trophiesTotal = 40;
 		TWK.UpdateTrophy = 1;
@@ -141,6 +138,39 @@ public class TrophyTests : MenuFixture
 		StandInEngine.Step();
 		Assert.True(counter.GetComponent<Animator>().GetBool("Enlarge"));
 		Assert.Equal(37, TWK.TrophyDisplay);
+	}
+
+	[Fact]
+	public void TheNextScreensHeaderShowsTheBalanceAndTheTrophiesAsTheyStand()
+	{
+		StartSavedCareer(() => TWK.Bux = 1000);
+		CONT.TierF5.trophiesComplete = 30;
+		TWK.UpdateTrophy = 1;
+		GameObject header = Header();
+		StandInEngine.Steps(80);
+		// A race's trophies are on their way (its finance screen lowers the flag) as the next header comes up.
+		TWK.UpdateTrophy = 0;
+		Object.Destroy(header);
+		StandInEngine.Step();
+		Header();
+		StandInEngine.Steps(80);
+		Assert.Equal(1000, TWK.BuxDisplay);
+		Assert.Equal(30, TWK.TrophyDisplay);
+	}
+
+	/// <summary>
+	/// The menu screens' header with its bux and trophy counters, as the scene holds it.
+	/// </summary>
+	static GameObject Header()
+	{
+		GameObject header = new GameObject("Header");
+		header.SetActive(false);
+		GameObject bux = Child(header, "Header_Bux");
+		bux.AddComponent<BuxUpdater>().animator = bux.AddComponent<Animator>();
+		GameObject trophies = Child(header, "Header_Trophies");
+		trophies.AddComponent<TrophyUpdater>().animator = trophies.AddComponent<Animator>();
+		header.SetActive(true);
+		return header;
 	}
 
 	[Fact]
