@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 // Job: career save and load. CareerData.Save and Load run every subscriber; each tweak keeps its
@@ -26,5 +27,26 @@ public class CareerSaveTests : GameFixture
 		Assert.Equal(1234, TWK.Bux);
 		Assert.Equal(3, TWK.P1ControllerType);
 		Assert.Equal(6, TWK.EngineerQuitChance);
+	}
+
+	[Fact]
+	public void CareerFloatsLoadBackTheSameOnAMachineWithCommaDecimals()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			StartGame();
+			TWK.MilesDriven = 12.5f;
+			CareerData.Save("TEST");
+			TWK.MilesDriven = 0f;
+			PlayerFile.Load();
+			CareerData.Load();
+			Assert.Equal(12.5f, TWK.MilesDriven);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

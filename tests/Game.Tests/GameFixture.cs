@@ -28,6 +28,10 @@ public abstract class GameFixture : IDisposable
 			if (value != null)
 				value.SetValue(t, value.FieldType == typeof(string) ? "" : value.FieldType.IsValueType ? Activator.CreateInstance(value.FieldType) : null);
 		}
+		// So are the sound dampers: full volume, nothing pushed.
+		foreach (System.Reflection.FieldInfo f in typeof(Hullabaloo).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
+			if (f.FieldType == typeof(Vector3)) f.SetValue(null, Vector3.one);
+			else if (f.GetValue(null) is System.Collections.Generic.Stack<Vector3> pushed) pushed.Clear();
 		PlayerFile.Load();
 	}
 

@@ -52,6 +52,33 @@ public class PauseMenuTests : GameFixture
 	}
 
 	[Fact]
+	public void TheGameSoundFadesDownWhilePausedAndFadesBackUpOnResume()
+	{
+		Race();
+		// The player's volume settings.
+		TWK.MasterVolume = 1f;
+		TWK.RaceVolume = 1f;
+		StandInEngine.Step();
+		Assert.Equal(0f, GameVolume());
+		RaceScene.Press("Pause");
+		StandInEngine.Steps(30);
+		Assert.InRange(GameVolume(), -80f, -40f);
+		// Resuming fades back up from where the pause left it, a little each frame.
+		RaceScene.Press("Pause");
+		float resumed = GameVolume();
+		Assert.InRange(resumed, -80f, -30f);
+		StandInEngine.Steps(5);
+		Assert.InRange(GameVolume(), resumed + 10f, -1f);
+	}
+
+	static float GameVolume()
+	{
+		float db;
+		Hullabaloo.inst.gameMixer.audioMixer.GetFloat("GameVolume", out db);
+		return db;
+	}
+
+	[Fact]
 	public void RestartReloadsTheRaceSceneBehindTheLoadingScreen()
 	{
 		PauseMenu menu = Race();
