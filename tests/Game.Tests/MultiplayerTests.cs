@@ -203,4 +203,36 @@ public class MultiplayerTests : HubFixture
 		FlowPump.Message("MenuPop");
 		Assert.IsType<F_MultiplayerOptionsScreen>(Current);
 	}
+
+	[Fact]
+	public void PlayersInTheFirstAndThirdSlotsRaceTheirOwnTeamsOnAFullGridAndTopTheStandings()
+	{
+		EnterMultiplayer();
+		Slot(2).Join();
+		Slot(2).Ready();
+		Slot(0).Ready();
+		Assert.IsType<F_MultiplayerOptionsScreen>(Current);
+		StandInEngine.Step();
+		Top().transform.Find("Button_Continue").GetComponent<Button>().onClick.Invoke();
+		StandInEngine.Steps(40);
+		Assert.IsType<F_Racing>(Current);
+		// The two players and eight computer teams: no place left empty, none taken twice.
+		TeamData one = CONT.Multiplayer.playerTeamData[0], three = CONT.Multiplayer.playerTeamData[2];
+		TeamData[] grid = CONT.Multiplayer.raceData.teamsInRace;
+		Assert.DoesNotContain(null, grid);
+		Assert.Equal(10, grid.Distinct().Count());
+		Assert.Contains(one, grid);
+		Assert.Contains(three, grid);
+
+		// Player three wins, player one is second, the computer teams follow.
+		RaceEndScene.CarsFinish(CONT.Multiplayer.raceData, new[] { three, one }.Concat(grid.Except(new[] { three, one })).ToList(), one, null, three);
+		FlowPump.Message("EndRaceMultiplayer");
+		FlowPump.Message("Continue");
+		StandInEngine.Steps(60);
+		FlowPump.Message("PodiumContinue");
+		StandInEngine.Steps(40);
+		Assert.IsType<F_MultiplayerOptionsScreen>(Current);
+		Transform standings = Top().transform.Find("Standings");
+		Assert.Equal(new[] { "P3X 25", "P1X 18" }, Enumerable.Range(0, 2).Select(i => standings.GetChild(i).Find("Text_Name").GetComponent<TMP_Text>().text + " " + standings.GetChild(i).Find("Text_Points").GetComponent<TMP_Text>().text));
+	}
 }
