@@ -29,16 +29,7 @@ public class RaceTypeTests : GameFixture
 	public void AnEliminationKnocksOutTheLastCarEachTimeTheClockRunsOut()
 	{
 		StartGame();
-		EliminationTimer timer = null;
-		RaceType_Elimination el = RaceHudScene.Build<WorldEvent_Elimination, RaceType_Elimination>("Elimination", 0, hud: panel =>
-		{
-			timer = RaceHudScene.Wire(RaceHudScene.Child(panel.gameObject, "ELIMINATION TIMER", false).AddComponent<EliminationTimer>());
-			GameObject general = RaceHudScene.Child(panel.gameObject, "General", false);
-			RaceHudScene.Text(general, "TEXTMsg (TMP)");
-			RaceHudScene.Text(general, "TEXTMsg LAST (TMP)");
-		});
-		el.eliminationRoot = RaceHudScene.Child(el.gameObject, "Root", false);
-		el.killOffTime = 2f;
+		EliminationTimer timer = BuildElimination();
 		RaceHudScene.Start();
 		Vehicle player = RaceScene.Player;
 		Assert.Equal(6, PositionTracker.inst.carsOnTrack.Count);
@@ -59,6 +50,47 @@ public class RaceTypeTests : GameFixture
 		Assert.Equal("ELWinNoRewind", TWK.RaceGoal);
 		Assert.Equal("All your rivals eliminated, without a single rewind!", RaceHudScene.Body.text);
 		Assert.Equal(new List<string> { "EndRaceElimination" }, RaceHudScene.Continue());
+	}
+
+	[Fact]
+	public void ARewindToBeforeAKnockoutStartsThatRivalsEngineAgain()
+	{
+		StartGame();
+		BuildElimination();
+		RaceHudScene.Start();
+		Vehicle player = RaceScene.Player;
+		Vehicle[] order = PositionTracker.inst.carsInRaceOrder;
+		Vehicle first = order[5], second = order[4];
+		// The clock runs out twice: the last car is knocked out, then the one before it.
+		RaceScene.Drive(4.5f, (player, 120f));
+		Assert.True(first.engine.broken && second.engine.broken);
+		// The rewind, held, takes the race back a second, to before the second knockout.
+		RaceScene.Press("Rewind");
+		RaceScene.Input.SetAxisForTest("RewindAxis", -1f);
+		StandInEngine.Steps(10);
+		RaceScene.Input.SetAxisForTest("RewindAxis", 0f);
+		RaceScene.Press("Rewind");
+		// The second car's engine runs again; the first stays out, still on the track.
+		Assert.False(second.engine.broken);
+		Assert.Equal(0f, second.engine.damage);
+		Assert.True(first.engine.broken);
+		Assert.True(first.gameObject.activeSelf);
+	}
+
+	// The elimination race's HUD panel holds its clock and its knockout messages.
+	static EliminationTimer BuildElimination()
+	{
+		EliminationTimer timer = null;
+		RaceType_Elimination el = RaceHudScene.Build<WorldEvent_Elimination, RaceType_Elimination>("Elimination", 0, hud: panel =>
+		{
+			timer = RaceHudScene.Wire(RaceHudScene.Child(panel.gameObject, "ELIMINATION TIMER", false).AddComponent<EliminationTimer>());
+			GameObject general = RaceHudScene.Child(panel.gameObject, "General", false);
+			RaceHudScene.Text(general, "TEXTMsg (TMP)");
+			RaceHudScene.Text(general, "TEXTMsg LAST (TMP)");
+		});
+		el.eliminationRoot = RaceHudScene.Child(el.gameObject, "Root", false);
+		el.killOffTime = 2f;
+		return timer;
 	}
 
 	[Fact]

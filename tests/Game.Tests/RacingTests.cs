@@ -95,6 +95,10 @@ public class CheckpointRuleTests : GameFixture
 		RaceScene.Drive(3.5f, (player, 120f));
 		Assert.True(panel.FindInChildren("CheckpointMissed").activeSelf);
 		Assert.Equal(1, player.raceRecord.lapCount);
+		// That was the route's last checkpoint: gone back through, the first is lit again and the miss clears.
+		checkpoints[1].SendMessage("OnTriggerEnter", player.carCollider);
+		StandInEngine.Step();
+		Assert.False(panel.FindInChildren("CheckpointMissed").activeSelf);
 		// It stops; the clock runs out after a lap done: lost, with the one-lap goal.
 		RaceScene.Drive(10f, (player, 0f));
 		Assert.Equal(1, TWK.ChallengeEventOver);
