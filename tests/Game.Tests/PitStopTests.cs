@@ -111,7 +111,8 @@ public class PreRacePitTests : GameFixture
 }
 
 // The AI's pit stop: a rival with a broken part, in the window before the pit lane, takes its
-// garage, is held there while a car blocks the exit, comes out repaired and frees the garage.
+// garage, is held there while a car blocks the exit, comes out repaired and frees the garage; one
+// held there too long is put back in the race.
 public class AIPitStopTests : GameFixture
 {
 	[Fact]
@@ -152,5 +153,32 @@ public class AIPitStopTests : GameFixture
 		RaceScene.Drive(4f, (ai, 60f));
 		Assert.Equal(CarControl.PitStage.None, control.pitStage);
 		Assert.False(control.pitting);
+	}
+
+	[Fact]
+	public void ARivalHeldInItsGarageTooLongIsPutBackInTheRace()
+	{
+		StartGame();
+		RaceScene.Build(aiCars: true);
+		RaceScene.Start();
+		TWK.PittingEnabled = 1;
+		Vehicle ai = RaceType_Base.vehiclesInGridOrder[0];
+		CarControl control = ai.control;
+		ai.engine.broken = true;
+		RaceScene.Place(ai, ai.trackCounter.racePosition.y = 150f, 40f);
+		StandInEngine.Steps(3);
+		PitGarage garage = control.pitGarage;
+		ai.transform.position = garage.transform.position + Vector3.right;
+		StandInEngine.Steps(45);
+		Assert.Equal(CarControl.PitStage.Wait, control.pitStage);
+		// Another rival stays across the exit while the player drives off, out of the way: past
+		// the 5 s progress check the stuck car is put back on the track, driving, its garage free.
+		garage.SendMessage("OnTriggerEnter", RaceType_Base.vehiclesInGridOrder[2].carCollider);
+		RaceScene.Drive(2f, (RaceScene.Player, 60f));
+		StandInEngine.Steps(300);
+		Assert.Equal(CarControl.PitStage.None, control.pitStage);
+		Assert.False(control.scriptedMove);
+		Assert.Equal(1f, ai.engine.throttle);
+		Assert.False(garage.busy);
 	}
 }

@@ -7,8 +7,8 @@ using static HubScene;
 /// feedback overlay, the finished cars (their parts as the race leaves them: the cars are kept
 /// off, since the physics stand-in drives nothing) and their results, the racing contexts (the
 /// player's holding its car), and the screens that follow the race: results, season
-/// leaderboard, finance with its coin and trophy flights, the trophy table, the interview and the
-/// championship podium. The events library holds its multiplayer event, as its prefab does.
+/// leaderboard, finance with its coin and trophy flights, the trophy table, the perk offer, the
+/// interview and the championship podium. The events library holds its multiplayer event, as its prefab does.
 /// </summary>
 public static class PostRaceScene
 {
@@ -34,6 +34,7 @@ public static class PostRaceScene
 		Leaderboard();
 		FinanceScreen();
 		TrophiesMenu();
+		PerkOffer();
 		Interview();
 		Podium();
 	}
@@ -207,6 +208,21 @@ public static class PostRaceScene
 			}
 		}
 		g.SetActive(true);
+	}
+
+	/// <summary>
+	/// The perk offered for a set of trophies: two perks, each titled and described, hidden.
+	/// </summary>
+	static void PerkOffer()
+	{
+		GameObject g = new GameObject("AllTrophiesDilemma") { tag = "AllTrophiesDilemma" };
+		Screen_AllTrophiesDilemma offer = g.AddComponent<Screen_AllTrophiesDilemma>();
+		offer.myCanvas = Path(g, "Canvas").AddComponent<Canvas>();
+		offer.accessories = Path(g, "Accessories");
+		foreach (string text in new[] { "Text_Perk1_Title", "Text_Perk2_Title", "Text_Perk1_Desc", "Text_Perk2_Desc" })
+			Text(offer.myCanvas.gameObject, text);
+		offer.myCanvas.gameObject.SetActive(false);
+		offer.accessories.SetActive(false);
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Perks;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -8,7 +9,8 @@ using Xunit;
 // position block, the podium tabbed) and hands a grand prix on to the season leaderboard; finance
 // counts the race's reward up while the coins fly, one step a trophy gained, once the first-time
 // hint is closed, and a personal best pays its award; closing it hands over to the interview and
-// its news, which ends in the upgrade screen of the menu scene and then the hub. A retirement's
+// its news, which ends in the upgrade screen of the menu scene and then the hub, or, a set of
+// trophies complete, to the offer of a perk first. A retirement's
 // interview puts the blame where the player picks and goes back to the hub.
 public class PostRaceTests : MenuFixture
 {
@@ -130,6 +132,31 @@ public class PostRaceTests : MenuFixture
 		FlowPump.Message("MenuPop");
 		Assert.IsType<F_RaceEventsWaterfall>(Current);
 		Assert.Equal("Screen_Race_Events", Top().name);
+	}
+
+	[Fact]
+	public void ACompleteSetOfTrophiesOffersTheLastPerkNotOwned()
+	{
+		// A career late on: every perk owned but the pit crew's, and a win completes the set.
+		RaceOver(1, "GPFirst", () => TWK.FirstTimeHintPostRaceRewards = 0);
+		foreach (Perk p in PerkRegistry.inst.allPerks)
+			p.owned = p.name != "F5QuickFuel";
+		FlowPump.inst.current = new F_FinanceInRaceScene();
+		StandInEngine.Steps(600);
+		FlowPump.Message("MenuPop");
+		Assert.IsType<F_OfferPerkDilemma>(Current);
+		// Both buttons offer the one perk left; picked, it is owned, and the interview follows,
+		// on to the menu scene.
+		Perk fuel = PerkRegistry.inst.GetPerkByName("F5QuickFuel");
+		GameObject offer = GameObject.FindGameObjectWithTag("AllTrophiesDilemma");
+		Assert.True(offer.transform.Find("Canvas").gameObject.activeSelf);
+		Assert.Equal(fuel.Title().Loc(), Text(offer, "Canvas/Text_Perk1_Title"));
+		Assert.Equal(fuel.Title().Loc(), Text(offer, "Canvas/Text_Perk2_Title"));
+		offer.GetComponent<Screen_AllTrophiesDilemma>().ChooseOutcome(1);
+		StandInEngine.Steps(130);
+		Assert.True(fuel.owned);
+		Assert.False(offer.transform.Find("Canvas").gameObject.activeSelf);
+		Assert.IsType<F_ExitThroughGiftShop_Segue>(Current);
 	}
 
 	[Fact]

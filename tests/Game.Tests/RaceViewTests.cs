@@ -54,8 +54,9 @@ public class RaceViewTests : GameFixture
 }
 
 // The cameras: trackside cameras take the race camera's view (a spectator's or a dash or shoulder
-// spell), the intro animation clears the press-to-continue once, the camera state picks a camera,
-// a pinned viewport shifts its camera to its region, and the debug spectator follows a rival.
+// spell), held tilt leans the race camera, the intro animation clears the press-to-continue once,
+// the camera state picks a camera, a pinned viewport shifts its camera to its region, and the
+// debug spectator follows a rival.
 public class RaceCameraTests : GameFixture
 {
 	[Fact]
@@ -105,6 +106,28 @@ public class RaceCameraTests : GameFixture
 		Assert.Equal(raceCam.dashCam > 0 ? 70f : 80f, view.fieldOfView);
 		busy.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
 		Assert.Equal(spell - 1, raceCam.dashCam + raceCam.shoulderCam);
+	}
+
+	[Fact]
+	public void HeldTiltLeansTheRaceCameraToASteadyAngle()
+	{
+		StartGame();
+		RaceScene.Build();
+		// The chosen camera looks up to 20 degrees into the tilt.
+		FollowCam raceCam = RaceScene.Context.raceCamera;
+		raceCam.configs[raceCam.chosenConfig.value].tiltLookAhead = new AnimationCurve(new Keyframe(-1f, -20f), new Keyframe(1f, 20f));
+		RaceScene.Start();
+		TWK.TiltLookAhead = 1f;
+		// Full tilt held: the view rolls 60 degrees (at the lowest sensitivity), looks ahead, and
+		// stays so.
+		Transform view = raceCam.GetComponentInChildren<Camera>().transform;
+		Vector3 leanedUp = Quaternion.Euler(0f, 20f, -60f) * Vector3.up;
+		RaceScene.Input.SetAxisForTest("TiltDirect", 1f);
+		for (int block = 0; block < 2; block++)
+		{
+			StandInEngine.Steps(120);
+			Assert.InRange((view.localRotation * Vector3.up - leanedUp).magnitude, 0f, 0.001f);
+		}
 	}
 
 	[Fact]
