@@ -291,26 +291,26 @@ public class GoalSelection : BaseMonoContext
 		
 		// Type.None (0) and Type.Count are left out, so suborder holds the 28 real goal kinds,
 		// from 1 up to 28.
-		int counst;
-		counst = (int) Type.Count - 1;
+		int kindCount;
+		kindCount = (int) Type.Count - 1;
 		Type[] suborder;
-		suborder = new Type[counst];
-		for (int i = 0;i < counst;i ++)
+		suborder = new Type[kindCount];
+		for (int i = 0;i < kindCount;i ++)
 		{suborder[i] = (Type) (i + 1);}
 		// The seed mixes the game clock with randOffset, so two calls in the same frame still
 		// shuffle differently if they pass different offsets. The second argument sets the shuffle
 		// passes at four times the list length, which is 112 for 28 kinds.
-		suborder.Shuffle<Type>((int) (Time.time * 145321f) + randOffset, counst * 4);
+		suborder.Shuffle<Type>((int) (Time.time * 145321f) + randOffset, kindCount * 4);
 		// Each goal is searched for after the previous one in the shuffled order.
 		int f;
 		f = -1;
-		while (f < counst - 1)
+		while (f < kindCount - 1)
 		{f ++;
 		 if (CanPursueGoal (suborder[f])) {goal1 = suborder[f]; break;}}
-		while (f < counst - 1)
+		while (f < kindCount - 1)
 		{f ++;
 		 if (CanPursueGoal (suborder[f])) {goal2 = suborder[f]; break;}}
-		while (f < counst - 1)
+		while (f < kindCount - 1)
 		{f ++;
 		 if (CanPursueGoal (suborder[f])) {goal3 = suborder[f]; break;}}
 		
