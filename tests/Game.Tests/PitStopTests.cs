@@ -115,27 +115,36 @@ public class PreRacePitTests : GameFixture
 // held there too long is put back in the race.
 public class AIPitStopTests : GameFixture
 {
-	[Fact]
-	public void ARivalStopsInItsGarageAndLeavesRepaired()
+	/// <summary>
+	/// A rival with a broken engine in the window before the pit lane takes its garage and, driven
+	/// up to it, parks in it and waits for the crew.
+	/// </summary>
+	Vehicle RivalWaitingInItsGarage(out CarControl control, out PitGarage garage)
 	{
 		StartGame();
 		RaceScene.Build(aiCars: true);
 		RaceScene.Start();
 		TWK.PittingEnabled = 1;
 		Vehicle ai = RaceType_Base.vehiclesInGridOrder[0];
-		CarControl control = ai.control;
+		control = ai.control;
 		ai.engine.broken = true;
 		RaceScene.Place(ai, ai.trackCounter.racePosition.y = 150f, 40f);
 		StandInEngine.Steps(3);
-		PitGarage garage = control.pitGarage;
+		garage = control.pitGarage;
 		Assert.Equal(CarControl.PitStage.Approach, control.pitStage);
 		Assert.Equal(ai.control.team.pitGarageIndex, garage.index);
 		Assert.True(garage.busy && control.pitting);
-		// Driven up to its garage, it parks in it and waits for the crew.
 		ai.transform.position = garage.transform.position + Vector3.right;
 		StandInEngine.Steps(45);
 		Assert.Equal(CarControl.PitStage.Wait, control.pitStage);
 		Assert.Equal(garage.transform.position, ai.transform.position);
+		return ai;
+	}
+
+	[Fact]
+	public void ARivalStopsInItsGarageAndLeavesRepaired()
+	{
+		Vehicle ai = RivalWaitingInItsGarage(out CarControl control, out PitGarage garage);
 		// A car across the exit holds it past its time (half a second to park, then half its pit time: 2.5 s).
 		garage.SendMessage("OnTriggerEnter", RaceScene.Player.carCollider);
 		StandInEngine.Steps(140);
@@ -158,19 +167,7 @@ public class AIPitStopTests : GameFixture
 	[Fact]
 	public void ARivalHeldInItsGarageTooLongIsPutBackInTheRace()
 	{
-		StartGame();
-		RaceScene.Build(aiCars: true);
-		RaceScene.Start();
-		TWK.PittingEnabled = 1;
-		Vehicle ai = RaceType_Base.vehiclesInGridOrder[0];
-		CarControl control = ai.control;
-		ai.engine.broken = true;
-		RaceScene.Place(ai, ai.trackCounter.racePosition.y = 150f, 40f);
-		StandInEngine.Steps(3);
-		PitGarage garage = control.pitGarage;
-		ai.transform.position = garage.transform.position + Vector3.right;
-		StandInEngine.Steps(45);
-		Assert.Equal(CarControl.PitStage.Wait, control.pitStage);
+		Vehicle ai = RivalWaitingInItsGarage(out CarControl control, out PitGarage garage);
 		// Another rival stays across the exit while the player drives off, out of the way: past
 		// the 5 s progress check the stuck car is put back on the track, driving, its garage free.
 		garage.SendMessage("OnTriggerEnter", RaceType_Base.vehiclesInGridOrder[2].carCollider);
