@@ -342,8 +342,8 @@ public class RaceType_Elimination : RaceType_Base, ISnapshot
 	}
 
 	/// <summary>
-	/// Only the kill count and the time are saved. Retrieve rebuilds the visible cars from the kill
-	/// count.
+	/// Only the kill count and the time are saved. Retrieve sets the knocked-out cars' engines from
+	/// the kill count.
 	/// </summary>
 	public void Store(float[] buffer, ref int offset)
 	{

@@ -8,7 +8,8 @@ using static HubScene;
 /// off, since the physics stand-in drives nothing) and their results, the racing contexts (the
 /// player's holding its car), and the screens that follow the race: results, season
 /// leaderboard, finance with its coin and trophy flights, the trophy table, the perk offer, the
-/// interview and the championship podium. The events library holds its multiplayer event, as its prefab does.
+/// interview and the championship podium. The events library holds its multiplayer event, as its
+/// prefab does.
 /// </summary>
 public static class PostRaceScene
 {
