@@ -11,11 +11,15 @@ public class GainLoseLeadDroplet : CooldownDroplet
     bool gainedLead = false;
     bool wonEarly = false;
 
+    // Runs after the race has been counted, so the last race of a season is seasonLength, not 0.
+    int RaceInSeason { get { return (CONT.Tier.seasonProgress - 1) % CONT.Tier.seasonLength + 1; } }
+
     public override bool CooledDown()
     {
         if (!base.CooledDown()) return false;
-        if (CONT.Tier.seasonProgress < 3) return false;
+        if (RaceInSeason < 3) return false;
         if (UnityEngine.Random.Range(0f, 100f) > percentage) return false;
+        gainedLead = wonEarly = false;
 
         List<TeamData> teams = new List<TeamData>(TWK.RaceData.teamsInRace);
         List<TeamData> oldTeams = new List<TeamData>(TWK.RaceData.teamsInRace);
@@ -27,7 +31,7 @@ public class GainLoseLeadDroplet : CooldownDroplet
         {
             // Clinched when the lead is more than 10 points for each race left, e.g. 5 races left
             // needs over 50.
-            if (teams[0].championshipPoints - teams[1].championshipPoints > (CONT.Tier.seasonLength - CONT.Tier.seasonProgress) * 10)
+            if (teams[0].championshipPoints - teams[1].championshipPoints > (CONT.Tier.seasonLength - RaceInSeason) * 10)
             {
                 wonEarly = true;
                 return true;
@@ -51,11 +55,11 @@ public class GainLoseLeadDroplet : CooldownDroplet
     public override IEnumerator Execute()
     {        
         // Cooldown lasts the rest of the season, so this fires at most once a season.
-        TriggerCooldown(0, CONT.Tier.seasonLength - CONT.Tier.seasonProgress);
+        TriggerCooldown(0, CONT.Tier.seasonLength - RaceInSeason);
 
         yield return Interview.inst.DoInterview(
             "[BREAKING_NEWS]",
-            "[NEWS_POST_RACE_DILEMMA_GOOD_RESULT]",
+            wonEarly ? "[NEWS_LEAD_CLINCHED_BODY]" : gainedLead ? "[NEWS_LEAD_GAINED_BODY]" : "[NEWS_LEAD_LOST_BODY]",
             null, null,
             opt1: "[CONTINUE]",
             opt2: "");

@@ -327,6 +327,35 @@ public class CareerDropletTests : GameFixture
 	}
 
 	[Fact]
+	public void TheLeadNewsTellsATitleClinchedAndInTheNextSeasonALeadLost()
+	{
+		StartGame();
+		Career();
+		// The league's curves for the rivals' pace after each race (flat).
+		CONT.Tier.rivalProgressionCurve = CONT.Tier.seasonProgressionModifier = new AnimationCurve();
+		CONT.Tier.seasonProgress = 7;
+		TWK.PlayerTeamData.championshipPoints = 100;
+		interview = RaceScene(Drop<GainLoseLeadDroplet>("LeadNews"), 1);
+		int[] places = { 1, 1, 1, 1, 9 };
+		string[] news = new string[places.Length];
+		for (int race = 0; race < places.Length; race++)
+		{
+			// The season's podium resets the standings after its last race.
+			if (race == 1) TWK.RaceData.ResetSeason();
+			interview.interviewText.text = "";
+			TWK.CareerRaces++;
+			Results(places[race]);
+			CONT.WorldEvent.RaceCompleted();
+			interview.StartCoroutine(interview.CheckInterviewWaterfall());
+			StandInEngine.Step();
+			news[race] = interview.interviewText.text;
+			if (news[race] != "") Answer(1);
+		}
+		Assert.Equal(new[] { "Your lead is too big to catch: the title is all but won.", "", "", "",
+			"You have lost the lead of the championship." }, news);
+	}
+
+	[Fact]
 	public void AShadyDealPaysOffAndGetsTheDriverAskedAboutMatchFixing()
 	{
 		StartGame();
